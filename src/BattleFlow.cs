@@ -1653,7 +1653,7 @@ public class BattleFlow : MonoBehaviour {
 				UnitDataArray[nCurrentUnitOffs].SetUnitAction(UNIT_ACTION.occupy);
 				UnitDataArray[m_nOccupiedUnitOffs].SetUnitAction(UNIT_ACTION.occupy);
 				UNIT_SPRITE_DIR td = UnitDataArray[m_nOccupiedUnitOffs].GetUnitSpriteDir();
-				m_bOccupiedUnitLookLeft = (td == UNIT_SPRITE_DIR.Left || td == UNIT_SPRITE_DIR.BackRight);
+				m_bOccupiedUnitLookLeft = (td == UNIT_SPRITE_DIR.FrontLeft || td == UNIT_SPRITE_DIR.BackRight);
 
 				UnitDataArray[nCurrentUnitOffs].PlayOccupyAnime(0, !m_bOccupiedUnitLookLeft);
 				UnitDataArray[m_nOccupiedUnitOffs].PlayOccupiedAnime(0, m_bOccupiedUnitLookLeft);
@@ -1933,7 +1933,7 @@ public class BattleFlow : MonoBehaviour {
 				UnitDataArray[m_nPossessionUnitOffs_S].SetUnitAction(UNIT_ACTION.occupy);
 				UnitDataArray[m_nPossessionUnitOffs_T].SetUnitAction(UNIT_ACTION.occupy);
 				UNIT_SPRITE_DIR td = UnitDataArray[m_nPossessionUnitOffs_T].GetUnitSpriteDir();
-				m_bOccupiedUnitLookLeft = (td == UNIT_SPRITE_DIR.Left || td == UNIT_SPRITE_DIR.BackRight);
+				m_bOccupiedUnitLookLeft = (td == UNIT_SPRITE_DIR.FrontLeft || td == UNIT_SPRITE_DIR.BackRight);
 
 				UnitDataArray[m_nPossessionUnitOffs_S].PlayOccupyAnime(4, !m_bOccupiedUnitLookLeft);
 				UnitDataArray[m_nPossessionUnitOffs_T].PlayOccupiedAnime(0, m_bOccupiedUnitLookLeft);

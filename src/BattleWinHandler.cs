@@ -208,7 +208,7 @@ public class BattleWinHandler : MonoBehaviour {
 		}
 		
 		//攻撃が近接攻撃なら高低差表示も挿れる
-		if(BattleFlowComponent.UnitDataArray[attackUnitOffs].nAttackType == UNIT_ATTACK.physical)
+		if(BattleFlowComponent.UnitDataArray[attackUnitOffs].nAttackType == UNIT_ATTACK.normal)
 		{
 			// A positive value means the player's unit stands higher. The status is reset for
 			// non-physical attacks because the field persists across targets.

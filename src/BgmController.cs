@@ -31,7 +31,7 @@ public class BgmController : MonoBehaviour
 		this.audioSource.volume	= this.fVolumeBase;
 		
 		// bgm load
-		this.bgmTable	= new AudioClip[(int)BGMID.max];
+		this.bgmTable	= new AudioClip[(int)BGMID.MAX];
 		this.bgmTable[(int)BGMID.title] = (AudioClip)Resources.Load("sound/BGM/title");
 		this.bgmTable [(int)BGMID.battle_plane]	= (AudioClip)Resources.Load("sound/BGM/battle_plane");		
 		this.bgmTable [(int)BGMID.battle_town] = (AudioClip)Resources.Load("sound/BGM/battle_town");				

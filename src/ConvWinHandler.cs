@@ -232,7 +232,7 @@ public class ConvWinHandler : MonoBehaviour {
 	{
 		for(int  i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 		{
-			if(BattleFlowComponent.UnitDataArray[i].nType != UNIT_TYPE.empty)
+			if(BattleFlowComponent.UnitDataArray[i].nType != UNIT_TYPE.vacant)
 			{
 				if( BattleFlowComponent.UnitDataArray[i].bSlime == true )
 				{
@@ -253,7 +253,7 @@ public class ConvWinHandler : MonoBehaviour {
 		Debug.Log("GetUnitOffsFromEnemyOffs Error:" + nEnemyOffs);
 		for(int  i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 		{
-			if(BattleFlowComponent.UnitDataArray[i].nType != UNIT_TYPE.empty)
+			if(BattleFlowComponent.UnitDataArray[i].nType != UNIT_TYPE.vacant)
 			{
 				return i;
 			}
@@ -282,7 +282,7 @@ public class ConvWinHandler : MonoBehaviour {
 		// まずは、生前の呼び名で該当するものを探す
 		for(i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 		{
-			if(BattleFlowComponent.UnitDataArray[i].nType != UNIT_TYPE.empty)
+			if(BattleFlowComponent.UnitDataArray[i].nType != UNIT_TYPE.vacant)
 			{
 				if( BattleFlowComponent.UnitDataArray[i].bSlime == true )
 				{
@@ -314,7 +314,7 @@ public class ConvWinHandler : MonoBehaviour {
 			//	まずは憑依対象を選ぶ
 			for(i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 			{
-				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 					continue;
 
 				if(BattleFlowComponent.UnitDataArray[i].IsPossession() == true &&
@@ -333,7 +333,7 @@ public class ConvWinHandler : MonoBehaviour {
 				if(i == m_nPrevConvWinUnitOffs)
 					continue;
 
-				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 					continue;
 
 				if( BattleFlowComponent.UnitDataArray[i].nSlimedType > 0 )
@@ -353,7 +353,7 @@ public class ConvWinHandler : MonoBehaviour {
 			//	次はそのメンバーのいずれか
 			for(i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 			{
-				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 					continue;
 
 				if(BattleFlowComponent.UnitDataArray[i].IsPossession() == true ||
@@ -374,7 +374,7 @@ public class ConvWinHandler : MonoBehaviour {
 				//	セージ指定の場合は、セージを先ず探す
 				for(i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 				{
-					if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+					if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 						continue;
 
 					// 味方メンバーはだめ
@@ -398,7 +398,7 @@ public class ConvWinHandler : MonoBehaviour {
 				if(i == m_nPrevConvWinUnitOffs)
 					continue;
 
-				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 					continue;
 
 				// 味方メンバーはだめ
@@ -426,7 +426,7 @@ public class ConvWinHandler : MonoBehaviour {
 				if(i == m_nPrevConvWinUnitOffs)
 					continue;
 
-				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+				if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 					continue;
 
 				// 味方メンバーはだめ
@@ -449,7 +449,7 @@ public class ConvWinHandler : MonoBehaviour {
 		//	最後まで該当者がいなかった場合は、先頭くらいの選択肢は良しとする
 		for(i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 		{
-			if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+			if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 				continue;
 
 			// 味方メンバーはだめ
@@ -470,7 +470,7 @@ public class ConvWinHandler : MonoBehaviour {
 		//	全く該当がなかったら・・・
 		for(i = 0; i < Defs.UNIT_DATA_MAX; ++i)
 		{
-			if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.empty)
+			if(BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant)
 				continue;
 
 			nConvWinUnitOffs = i;
@@ -519,7 +519,7 @@ public class ConvWinHandler : MonoBehaviour {
 		case 1:
 			SetConvUnitOffs(nUnitOffs);
 
-			if( BattleFlowComponent.UnitDataArray[nConvWinUnitOffs].nType != UNIT_TYPE.empty )
+			if( BattleFlowComponent.UnitDataArray[nConvWinUnitOffs].nType != UNIT_TYPE.vacant )
 			{
 				BattleFlowComponent.UnitDataArray[nConvWinUnitOffs].ChangeAlgoType(ALGO_TYPE.active);
 			}
@@ -834,7 +834,7 @@ public class ConvWinHandler : MonoBehaviour {
 		switch(m_nAfterConvType)
 		{
 		case CONV_AFTER_NONE:
-			BattleFlowComponent.StartTurn(true);
+			BattleFlowComponent.StartTurn(true, false);
 			break;
 		case CONV_AFTER_CHECK_UNIT_END:
 			// 1回でも攻撃していたら、移動無しで終了させる
@@ -1098,7 +1098,7 @@ public class ConvWinHandler : MonoBehaviour {
 		case 70:
 			if(fConvCounter > 0.25f)
 			{
-				BattleFlowComponent.UnitDataArray[nConvWinUnitOffs].StartUnitDamage(m_nConvEventDamage);
+				BattleFlowComponent.UnitDataArray[nConvWinUnitOffs].StartUnitDamage(m_nConvEventDamage, false);
 
 				AudioHandler.se.PlayOneShot(SEID.battle_sword, 1.0f);
 

@@ -93,6 +93,10 @@ public static class Defs {
 	public static int BATTLEINFOID_ENDING_C_LV1 = 76;
 	public static int BATTLEINFOID_ENDING_C_LV5 = 77;
 
+	// Achievement slots: area clears start at tutorial (area 0), challenge clears at challenge_lv1 (level 1)
+	public static int ACHIVEMENT_CLEAR_AREA_BASEOFFS = (int)ACHIEVEMENT_TYPE.tutorial;
+	public static int ACHIVEMENT_CLEAR_MAP_BASEOFFS = (int)ACHIEVEMENT_TYPE.challenge_lv1;
+
 	public static int GEMSALLYOFFS_Aquamarine = 0;
 	public static int GEMSALLYOFFS_Peridot = 1;
 	public static int GEMSALLYOFFS_Alexandrite = 2;

@@ -304,7 +304,7 @@ public class MainFlow : MonoBehaviour {
 
 		// A restart sequence of 1 makes the battle start from saved battle state. The value is
 		// cleared after use so a later battle starts fresh.
-		BattleFlowComponent.InitBattleFlow( m_nRestartSeq == 1 );
+		BattleFlowComponent.InitBattleFlow( m_nRestartSeq == 1, false );
 		DebugHandlerComponent.InitGameDebug();
 
 		m_nRestartSeq = 0;

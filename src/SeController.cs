@@ -18,45 +18,45 @@ public class SeController : MonoBehaviour
 		audioSource.volume = fVolumeBase;
 		
 		// SE割り当て
-		seTable = new AudioClip[(int)SEID.TBLMAX];
+		seTable = new AudioClip[(int)SEID.MAX];
 		// Resources.Load returns null when no asset exists at the path, so a misnamed file leaves
 		// a null slot rather than failing here.
-		seTable[(int)SEID.CLICK] = (AudioClip)Resources.Load( "sound/SE/click" );
-		seTable[(int)SEID.SE_OK] = (AudioClip)Resources.Load( "sound/SE/ok" );
-		seTable[(int)SEID.SE_CANCEL] = (AudioClip)Resources.Load( "sound/SE/cancel" );
-		seTable[(int)SEID.SE_START] = (AudioClip)Resources.Load( "sound/SE/start" );
-		seTable[(int)SEID.SE_SWIPE] = (AudioClip)Resources.Load( "sound/SE/swipe" );
-		seTable[(int)SEID.SE_PAUSE] = (AudioClip)Resources.Load( "sound/SE/pause" );
-		seTable[(int)SEID.WALK] = (AudioClip)Resources.Load( "sound/SE/walk" );
-		seTable[(int)SEID.JUMP] = (AudioClip)Resources.Load( "sound/SE/jump" );
-		seTable[(int)SEID.WARP] = (AudioClip)Resources.Load( "sound/SE/warp" );
-		seTable[(int)SEID.LAND] = (AudioClip)Resources.Load( "sound/SE/land" );
-		seTable[(int)SEID.DEAD] = (AudioClip)Resources.Load( "sound/SE/dead" );
-		seTable[(int)SEID.AT_ARROW] = (AudioClip)Resources.Load( "sound/SE/at_arrow" );
-		seTable[(int)SEID.AT_SWORD] = (AudioClip)Resources.Load( "sound/SE/at_sword" );
-		seTable[(int)SEID.AT_CANNON] = (AudioClip)Resources.Load( "sound/SE/at_cannon" );
-		seTable[(int)SEID.AT_RIFLE] = (AudioClip)Resources.Load( "sound/SE/at_rifle" );
-		seTable[(int)SEID.AT_MAGIC] = (AudioClip)Resources.Load( "sound/SE/at_magic" );
-		seTable[(int)SEID.POW_UP] = (AudioClip)Resources.Load( "sound/SE/powup" );
-		seTable[(int)SEID.POW_DOWN] = (AudioClip)Resources.Load( "sound/SE/powdown" );
-		seTable[(int)SEID.RECOVER] = (AudioClip)Resources.Load( "sound/SE/recover" );
-		seTable[(int)SEID.OCCUPY_JUMP] = (AudioClip)Resources.Load( "sound/SE/occupy_jump" );
-		seTable[(int)SEID.OCCUPY_M_S] = (AudioClip)Resources.Load( "sound/SE/occupy_m_s" );
-		seTable[(int)SEID.OCCUPY_M_F] = (AudioClip)Resources.Load( "sound/SE/occupy_m_f" );
-		seTable[(int)SEID.OCCUPY_W_S] = (AudioClip)Resources.Load( "sound/SE/occupy_w_s" );
-		seTable[(int)SEID.OCCUPY_W_F] = (AudioClip)Resources.Load( "sound/SE/occupy_w_f" );
-		seTable[(int)SEID.OCCUPY_SUCCESS] = (AudioClip)Resources.Load( "sound/SE/occupy_success" );
-		seTable[(int)SEID.OCCUPY_NG] = (AudioClip)Resources.Load( "sound/SE/occupy_ng" );
-		seTable[(int)SEID.OCCUPY_M_F2] = (AudioClip)Resources.Load( "sound/SE/occupy_m_f2" );
-		seTable[(int)SEID.OCCUPY_W_F2] = (AudioClip)Resources.Load( "sound/SE/occupy_w_f2" );
-		seTable[(int)SEID.TA_TA_BUTYA01] = (AudioClip)Resources.Load( "sound/SE/ta_ta_butya01" );
-		seTable[(int)SEID.TA_TA_VOM01] = (AudioClip)Resources.Load( "sound/SE/ta_ta_vom01" );
-		seTable[(int)SEID.SE_WIN] = (AudioClip)Resources.Load( "sound/SE/win" );
-		seTable[(int)SEID.SE_LOST] = (AudioClip)Resources.Load( "sound/SE/lost" );
-		seTable[(int)SEID.SE_PRIZE] = (AudioClip)Resources.Load( "sound/SE/prize" );
-		seTable[(int)SEID.SE_LVUP] = (AudioClip)Resources.Load( "sound/SE/lvup" );
-		seTable[(int)SEID.SE_CHARGE] = (AudioClip)Resources.Load( "sound/SE/charge" );
-		seTable[(int)SEID.SE_GEM] = (AudioClip)Resources.Load( "sound/SE/gem" );
+		seTable[(int)SEID.click] = (AudioClip)Resources.Load( "sound/SE/click" );
+		seTable[(int)SEID.ok] = (AudioClip)Resources.Load( "sound/SE/ok" );
+		seTable[(int)SEID.cancel] = (AudioClip)Resources.Load( "sound/SE/cancel" );
+		seTable[(int)SEID.start] = (AudioClip)Resources.Load( "sound/SE/start" );
+		seTable[(int)SEID.swipe] = (AudioClip)Resources.Load( "sound/SE/swipe" );
+		seTable[(int)SEID.pause] = (AudioClip)Resources.Load( "sound/SE/pause" );
+		seTable[(int)SEID.walk] = (AudioClip)Resources.Load( "sound/SE/walk" );
+		seTable[(int)SEID.jump] = (AudioClip)Resources.Load( "sound/SE/jump" );
+		seTable[(int)SEID.warp] = (AudioClip)Resources.Load( "sound/SE/warp" );
+		seTable[(int)SEID.land] = (AudioClip)Resources.Load( "sound/SE/land" );
+		seTable[(int)SEID.dead] = (AudioClip)Resources.Load( "sound/SE/dead" );
+		seTable[(int)SEID.battle_arrow] = (AudioClip)Resources.Load( "sound/SE/at_arrow" );
+		seTable[(int)SEID.battle_sword] = (AudioClip)Resources.Load( "sound/SE/at_sword" );
+		seTable[(int)SEID.battle_cannon] = (AudioClip)Resources.Load( "sound/SE/at_cannon" );
+		seTable[(int)SEID.battle_rifle] = (AudioClip)Resources.Load( "sound/SE/at_rifle" );
+		seTable[(int)SEID.battle_magic] = (AudioClip)Resources.Load( "sound/SE/at_magic" );
+		seTable[(int)SEID.status_up] = (AudioClip)Resources.Load( "sound/SE/powup" );
+		seTable[(int)SEID.status_down] = (AudioClip)Resources.Load( "sound/SE/powdown" );
+		seTable[(int)SEID.recover] = (AudioClip)Resources.Load( "sound/SE/recover" );
+		seTable[(int)SEID.occupy_jump] = (AudioClip)Resources.Load( "sound/SE/occupy_jump" );
+		seTable[(int)SEID.occupy_m_s] = (AudioClip)Resources.Load( "sound/SE/occupy_m_s" );
+		seTable[(int)SEID.occupy_m_f] = (AudioClip)Resources.Load( "sound/SE/occupy_m_f" );
+		seTable[(int)SEID.occupy_w_s] = (AudioClip)Resources.Load( "sound/SE/occupy_w_s" );
+		seTable[(int)SEID.occupy_w_f] = (AudioClip)Resources.Load( "sound/SE/occupy_w_f" );
+		seTable[(int)SEID.occupy_success] = (AudioClip)Resources.Load( "sound/SE/occupy_success" );
+		seTable[(int)SEID.occupy_ng] = (AudioClip)Resources.Load( "sound/SE/occupy_ng" );
+		seTable[(int)SEID.occupy_m_f2] = (AudioClip)Resources.Load( "sound/SE/occupy_m_f2" );
+		seTable[(int)SEID.occupy_w_f2] = (AudioClip)Resources.Load( "sound/SE/occupy_w_f2" );
+		seTable[(int)SEID.possession_1] = (AudioClip)Resources.Load( "sound/SE/ta_ta_butya01" );
+		seTable[(int)SEID.possession_2] = (AudioClip)Resources.Load( "sound/SE/ta_ta_vom01" );
+		seTable[(int)SEID.win] = (AudioClip)Resources.Load( "sound/SE/win" );
+		seTable[(int)SEID.lose] = (AudioClip)Resources.Load( "sound/SE/lost" );
+		seTable[(int)SEID.prize] = (AudioClip)Resources.Load( "sound/SE/prize" );
+		seTable[(int)SEID.lvup] = (AudioClip)Resources.Load( "sound/SE/lvup" );
+		seTable[(int)SEID.charge] = (AudioClip)Resources.Load( "sound/SE/charge" );
+		seTable[(int)SEID.gem] = (AudioClip)Resources.Load( "sound/SE/gem" );
 	}
 	
 	//オーディオクリップを引いて鳴らす
@@ -73,7 +73,7 @@ public class SeController : MonoBehaviour
 	{
 		if( GameData.m_bSeON == false ) return;
 		// SE再生
-		audioSource.clip = seTable[(int)SEID.WALK];
+		audioSource.clip = seTable[(int)SEID.walk];
 		audioSource.volume = vol * fVolumeBase;
 		audioSource.loop = true;		// ループ再生
 		audioSource.Play();
@@ -91,7 +91,7 @@ public class SeController : MonoBehaviour
 	{
 		if( GameData.m_bSeON == false ) return;
 		// SE再生
-		audioSource.clip = seTable[(int)SEID.SE_CHARGE];
+		audioSource.clip = seTable[(int)SEID.charge];
 		audioSource.volume = vol * fVolumeBase;
 		audioSource.loop = true;		// ループ再生
 		audioSource.Play();

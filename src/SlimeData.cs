@@ -346,7 +346,7 @@ public class SlimeData {
 
 	public void UseItem( ITEM_TYPE nItemID ){
 		switch(nItemID){
-		case ITEM_TYPE.cookie:
+		case ITEM_TYPE.potion:
 			AddTired( -999 );
 			break;
 		}

@@ -146,7 +146,7 @@ public class StatusWinHandler : MonoBehaviour
 	public void SetContents( UnitData unit )
 	{
 		UNIT_TYPE nType = unit.nType;
-		if( nType == UNIT_TYPE.NULL )
+		if( nType == UNIT_TYPE.vacant )
 		{
 			return;
 		}
@@ -223,7 +223,7 @@ public class StatusWinHandler : MonoBehaviour
 		SetHP(unit.nHP, unit.nMAXHP);
 
 		//攻撃タイプの表示
-		if ( unit.nAttackType == ATTACK_TYPE_TABLE.ATTACK_AT )
+		if ( unit.nAttackType == UNIT_ATTACK.normal )
 		{
 			SW_AttackTypeSprite.spriteName = "07_02";
 		}
@@ -277,7 +277,7 @@ public class StatusWinHandler : MonoBehaviour
 
 		//攻防情報
 		//ATの回復攻撃時は表示名を変える（将来的に、他にも効果を変えたくなることがあったら、テーブルにするなりしてまとめたほうがいい）
-		if (unit.nAttackType == ATTACK_TYPE_TABLE.ATTACK_AT)
+		if (unit.nAttackType == UNIT_ATTACK.normal)
 		{
 			SW_LabelAT.text = Strs.GetWord(WORD_ID.word_status_at);
 		}
@@ -522,7 +522,7 @@ public class StatusWinHandler : MonoBehaviour
 		m_bExistStatusPage = false;
 
 		//状態異常表記する
-		if (unit.m_nStatus != UNIT_STATUS.NULL)
+		if (unit.m_nStatus != UNIT_STATUS.normal)
 		{
 			SW_LabelStatus.text = Strs.GetStatusExpStr(unit.m_nStatus);
 			nTurn = unit.m_nStatusTurnCounter;

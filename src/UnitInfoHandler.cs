@@ -142,13 +142,13 @@ public class UnitInfoHandler : MonoBehaviour {
 		int			i, j;
 
 		counter = 0;
-		// Compacts the occupied slots into m_nUnitTable and skips empty slots of type none. It
+		// Compacts the occupied slots into m_nUnitTable and skips empty slots of type vacant. It
 		// then runs an in-place exchange sort that is O(n^2) but only swaps, so it always reorders
 		// the same table.
 		for( i = 0; i < SlimeDataTable.m_nUserSlimeMax; i++ ) {
 			UNIT_TYPE	unit;
 			unit     = SlimeDataTable.DataArray[i].nType;
-			if( unit == UNIT_TYPE.none ) {
+			if( unit == UNIT_TYPE.vacant ) {
 				continue;
 			}
 			m_nUnitTable[counter] = i;

@@ -252,7 +252,7 @@ public class UnitSelectHandler : MonoBehaviour
 		int tmp_nWaitUnitNum = 0;
 		for ( i=0; i<Defs.USER_SLIME_MAX; i++ ) {
 			UNIT_TYPE tmp_type = SlimeDataTable.DataArray[i].nType;
-			if ( tmp_type == UNIT_TYPE.invalid ) continue;
+			if ( tmp_type == UNIT_TYPE.vacant ) continue;
 			// Units already placed in a sortie slot are kept out of the waiting list.
 			if ( SlimeDataTable.DataArray[i].nBattleInfoOffs != -1 ) continue;
 			m_nWaitUnitTable[tmp_nWaitUnitNum++] = i;

@@ -121,6 +121,19 @@ public enum ATTR_TYPE
     sun
 }
 
+/// <summary>
+/// Used as plain ints (array size, switch labels), so these are int constants rather than an enum.
+/// max is 4, the number of banner kinds.
+/// </summary>
+public static class BANNER_TYPE
+{
+    public const int pelrolia = 0;
+    public const int recommend = 1;
+    public const int review = 2;
+    public const int sns = 3;
+    public const int max = 4;
+}
+
 public enum BATTLE_MODE 
 {
 	start = 0,
@@ -168,6 +181,16 @@ public enum CONFIRM_TYPE
     save,
     end_app,
 	devil,
+}
+
+/// <summary>
+/// Conversation set numbers handed to ConvWinHandler.StartConvSet, so these are int constants
+/// rather than an enum.
+/// </summary>
+public static class DIALOG_PATTERN
+{
+    public const int SAITAN_AKUMA_YES = 153;
+    public const int SAITAN_AKUMA_NO = 154;
 }
 
 /// <summary>
@@ -453,6 +476,17 @@ public enum NUMBER_TYPE
 
 
 /// <summary>
+/// UnitTypeData.nRareRank is the table's rank column minus one, so C is 0 and A is 2. Rank 3
+/// has no member here; EtcFunc shows it as S.
+/// </summary>
+public enum RARE_RANK
+{
+    C = 0,
+    B,
+    A,
+}
+
+/// <summary>
 /// MAX is 36, one past gem. New sounds go before it so it stays a count.
 /// </summary>
 public enum SEID 
@@ -511,6 +545,17 @@ public enum SHOPITEM
     max,
 }
 
+/// <summary>
+/// UnitData.nSlimedType holds these as ints, so none = 0 means not slimed and any value above 0
+/// means slimed.
+/// </summary>
+public enum SLIME_MODE
+{
+    none = 0,
+    normal,
+    hyper,
+}
+
 public enum TITLE_MODE 
 {
     top = 0,
@@ -532,6 +577,25 @@ public enum TITLE_MODE
     result,
     gem,
     waiting,
+}
+
+/// <summary>
+/// BattleFlow opens ID n at the start of tutorial battle n (0 to 3), 3 + n after winning tutorial
+/// battle n and 6 + n after losing it (1 to 3). TutorialWinHandler relies on this order: IDs from
+/// NORMAL_WIN up are wins, from FIRST_LOST up are losses.
+/// </summary>
+public enum TUTORIAL_MSG_ID
+{
+    FW_CAPTURE = 0,
+    FIRST_WIN,
+    SECOND_WIN,
+    THIRD_WIN,
+    NORMAL_WIN,
+    HARD_WIN,
+    BEFORE_LOST,
+    FIRST_LOST,
+    GAMEOVER,
+    HELP_TIMEUp,
 }
 
 public enum UNIT_ACTION 
@@ -560,6 +624,7 @@ public enum UNIT_ATTACK
     normal = 0,
     magic,
     heal,
+    sniper,
 }
 
 public enum UNIT_SPRITE_DIR

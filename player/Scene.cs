@@ -1,0 +1,90 @@
+// The player's part of the scene: what Unity's scene file said and no script does. It makes the root
+// object MainFlowObject with MainFlow, registers the scene-wide objects, and says:
+// - the scene objects that a script names differently: BattleFlow.UnitSelectWin is MainFlow.UnitSelectObj;
+//   UnitWin (UnitSelectHandler, UnitInfoHandler) is MainFlow.UnitWinObj; MapSelectHandler.ExpWinObj is
+//   MainFlow.MapExpObj;
+// - the game-script fields that no script assigns: BattleWinHandler's HP and damage controllers;
+// - the components nothing asks for but whose Update/OnGUI the game waits on: FadeInOut on the root,
+//   TurnMsgHandler on BattleFlow.TurnMsgObject;
+// - which of a window's objects sit under one of its pages, so that the page hides them: a field named
+//   after a GameObject field "<Name>Obj" ("ExpWinLabel_title", "LabelBeginnerWin" after "ExpWinObj",
+//   "BeginnerWinObj") sits under it, and s_Under
+//   names the others;
+// - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
+using System.Reflection;
+using UnityEngine;
+
+public static class Scene
+{
+	// Window type, the field of the page, the fields of the objects under it.
+	static readonly string[,] s_Under = {
+		{ "TitleTopHandler", "TitlePageObj", "LabelStart LabelVersion TitleSprite" },
+		{ "TitleTopHandler", "MenuPageObj", "Label_mt Label_m1 Label_m2 Label_m3 Label_m4 Label_m5 Label_m6" },
+		{ "TitleTopHandler", "OptionPageObj", "Label_st Label_s1 Label_s2 Label_s3 Label_s4 Label_s5" },
+		{ "TitleTopHandler", "UpdateWinObj", "UpdateWinLabel" },
+		{ "AreaSelectHandler", "ExpWinButton_OK", "ExpWinLabel_OK" },
+		{ "MapExpWin", "LevelButtonObj_T", "LevelButton_T1 LevelButton_T2 LevelButton_T3 LabelLBtn_T1 LabelLBtn_T2 LabelLBtn_T3" },
+		{ "MapExpWin", "LevelButtonObj_N", "NormalButton ChallengeButton ChallengeLevelTitle ChallengeLevelNum BeginnerButton LabelLBtn_N LabelLBtn_C LabelLBtn_B" },
+		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },
+	};
+
+	public static MainFlow Build()
+	{
+		GameObject.ResetScene();
+		PlayerPrefs.Reload();
+		Physics.s_NameLayers.Clear();
+		Physics.s_NameLayers["HC_"] = 9;
+		Physics.s_NameLayers["UH_"] = 12;
+		Physics.s_NameLayers["Finger"] = 8;
+
+		GameObject root = GameObject.Register("MainFlowObject");
+		foreach (FieldInfo f in typeof(MainFlow).GetFields(BindingFlags.Public | BindingFlags.Instance))
+			if (f.FieldType == typeof(GameObject)) GameObject.Register(f.Name);
+		GameObject.Share("UnitSelectWin", GameObject.Registered("UnitSelectObj"));
+		GameObject.Share("UnitWin", GameObject.Registered("UnitWinObj"));
+
+		GameObject.s_OnAdd = OnAdd;
+		root.AddComponent<FadeInOut>();
+		return root.AddComponent<MainFlow>();
+	}
+
+	static GameObject FieldObject(Component c, string field)
+	{
+		object v = c.GetType().GetField(field).GetValue(c);
+		return v is Component ? ((Component)v).gameObject : v as GameObject;
+	}
+
+	static void OnAdd(Component c)
+	{
+		FieldInfo[] fields = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
+		foreach (FieldInfo page in fields)
+		{
+			if (page.FieldType != typeof(GameObject) || !page.Name.EndsWith("Obj") || page.Name.Length < 6) continue;
+			string prefix = page.Name.Substring(0, page.Name.Length - 3);
+			foreach (FieldInfo f in fields)
+			{
+				if (f == page || !f.Name.Contains(prefix) || !(f.GetValue(c) is Object)) continue;
+				GameObject go = FieldObject(c, f.Name);
+				if (go != null && go.transform.parent == c.transform) go.transform.parent = FieldObject(c, page.Name).transform;
+			}
+		}
+		for (int i = 0; i < s_Under.GetLength(0); ++i)
+		{
+			if (c.GetType().Name != s_Under[i, 0]) continue;
+			Transform page = FieldObject(c, s_Under[i, 1]).transform;
+			foreach (string f in s_Under[i, 2].Split(' ')) FieldObject(c, f).transform.parent = page;
+		}
+		if (c is MapSelectHandler)
+			((MapSelectHandler)c).ExpWinObj = GameObject.Registered("MapExpObj");
+		if (c is BattleFlow)
+			((BattleFlow)c).TurnMsgObject.GetComponent<TurnMsgHandler>();
+		BattleWinHandler bw = c as BattleWinHandler;
+		if (bw != null)
+		{
+			bw.MyUnitHP = bw.transform.Find("MyUnitHP").GetComponent<BattleHPController>();
+			bw.EnemyUnitHP = bw.transform.Find("EnemyUnitHP").GetComponent<BattleHPController>();
+			bw.MyUnitDamage = bw.transform.Find("MyUnitDamage").GetComponent<BattleDamageController>();
+			bw.EnemyUnitDamage = bw.transform.Find("EnemyUnitDamage").GetComponent<BattleDamageController>();
+		}
+	}
+}
