@@ -111,7 +111,7 @@ public static class Strs
 		"人もスライムも、\nもう笑うことはなかった。",	// badend_3
 		"…これは、ありえたかもしれない\nもうひとつの結末。",	// badend_4
 		"闇の力に染まっている",	// darkside
-		"博士の誘いを断り、\nスライムたちは塔の頂上へ向かった。",	// ending_f_0
+		"博士の誘いを断ったスライムたち。\n塔の頂上に静けさが戻った。",	// ending_f_0
 		"塔の闇が晴れていく。\nそこで待っていたのは…",	// ending_f_1
 		"捕らわれていた人々が\n家へ帰っていく。",	// ending_f_2
 		"町にも森にも、\nにぎやかな声が戻ってきた。",	// ending_f_3
@@ -221,7 +221,7 @@ public static class Strs
 		"Neither people nor slimes\never smiled again.",	// badend_3
 		"...This was one ending\nthat might have been.",	// badend_4
 		"Tainted by darkness",	// darkside
-		"Turning down the doctor,\nthe slimes climbed to the top.",	// ending_f_0
+		"The slimes turned the doctor down.\nQuiet returned to the tower top.",	// ending_f_0
 		"The darkness of the tower lifted.\nAnd waiting there was...",	// ending_f_1
 		"The captured people\nwent home at last.",	// ending_f_2
 		"Lively voices returned\nto the towns and the forests.",	// ending_f_3
