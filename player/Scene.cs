@@ -2,14 +2,15 @@
 // object MainFlowObject with MainFlow, registers the scene-wide objects, and says:
 // - the scene objects that a script names differently: BattleFlow.UnitSelectWin is MainFlow.UnitSelectObj;
 //   UnitWin (UnitSelectHandler, UnitInfoHandler) is MainFlow.UnitWinObj; MapSelectHandler.ExpWinObj is
-//   MainFlow.MapExpObj;
+//   MainFlow.MapExpObj; and one that shares a name: BattleFlow.ResultObj is the battle's own win/lose
+//   banner (with ResultObj_win/_lose), not MainFlow.ResultObj, the result screen;
 // - the game-script fields that no script assigns: BattleWinHandler's HP and damage controllers;
 // - the components nothing asks for but whose Update/OnGUI the game waits on: FadeInOut on the root,
 //   TurnMsgHandler on BattleFlow.TurnMsgObject;
 // - which of a window's objects sit under one of its pages, so that the page hides them: a field named
 //   after a GameObject field "<Name>Obj" ("ExpWinLabel_title", "LabelBeginnerWin" after "ExpWinObj",
-//   "BeginnerWinObj") sits under it, and s_Under
-//   names the others;
+//   "BeginnerWinObj") sits under it unless it is a page itself ("GemMessage2Obj" beside "GemMessageObj"),
+//   and s_Under names the others;
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -25,6 +26,9 @@ public static class Scene
 		{ "AreaSelectHandler", "ExpWinButton_OK", "ExpWinLabel_OK" },
 		{ "MapExpWin", "LevelButtonObj_T", "LevelButton_T1 LevelButton_T2 LevelButton_T3 LabelLBtn_T1 LabelLBtn_T2 LabelLBtn_T3" },
 		{ "MapExpWin", "LevelButtonObj_N", "NormalButton ChallengeButton ChallengeLevelTitle ChallengeLevelNum BeginnerButton LabelLBtn_N LabelLBtn_C LabelLBtn_B" },
+		{ "ResultHandler", "PrizeMessageObj", "LabelMessage" },
+		{ "ResultHandler", "LevelUpObj", "NextButtonObj SNSButtonObj" },
+		{ "ResultHandler", "GemMessage2Obj", "GemMessage2Title GemMessage2Exp GemMessage2Exp2 GemMessage2Sprite" },
 		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },
 	};
 
@@ -56,6 +60,8 @@ public static class Scene
 
 	static void OnAdd(Component c)
 	{
+		if (c is BattleFlow)
+			((BattleFlow)c).ResultObj = c.transform.Find("ResultObj").gameObject;
 		FieldInfo[] fields = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
 		foreach (FieldInfo page in fields)
 		{
@@ -63,7 +69,7 @@ public static class Scene
 			string prefix = page.Name.Substring(0, page.Name.Length - 3);
 			foreach (FieldInfo f in fields)
 			{
-				if (f == page || !f.Name.Contains(prefix) || !(f.GetValue(c) is Object)) continue;
+				if (f == page || !f.Name.Contains(prefix) || f.Name.EndsWith("Obj") || !(f.GetValue(c) is Object)) continue;
 				GameObject go = FieldObject(c, f.Name);
 				if (go != null && go.transform.parent == c.transform) go.transform.parent = FieldObject(c, page.Name).transform;
 			}
