@@ -11,6 +11,8 @@
 //   after a GameObject field "<Name>Obj" ("ExpWinLabel_title", "LabelBeginnerWin" after "ExpWinObj",
 //   "BeginnerWinObj") sits under it unless it is a page itself ("GemMessage2Obj" beside "GemMessageObj"),
 //   and s_Under names the others;
+// - what a prefab showed that no script sets: the prize slot's hundreds digit (PrizeObjController "num_3")
+//   is a 1;
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -84,6 +86,8 @@ public static class Scene
 			((MapSelectHandler)c).ExpWinObj = GameObject.Registered("MapExpObj");
 		if (c is BattleFlow)
 			((BattleFlow)c).TurnMsgObject.GetComponent<TurnMsgHandler>();
+		if (c is PrizeObjController)
+			c.transform.Find("num_3").GetComponent<UISprite>().spriteName = EtcFunc.GetNumberSpriteName(1, NUMBER_TYPE.menu_32);
 		BattleWinHandler bw = c as BattleWinHandler;
 		if (bw != null)
 		{
