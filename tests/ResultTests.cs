@@ -156,4 +156,108 @@ public class ResultTests
 		Assert.Equal(0, AreaInfoTable.GetMapClearedLevel(1, 0));
 		Assert.False(AreaInfoTable.IsMapOpen(1, 1));
 	}
+
+	static string Mes(MESSTR_ID id) { return Strs.GetMesStr(id).Replace("\n", "\\n"); }
+
+	// Pages on: a click, then time for the next page, conversation line or battle to come.
+	static string Pages(Run run, int n)
+	{
+		string all = "";
+		for (int i = 0; i < n; i++) all += run.Do("click\nwait 400\nshow");
+		return all;
+	}
+
+	// Asserts that the texts appear in this order.
+	static void InOrder(string all, params string[] texts)
+	{
+		int at = 0;
+		foreach (string t in texts)
+		{
+			int i = all.IndexOf(t, at);
+			Assert.True(i >= 0, "missing after " + at + ": " + t);
+			at = i + t.Length;
+		}
+	}
+
+	// Takes the prize, lets the level sheet count up and presses Next.
+	static string TakePrizeAndNext(Run run)
+	{
+		return run.Do("wait 900\nsend ResultObj PushPrizeMessageWin\nwait 10\nsend UnitWinObj PushConfirm_OK\nwait 70\nsend ResultObj PushPrizeMessageWin\nwait 1500\nsend ResultObj PushLevelUpNext\nwait 400\nshow");
+	}
+
+	static readonly Action s_Strong = () => SlimeDataTable.DataArray[0].SetData(UNIT_TYPE.s_zako, 40, 0);
+
+	// J11: winning the last map starts the doctor's talk and question; refusing leads to the result,
+	// then the finale: its pages, the three ending battles with their talk, and back to the title.
+	[Fact]
+	public void RefusingTheDoctorPlaysTheFinaleBattlesAndPagesToTheTitle()
+	{
+		Run run = WinBattle(7, 3, 0, s_Strong);
+		string ask = run.Do("click\nwait 120\nclick\nwait 120\nclick\nwait 120\nshow");
+		Assert.Contains("BattleConfirmWin/LabelMes: " + Mes(MESSTR_ID.confirm_devil), ask);
+		string result = run.Do("send BattleConfirmWin ConfirmNo\nwait 120\nclick\nwait 120\nclick\nwait 120\nclick\nwait 400\nshow");
+		Assert.Contains("ResultObj/PrizeMessageObj/LabelMessage", result);
+
+		string all = TakePrizeAndNext(run) + Pages(run, 12);
+		InOrder(all, "EndingObj/LabelEndingMes: " + Mes(MESSTR_ID.ending_f_0), "LabelEndingMes: " + Mes(MESSTR_ID.ending_f_1),
+			"ConvWin_Label", "LabelEndingMes: " + Mes(MESSTR_ID.ending_f_2),
+			"ConvWin_Label", "LabelEndingMes: " + Mes(MESSTR_ID.ending_f_3),
+			"ConvWin_Label", "LabelEndingMes: " + Mes(MESSTR_ID.ending_f_4), "LabelEndingMes: " + Mes(MESSTR_ID.ending_f_5),
+			"TitlePageObj/TitleSprite");
+		Assert.Equal(Defs.BATTLEINFOID_ENDING_F_2, BattleInfoTable.m_nCurrentBattleInfoID);
+		string title = run.Do("show");
+		Assert.Contains("TitlePageObj/TitleSprite", title);
+		Assert.DoesNotContain("ResultObj/", title);
+	}
+
+	// Accepting the doctor's offer pages through the bad end and goes back to the title.
+	[Fact]
+	public void AcceptingTheDoctorPagesThroughTheBadEnd()
+	{
+		Run run = WinBattle(7, 3, 0, s_Strong);
+		run.Do("click\nwait 120\nclick\nwait 120\nclick\nwait 120");
+		string all = run.Do("send BattleConfirmWin ConfirmYes\nwait 120\nclick\nwait 120\nclick\nwait 120\nclick\nwait 400\nshow") + Pages(run, 5);
+		InOrder(all, "EndingObj/LabelEndingMes: " + Mes(MESSTR_ID.badend_1), "LabelEndingMes: " + Mes(MESSTR_ID.badend_2),
+			"LabelEndingMes: " + Mes(MESSTR_ID.badend_3), "LabelEndingMes: " + Mes(MESSTR_ID.badend_4), "TitlePageObj/TitleSprite");
+		Assert.DoesNotContain("PrizeMessageObj", all);
+	}
+
+	// Winning the castle's last map leads to its ending battle, which opens the next area once; when
+	// the area is already open (the title's number key 0 on a later start) it goes straight to map
+	// select.
+	[Fact]
+	public void TheCastleEndingOpensTheForestOnce()
+	{
+		Run run = WinBattle(4, 4, 0, s_Strong);
+		string open = "OpenMessageObj/LabelOpenMessage: " + Strs.GetWord(WORD_ID.word_area) + "[00FF4F]｢" + Strs.GetAreaName(5) + "｣";
+		string all = TakePrizeAndNext(run) + Pages(run, 3);
+		InOrder(all, "ConvWin_Label", open);
+		Assert.True(AreaInfoTable.IsAreaOpen(5));
+		Assert.True(AreaInfoTable.IsMapOpen(5, 0));
+		Assert.Contains("MapSelectObj/LabelAreaName", run.Do("send ResultObj CloseMessageWin\nwait 60\nshow"));
+
+		run = new Run(run.m_strDir);
+		string again = run.Do("wait 300\nkey Alpha0\nwait 400") + Pages(run, 3);
+		InOrder(again, "ConvWin_Label", "MapSelectObj/LabelAreaName");
+		Assert.DoesNotContain(open, again);
+	}
+
+	// Clearing the last challenge 1 of every area (a first clear at that level) completes the gem and
+	// then plays the challenge ending battle, which goes back to the title.
+	[Fact]
+	public void ClearingEveryChallengeOnePlaysItsEnding()
+	{
+		Run run = WinBattle(1, 0, 1, () => {
+			s_Strong();
+			for (int a = 1; a <= 7; a++)
+				for (int m = 0; m < AreaInfoTable.GetMapNum(a); m++) AreaInfoTable.DebugSetMapClear(a, m, (a == 1 && m == 0) ? 0 : 1);
+		});
+		string gem = TakePrizeAndNext(run);
+		Assert.Contains("GemMessageObj/GemMessageSprite [" + Strs.GetGemTypeSpriteName(GEM_TYPE.StarRuby, true) + "]", gem);
+		string full = run.Do("send ResultObj CloseGemMessage\nwait 60\nshow");
+		Assert.Contains("GemMessage2Obj/GemMessage2Title: " + Strs.GetGemAllGetTitle(GEM_TYPE.StarRuby), full);
+		string all = run.Do("send ResultObj CloseGemMessage2\nwait 400\nshow") + Pages(run, 3);
+		InOrder(all, "ConvWin_Label", "TitlePageObj/TitleSprite");
+		Assert.Equal(Defs.BATTLEINFOID_ENDING_C_LV1, BattleInfoTable.m_nCurrentBattleInfoID);
+	}
 }
