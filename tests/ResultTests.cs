@@ -157,6 +157,25 @@ public class ResultTests
 		Assert.False(AreaInfoTable.IsMapOpen(1, 1));
 	}
 
+	// Clearing an area's last map announces the area it opens (with its first map) and notes the
+	// area's achievement; a clear in beginner mode notes none.
+	[Fact]
+	public void ClearingAnAreaOpensTheNextAndNotesItsAchievement()
+	{
+		Action cleared = () => { for (int m = 0; m < 3; m++) AreaInfoTable.DebugSetMapClear(1, m, 0); };
+		Run run = WinBattle(1, 3, 0, cleared);
+		string open = run.Do("wait 400\nsend ResultObj PushPrizeMessageWin\nwait 10\nsend UnitWinObj PushConfirm_OK\nwait 70\nsend ResultObj PushPrizeMessageWin\nwait 1500\nsend ResultObj PushLevelUpNext\nwait 60\nshow");
+		Assert.Contains("OpenMessageObj/LabelOpenMessage: " + Strs.GetWord(WORD_ID.word_area) + "[00FF4F]｢" + Strs.GetAreaName(2) + "｣", open);
+		Assert.True(AreaInfoTable.IsAreaOpen(2));
+		Assert.True(AreaInfoTable.IsMapOpen(2, 0));
+		Assert.True(AreaInfoTable.IsAreaCleared(1));
+		Assert.True(GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.area_1]);
+
+		WinBattle(1, 3, 0, () => { cleared(); AreaInfoTable.m_bBeginnerMode = true; });
+		Assert.True(AreaInfoTable.IsAreaCleared_Easy(1));
+		Assert.False(GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.area_1]);
+	}
+
 	static string Mes(MESSTR_ID id) { return Strs.GetMesStr(id).Replace("\n", "\\n"); }
 
 	// Pages on: a click, then time for the next page, conversation line or battle to come.
