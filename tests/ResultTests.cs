@@ -11,7 +11,8 @@ public class ResultTests
 
 	// The state a won battle leaves, reached through the game's own steps: the map and level as map
 	// select sets them, slot 0 in the squad as squad select sets it, the battle started
-	// (MainFlow.OpenBattle), won through BattleFlow's own win, and its result label pressed.
+	// (MainFlow.OpenBattle), won through BattleFlow's own win (StartGameClear), and its result label
+	// pressed.
 	static Run WinBattle(int area, int map, int level, Action setup = null)
 	{
 		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
@@ -28,9 +29,7 @@ public class ResultTests
 		SlimeDataTable.DataArray[0].nBattleInfoOffs = 0;
 		if (setup != null) setup();
 		Main.OpenBattle();
-		run.Do("wait 400");
-		Main.BattleFlowComponent.StartGameClear();
-		run.Do("wait 200\nsend MainFlowObject PushResultLabel\nwait 60");
+		run.Do("wait 400\nsend MainFlowObject StartGameClear\nwait 200\nsend MainFlowObject PushResultLabel\nwait 60");
 		return run;
 	}
 
