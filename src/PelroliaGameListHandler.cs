@@ -12,6 +12,9 @@ public class PelroliaGameListHandler : MonoBehaviour
 
 	public UILabel		LabelTitle;
 	public UILabel		LabelBtnBack;
+	public UILabel		LabelExp_alien;
+	public UILabel		LabelExp_mao;
+	public UILabel		LabelExp_akb;
 
 	public void Prepare(GameObject obj)
 	{
@@ -32,6 +35,9 @@ public class PelroliaGameListHandler : MonoBehaviour
 
 		LabelTitle.text = Strs.GetWord(WORD_ID.word_info_pelrolia);
 		LabelBtnBack.text = Strs.GetWord(WORD_ID.word_back);
+		LabelExp_alien.text = Strs.GetMesStr(MESSTR_ID.exp_alien);
+		LabelExp_mao.text = Strs.GetMesStr(MESSTR_ID.exp_mao);
+		LabelExp_akb.text = Strs.GetMesStr(MESSTR_ID.exp_akb);
 
 		gameObject.SetActive(true);
 	}
