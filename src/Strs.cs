@@ -25,7 +25,7 @@ public static class Strs
 		"そこへは飛べません。",	// ng_teleport
 		"これ以上持てません。",	// item_full
 		"ショップにつながりませんでした。",	// shop_error
-		"購入の手続き中です。\nそのままお待ちください。",	// android_buy_warning
+		"購入は完了しませんでした。\nアイテムは増えていません。",	// android_buy_warning
 		"取りつけません。",	// ng_possession
 		"が完成した！",	// gemallparts_get
 		"その力がスライムたちを助けてくれる。",	// gemallparts_get_extra
@@ -135,7 +135,7 @@ public static class Strs
 		"You cannot teleport there.",	// ng_teleport
 		"You cannot carry any more.",	// item_full
 		"Could not reach the shop.",	// shop_error
-		"Your purchase is being handled.\nPlease wait a moment.",	// android_buy_warning
+		"The purchase was not completed.\nNothing was added.",	// android_buy_warning
 		"You cannot possess that unit.",	// ng_possession
 		" is complete!",	// gemallparts_get
 		"Its power now helps your slimes.",	// gemallparts_get_extra
