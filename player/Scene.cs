@@ -26,6 +26,15 @@ public static class Scene
 		{ "MapExpWin", "LevelButtonObj_T", "LevelButton_T1 LevelButton_T2 LevelButton_T3 LabelLBtn_T1 LabelLBtn_T2 LabelLBtn_T3" },
 		{ "MapExpWin", "LevelButtonObj_N", "NormalButton ChallengeButton ChallengeLevelTitle ChallengeLevelNum BeginnerButton LabelLBtn_N LabelLBtn_C LabelLBtn_B" },
 		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },
+		{ "UnitWinHandler", "OccupyRestObj", "LabelOccupyTitle" },
+		{ "UnitWinHandler", "ButtonExitUnit", "ButtonLabelRelease" },
+		{ "UnitWinHandler", "ButtonChangeInfo", "ButtonLabelPage" },
+		{ "UnitWinHandler", "ButtonDrop", "ButtonLabelDrop" },
+		{ "UnitWinHandler", "ButtonItem", "ButtonLabelItem" },
+		{ "UnitWinHandler", "ButtonClose", "ButtonLabelClose" },
+		{ "UnitWinHandler", "ButtonJoinOK", "ButtonLabelJoinOK" },
+		{ "UnitWinHandler", "ButtonJoinNG", "ButtonLabelJoinNG" },
+		{ "UnitWinHandler2", "VariationButtonObj", "LabelVariation" },
 	};
 
 	public static MainFlow Build()
