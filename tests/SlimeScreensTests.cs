@@ -73,6 +73,61 @@ public class SlimeScreensTests
 		Assert.DoesNotContain("UnitWinObj", gone);
 	}
 
+	// The list's rules: occupying slimes rank first by level and by the type they occupy as, the
+	// time sort follows the join turn, and the scroll steps a row and stops at the last one.
+	[Fact]
+	public void ListSortsOccupyingSlimesAndScrollsToTheLastRow()
+	{
+		Run run = Menu();
+		SlimeDataTable.Add(UNIT_TYPE.s_speed, 5, 2);
+		SlimeDataTable.Add(UNIT_TYPE.s_occupy, 2, 1);
+		SlimeDataTable.DataArray[2].nOccupyingTurn = 2;
+		SlimeDataTable.DataArray[2].nOccupyUnitType = UNIT_TYPE.farmer;
+		string level = run.Do("send TitleTopObj ReleaseTitleTopButton ButtonSlime\nwait 2\nshow");
+		Assert.Contains("UB_00/SpriteUnit [oc_", level);
+		Assert.Contains("UB_01/SpriteUnit [slime03]", level);
+		string type = run.Do("send UnitInfoObj PushTypeSort\nshow");
+		Assert.Contains("UB_00/SpriteUnit [slime01]", type);
+		Assert.Contains("UB_02/SpriteUnit [oc_", type);
+		string time = run.Do("send UnitInfoObj PushTimeSort\nshow");
+		Assert.Contains("UB_01/SpriteUnit [oc_", time);
+		Assert.Contains("UB_02/SpriteUnit [slime03]", time);
+		UnitInfoHandler info = Player.Find("UnitInfoObj").GetComponent<UnitInfoHandler>();
+		Assert.False(info.ScrollBarObj.activeSelf);
+
+		for (int i = 3; i < 23; ++i) SlimeDataTable.Add(UNIT_TYPE.s_zako, 1, i);
+		run.Do("send UnitInfoObj PushLevelSort");
+		Assert.True(info.ScrollBarObj.activeSelf);
+		Assert.Contains("UB_19/SpriteUnit", run.Do("show"));
+		Assert.Contains("UB_17/SpriteUnit", run.Do("click\nsend UnitInfoObj PushScrollBarBase\nshow"));
+		string end = run.Do("send UnitInfoObj PushScrollBarBase\nshow");
+		Assert.Contains("UB_17/SpriteUnit", end);
+		Assert.DoesNotContain("UB_18/SpriteUnit", end);
+	}
+
+	// A potion is refused for a fresh slime; the recovery time counts ten minutes a point over 100,
+	// cut to 10/17 by the Fire Opal.
+	[Fact]
+	public void PotionNeedsTirednessAndRecoveryTimeFollowsTheGem()
+	{
+		Run run = Menu();
+		GameData.SetItemNum(ITEM_TYPE.potion, 1);
+		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonSlime\nwait 2");
+		Open(run, "UB_00");
+		string mes = run.Do("send UnitWinObj CheckUseItem\nwait 2\nshow");
+		Assert.Contains("TitleMesWin/LabelMes: " + Shown(Strs.GetMesStr(MESSTR_ID.no_need_potion)), mes);
+		Assert.DoesNotContain("ItemUseWin", mes);
+		Assert.Equal(1, GameData.GetItemNum(ITEM_TYPE.potion));
+
+		UnitWinHandler win = Player.Find("UnitWinObj").GetComponent<UnitWinHandler>();
+		string h = Strs.GetWord(WORD_ID.word_hour), m = Strs.GetWord(WORD_ID.word_minute), sec = Strs.GetWord(WORD_ID.word_second);
+		Assert.Equal("8" + h + "20" + m + "00" + sec, win.GetRecoverTimeStr(1, 150f));
+		Assert.Equal("5" + m + "00" + sec, win.GetRecoverTimeStr(1, 100.5f));
+		Assert.Equal("0" + sec, win.GetRecoverTimeStr(1, 90f));
+		GameData.m_nGemStatus[(int)GEM_TYPE.FireOpal] = -1;
+		Assert.Equal("4" + h + "54" + m + "07" + sec, win.GetRecoverTimeStr(1, 150f));
+	}
+
 	// J13: the slime and enemy books show seen types and hide unseen ones; a seen one opens its
 	// details, whose variation button steps through the unlocked artwork only.
 	[Fact]
