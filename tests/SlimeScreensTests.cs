@@ -74,7 +74,8 @@ public class SlimeScreensTests
 	}
 
 	// The list's rules: occupying slimes rank first by level and by the type they occupy as, the
-	// time sort follows the join turn, and the scroll steps a row and stops at the last one.
+	// time sort follows the join turn, letting go of the occupied unit brings the slime back, and
+	// the scroll steps a row and stops at the last one.
 	[Fact]
 	public void ListSortsOccupyingSlimesAndScrollsToTheLastRow()
 	{
@@ -92,6 +93,12 @@ public class SlimeScreensTests
 		string time = run.Do("send UnitInfoObj PushTimeSort\nshow");
 		Assert.Contains("UB_01/SpriteUnit [oc_", time);
 		Assert.Contains("UB_02/SpriteUnit [slime03]", time);
+		string occ = Open(run, "UB_01");
+		Assert.Contains("ButtonExitUnit/ButtonLabelRelease: " + Strs.GetWord(WORD_ID.word_exit), occ);
+		Assert.DoesNotContain("ButtonLabelDrop", occ);
+		string freed = run.Do("send UnitWinObj OpenReleaseConfirm\nwait 40\nsend TitleConfirmWin ConfirmYes\nwait 2\nshow");
+		Assert.Equal(0, SlimeDataTable.DataArray[2].nOccupyingTurn);
+		Assert.Contains("UB_01/SpriteUnit [slime02]", freed);
 		UnitInfoHandler info = Player.Find("UnitInfoObj").GetComponent<UnitInfoHandler>();
 		Assert.False(info.ScrollBarObj.activeSelf);
 
