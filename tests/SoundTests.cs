@@ -1,0 +1,73 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class SoundTests
+{
+	const string Start = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10";
+	const string ToBattle = "send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushOK\nwait 300";
+
+	// The tune the stand-in is playing, or null.
+	static string Tune()
+	{
+		AudioSource a = AudioHandler.bgm.GetComponent<AudioSource>();
+		return a.isPlaying ? a.clip.name : null;
+	}
+
+	// The effect played last, or null; cleared on reading.
+	static string Effect()
+	{
+		AudioSource a = AudioHandler.se.GetComponent<AudioSource>();
+		string s = a.m_LastOneShot != null ? a.m_LastOneShot.name : null;
+		a.m_LastOneShot = null;
+		return s;
+	}
+
+	// J20: the title tune, the battle's tune, the effect of each button, the pause stopping the tune
+	// until the pause window closes, and the title tune again back on the title.
+	[Fact]
+	public void EachScreenHasItsTuneAndEachActionItsEffect()
+	{
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		Run run = new Run();
+		run.Do(Start);
+		Assert.Equal("title", Tune());
+		Assert.Equal("start", Effect());
+		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5");
+		Assert.Equal("click", Effect());
+		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonRanking\nwait 5\nsend RankingWinObj PushBackButton\nwait 5");
+		Assert.Equal("cancel", Effect());
+		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + ToBattle);
+		Assert.Equal("battle_plane", Tune());
+		run.Do("key Escape\nwait 2");
+		Assert.Equal("pause", Effect());
+		Assert.Null(Tune());
+		run.Do("send PauseWin ClosePauseWin\nwait 2");
+		Assert.Equal("battle_plane", Tune());
+		run.Do("key Escape\nwait 2\nsend PauseWin Return2TitleTop\nwait 2\nsend BattleConfirmWin ConfirmYes\nwait 400");
+		Assert.Equal("title", Tune());
+	}
+
+	// With BGM and SE off nothing plays, on the title or in the next battle; switched on again from
+	// the battle's settings, the battle's tune comes back, not the title's.
+	[Fact]
+	public void NothingPlaysWhileSwitchedOff()
+	{
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		Run run = new Run();
+		run.Do(Start + "\nsend TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonSetting\nwait 5");
+		run.Do("send SettingWinObj ToggleSe\nsend SettingWinObj ToggleBgm\nwait 5");
+		Assert.Null(Tune());
+		Effect();
+		run.Do("send SettingWinObj PushBackButton\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + ToBattle + "\nkey Escape\nwait 2");
+		Assert.Null(Tune());
+		Assert.Null(Effect());
+
+		run.Do("send PauseWin OpenSetting\nwait 2\nsend SettingWinObj ToggleBgm\nsend SettingWinObj ToggleSe\nwait 2");
+		Assert.Null(Tune());
+		Assert.Null(Effect());
+		run.Do("send SettingWinObj PushBackButton\nwait 100");
+		Assert.Equal("cancel", Effect());
+		Assert.Equal("battle_plane", Tune());
+	}
+}
