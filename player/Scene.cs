@@ -25,6 +25,8 @@ public static class Scene
 		{ "AreaSelectHandler", "ExpWinButton_OK", "ExpWinLabel_OK" },
 		{ "MapExpWin", "LevelButtonObj_T", "LevelButton_T1 LevelButton_T2 LevelButton_T3 LabelLBtn_T1 LabelLBtn_T2 LabelLBtn_T3" },
 		{ "MapExpWin", "LevelButtonObj_N", "NormalButton ChallengeButton ChallengeLevelTitle ChallengeLevelNum BeginnerButton LabelLBtn_N LabelLBtn_C LabelLBtn_B" },
+		{ "DebugHandler", "DebugButtons", "LabelDebugNeverEnd LabelDebugRapidMode LabelDebugFPSMode" },
+		{ "DebugHandler", "DebugParamButtons", "LabelDebugParamName LabelDebugParamValue" },
 		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },
 	};
 
