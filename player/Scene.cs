@@ -2,14 +2,14 @@
 // object MainFlowObject with MainFlow, registers the scene-wide objects, and says:
 // - the scene objects that a script names differently: BattleFlow.UnitSelectWin is MainFlow.UnitSelectObj;
 //   UnitWin (UnitSelectHandler, UnitInfoHandler) is MainFlow.UnitWinObj; MapSelectHandler.ExpWinObj is
-//   MainFlow.MapExpObj;
+//   MainFlow.MapExpObj; and BattleFlow.ResultObj, the battle's win/lose banner, is its own, not
+//   MainFlow.ResultObj;
 // - the game-script fields that no script assigns: BattleWinHandler's HP and damage controllers;
 // - the components nothing asks for but whose Update/OnGUI the game waits on: FadeInOut on the root,
 //   TurnMsgHandler on BattleFlow.TurnMsgObject;
 // - which of a window's objects sit under one of its pages, so that the page hides them: a field named
-//   after a GameObject field "<Name>Obj" ("ExpWinLabel_title", "LabelBeginnerWin" after "ExpWinObj",
-//   "BeginnerWinObj") sits under it, and s_Under
-//   names the others;
+//   after a GameObject field "<Name>Obj" ("ExpWinLabel_title" after "ExpWinObj", "LabelBeginnerWin" after
+//   "BeginnerWinObj") sits under it, and s_Under names the others;
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -68,6 +68,8 @@ public static class Scene
 
 	static void OnAdd(Component c)
 	{
+		if (c is BattleFlow)
+			((BattleFlow)c).ResultObj = c.transform.Find("BattleResultObj").gameObject;
 		FieldInfo[] fields = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
 		foreach (FieldInfo page in fields)
 		{
@@ -75,7 +77,7 @@ public static class Scene
 			string prefix = page.Name.Substring(0, page.Name.Length - 3);
 			foreach (FieldInfo f in fields)
 			{
-				if (f == page || !f.Name.Contains(prefix) || !(f.GetValue(c) is Object)) continue;
+				if (f == page || !(f.Name.StartsWith(prefix) || f.Name.StartsWith("Label" + prefix)) || !(f.GetValue(c) is Object)) continue;
 				GameObject go = FieldObject(c, f.Name);
 				if (go != null && go.transform.parent == c.transform) go.transform.parent = FieldObject(c, page.Name).transform;
 			}
