@@ -9,7 +9,7 @@
 // - which of a window's objects sit under one of its pages, so that the page hides them: a field named
 //   after a GameObject field "<Name>Obj" ("ExpWinLabel_title", "LabelBeginnerWin" after "ExpWinObj",
 //   "BeginnerWinObj") sits under it, and s_Under
-//   names the others;
+//   names the others (TitleTopObj sits under MainFlow's title panel);
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -18,6 +18,7 @@ public static class Scene
 {
 	// Window type, the field of the page, the fields of the objects under it.
 	static readonly string[,] s_Under = {
+		{ "MainFlow", "GameObject_PanelTitle", "TitleTopObj" },
 		{ "TitleTopHandler", "TitlePageObj", "LabelStart LabelVersion TitleSprite" },
 		{ "TitleTopHandler", "MenuPageObj", "Label_mt Label_m1 Label_m2 Label_m3 Label_m4 Label_m5 Label_m6" },
 		{ "TitleTopHandler", "OptionPageObj", "Label_st Label_s1 Label_s2 Label_s3 Label_s4 Label_s5" },

@@ -390,6 +390,8 @@ public class BattleFlow : MonoBehaviour {
 		} else {
 			LoadUnit(0);
 			if (m_nRestartBattleSeq == 1) {
+				// The saved turn was counted when it began; StartTurn counts it again.
+				m_nCurrentTurnNo--;
 				StartTurn(true, false);
 			} else {
 				StartTurn(false, false);
