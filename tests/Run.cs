@@ -18,6 +18,7 @@ public class Run
 		Application.persistentDataPath = m_strDir;
 		Console.SetOut(m_Out);
 		UnityEngine.Random.seed = 1;
+		Time.timeScale = 1f;	// a new start of the program (a pause window left open stopped it)
 		m_Player = new Player(m_Out);
 	}
 
