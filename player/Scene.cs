@@ -6,6 +6,9 @@
 // - the game-script fields that no script assigns: BattleWinHandler's HP and damage controllers;
 // - the components nothing asks for but whose Update/OnGUI the game waits on: FadeInOut on the root,
 //   TurnMsgHandler on BattleFlow.TurnMsgObject;
+// - the objects that sit under a page of another script: BattleFlow.TurnMsgObject under
+//   MainFlow.GameObject_PanelNGUI (MainFlow.Start switches the banner's letters on through it),
+//   MainCamera.TurnXButtonSprite under BattleFlow.TurnButtonObject;
 // - which of a window's objects sit under one of its pages, so that the page hides them: a field named
 //   after a GameObject field "<Name>Obj" ("ExpWinLabel_title", "LabelBeginnerWin" after "ExpWinObj",
 //   "BeginnerWinObj") sits under it, and s_Under
@@ -25,6 +28,8 @@ public static class Scene
 		{ "AreaSelectHandler", "ExpWinButton_OK", "ExpWinLabel_OK" },
 		{ "MapExpWin", "LevelButtonObj_T", "LevelButton_T1 LevelButton_T2 LevelButton_T3 LabelLBtn_T1 LabelLBtn_T2 LabelLBtn_T3" },
 		{ "MapExpWin", "LevelButtonObj_N", "NormalButton ChallengeButton ChallengeLevelTitle ChallengeLevelNum BeginnerButton LabelLBtn_N LabelLBtn_C LabelLBtn_B" },
+		{ "UnitSelectHandler", "EnemyInfoWin", "labelEnemyUnitTitle" },
+		{ "UnitSelectHandler", "SallyWarningWin", "LabelSallyWarning" },
 		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },
 	};
 
@@ -77,7 +82,12 @@ public static class Scene
 		if (c is MapSelectHandler)
 			((MapSelectHandler)c).ExpWinObj = GameObject.Registered("MapExpObj");
 		if (c is BattleFlow)
+		{
+			((BattleFlow)c).TurnMsgObject.transform.parent = GameObject.Registered("GameObject_PanelNGUI").transform;
 			((BattleFlow)c).TurnMsgObject.GetComponent<TurnMsgHandler>();
+		}
+		if (c is MainCamera)
+			((MainCamera)c).TurnXButtonSprite.transform.parent = ((MainCamera)c).MainFlowObject.GetComponent<BattleFlow>().TurnButtonObject.transform;
 		BattleWinHandler bw = c as BattleWinHandler;
 		if (bw != null)
 		{
