@@ -59,7 +59,7 @@ public class Player
 		GameObject found = null;
 		foreach (GameObject go in GameObject.All())
 		{
-			if (go.name != name && !go.Path().EndsWith("/" + name)) continue;
+			if (go.name != name && !("/" + go.Path()).EndsWith("/" + name)) continue;
 			if (nth > 0) { --nth; continue; }
 			if (nth == 0 || go.activeInHierarchy) return go;
 			if (found == null) found = go;
