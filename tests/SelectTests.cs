@@ -98,7 +98,7 @@ public class SelectTests
 		string map = run.Do(Menu + "\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 60\nshow");
 		Assert.Contains("MapSelectMarker2(Clone)/LabelMapName: " + AreaInfoTable.GetMapName(0, 0), map);
 		Assert.Contains("MapSelectMarker2(Clone)/markerSprite [pin02]", map);
-		Assert.Contains("MapSelectObj/LabelBanner_pelrolia: " + Strs.GetWord(WORD_ID.word_info_pelrolia), map);
+		Assert.Contains("LowBanner_pelrolia/LabelBanner_pelrolia: " + Strs.GetWord(WORD_ID.word_info_pelrolia), map);
 
 		string exp = run.Do("send MapSelectMarker2(Clone)#0 Select\nclick\nwait 5\nshow");
 		Assert.Contains("MapExpObj/LabelMapName: " + AreaInfoTable.GetMapName(0, 0), exp);
@@ -156,6 +156,23 @@ public class SelectTests
 		Assert.Equal(5, BattleInfoTable.m_nCurrentBattleInfoID);
 		Assert.Equal(1, BattleInfoTable.m_nCurrentBattleInfoLevel);
 		Assert.Equal(2, AreaInfoTable.m_nCurrentMapLevel);
+	}
+
+	// J5's banner row: each opening shows the next of the banners earned by the battles fought, one
+	// at a time.
+	[Fact]
+	public void BannerRowTakesTurns()
+	{
+		Run run = new Run();
+		run.Do(Menu);
+		GameData.m_nBattleTurn = 7;
+		string open = "send prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 60\nshow\nkey Escape\nwait 5";
+		string first = run.Do(open), second = run.Do(open), third = run.Do(open);
+		Assert.Contains("LabelBanner_pelrolia: " + Strs.GetWord(WORD_ID.word_info_pelrolia), first);
+		Assert.Contains("LabelBanner_sns: " + Strs.GetMesStr(MESSTR_ID.req_sns_p), second);
+		Assert.DoesNotContain("LabelBanner_pelrolia", second);
+		Assert.Contains("LabelBanner_review: " + Strs.GetMesStr(MESSTR_ID.req_googleplay_p), third);
+		Assert.DoesNotContain("LabelBanner_sns", third);
 	}
 
 	// J6: the owned slimes with their level, two picked and sent: the confirmation, then the battle's
