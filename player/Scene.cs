@@ -32,6 +32,7 @@ public static class Scene
 		{ "MapSelectHandler", "LowBanner_recommend", "LabelBanner_recommend" },
 		{ "MapSelectHandler", "LowBanner_review", "LabelBanner_review" },
 		{ "MapSelectHandler", "LowBanner_sns", "LabelBanner_sns" },
+		{ "MapSelectMarker2", "Stars", "StarObj_1 StarObj_2 StarObj_3 StarObj_4 StarObj_5 StarObj_6" },
 		{ "UnitSelectHandler", "EnemyInfoWin", "labelEnemyUnitTitle" },
 		{ "UnitSelectHandler", "SallyWarningWin", "LabelSallyWarning" },
 		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },

@@ -146,8 +146,11 @@ public class SelectTests
 		Assert.Contains("MapSelectMarker2(Clone)/LabelMapName#1: ？？？", ng);
 
 		AreaInfoTable.DebugSetMapClear(1, 0, 2);
-		run.Do("send TitleMesWin CloseWin\nsend MapSelectObj PushBackButton\nwait 5");
-		exp = OpenArea1Map0(run);
+		run.Do("send TitleMesWin CloseWin\nsend MapSelectObj PushBackButton\nwait 5\nsend prefabAreaButton(Clone)#1 ReleaseButton\nsend AreaSelectObj PushOK\nwait 60");
+		Assert.True(Active("MapSelectMarker2(Clone)/Stars/StarObj_3#0"));
+		Assert.False(Active("MapSelectMarker2(Clone)/Stars/StarObj_4#0"));
+		Assert.False(Active("MapSelectMarker2(Clone)/Stars/StarObj_1#1"));
+		exp = run.Do("send MapSelectMarker2(Clone)#0 Select\nclick\nwait 5\nshow");
 		Assert.Contains("LevelButtonObj_N/ChallengeLevelNum [10_number3]", exp);
 		string tiers = run.Do("send MapExpObj PushChallenge\nwait 2\nshow");
 		Assert.Contains("ChallengeWin/ChallengeWinTitle: " + Strs.GetMesStr(MESSTR_ID.title_challenge_win), tiers);
