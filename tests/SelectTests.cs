@@ -141,6 +141,8 @@ public class SelectTests
 		// Back from the squad select comes to the map's explanation again; then to the map select,
 		// where a locked map says so.
 		run.Do("key Escape\nwait 5\nsend MapExpObj PushCancel\nwait 5\nsend MapSelectMarker2(Clone)#1 Select\nclick\nwait 5");
+		Assert.True(Active("MapSelectMarker2(Clone)/infoTag#1"));
+		Assert.False(Active("MapSelectMarker2(Clone)/infoTag#0"));
 		string ng = run.Do("send MapSelectMarker2(Clone)#1 Select\nclick\nwait 5\nshow");
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.ng_select_map), ng);
 		Assert.Contains("MapSelectMarker2(Clone)/LabelMapName#1: ？？？", ng);
