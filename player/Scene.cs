@@ -7,6 +7,9 @@
 // - the game-script fields that no script assigns: BattleWinHandler's HP and damage controllers;
 // - the components nothing asks for but whose Update/OnGUI the game waits on: FadeInOut on the root,
 //   TurnMsgHandler on BattleFlow.TurnMsgObject;
+// - the objects that sit under a page of another script: BattleFlow.TurnMsgObject under
+//   MainFlow.GameObject_PanelNGUI (MainFlow.Start switches the banner's letters on through it),
+//   MainCamera.TurnXButtonSprite under BattleFlow.TurnButtonObject;
 // - which of a window's objects sit under one of its pages, so that the page hides them: a field named
 //   after a GameObject field "<Name>Obj" ("ExpWinLabel_title" after "ExpWinObj", "LabelBeginnerWin" after
 //   "BeginnerWinObj") sits under it, and s_Under names the others (TitleTopObj sits under
@@ -29,6 +32,13 @@ public static class Scene
 		{ "MapExpWin", "LevelButtonObj_N", "NormalButton ChallengeButton ChallengeLevelTitle ChallengeLevelNum BeginnerButton LabelLBtn_N LabelLBtn_C LabelLBtn_B" },
 		{ "DebugHandler", "DebugButtons", "LabelDebugNeverEnd LabelDebugRapidMode LabelDebugFPSMode" },
 		{ "DebugHandler", "DebugParamButtons", "LabelDebugParamName LabelDebugParamValue" },
+		{ "MapSelectHandler", "LowBanner_pelrolia", "LabelBanner_pelrolia" },
+		{ "MapSelectHandler", "LowBanner_recommend", "LabelBanner_recommend" },
+		{ "MapSelectHandler", "LowBanner_review", "LabelBanner_review" },
+		{ "MapSelectHandler", "LowBanner_sns", "LabelBanner_sns" },
+		{ "MapSelectMarker2", "Stars", "StarObj_1 StarObj_2 StarObj_3 StarObj_4 StarObj_5 StarObj_6" },
+		{ "UnitSelectHandler", "EnemyInfoWin", "labelEnemyUnitTitle" },
+		{ "UnitSelectHandler", "SallyWarningWin", "LabelSallyWarning" },
 		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },
 		{ "InfoWinHandler", "RecommendAppObject", "Label_app" },
 		{ "UnitWinHandler", "OccupyRestObj", "LabelOccupyTitle" },
@@ -93,7 +103,12 @@ public static class Scene
 		if (c is MapSelectHandler)
 			((MapSelectHandler)c).ExpWinObj = GameObject.Registered("MapExpObj");
 		if (c is BattleFlow)
+		{
+			((BattleFlow)c).TurnMsgObject.transform.parent = GameObject.Registered("GameObject_PanelNGUI").transform;
 			((BattleFlow)c).TurnMsgObject.GetComponent<TurnMsgHandler>();
+		}
+		if (c is MainCamera)
+			((MainCamera)c).TurnXButtonSprite.transform.parent = ((MainCamera)c).MainFlowObject.GetComponent<BattleFlow>().TurnButtonObject.transform;
 		BattleWinHandler bw = c as BattleWinHandler;
 		if (bw != null)
 		{

@@ -47,7 +47,7 @@ public class InfoTests
 	{
 		Run run = Start();
 		string map = run.Do("send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nshow");
-		Assert.Contains("MapSelectObj/LabelBanner_pelrolia: " + Strs.GetWord(WORD_ID.word_info_pelrolia), map);
+		Assert.Contains("LabelBanner_pelrolia: " + Strs.GetWord(WORD_ID.word_info_pelrolia), map);
 
 		string list = run.Do("send MapSelectObj PushPelroliaButton\nwait 10\nshow");
 		Assert.Contains("PelroliaGameListObj/LabelTitle", list);
@@ -55,7 +55,7 @@ public class InfoTests
 
 		string back = run.Do("send PelroliaGameListObj PushBackButton\nwait 30\nshow");
 		Assert.Contains("MapSelectObj/LabelAreaName", back);
-		Assert.Contains("MapSelectObj/LabelBanner_pelrolia", back);
+		Assert.Contains("LabelBanner_pelrolia", back);
 		Assert.DoesNotContain("PelroliaGameListObj", back);
 		Assert.DoesNotContain("InfoWinObj", back);
 	}

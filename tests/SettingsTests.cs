@@ -59,11 +59,11 @@ public class SettingsTests
 		Assert.DoesNotContain("SettingWinObj", battle);
 		Assert.DoesNotContain("PauseWin", battle);
 		Assert.DoesNotContain("OptionPageObj", battle);
-		Assert.Contains("MainCameraObject/TurnXButtonSprite", battle);
+		Assert.Contains("ConvWin_Label", battle);
 		Assert.Equal(1f, Time.timeScale);
 
 		battle = run.Do("key Escape\nwait 2\nsend PauseWin OpenSetting\nwait 2\nkey Escape\nwait 2\nshow");
 		Assert.DoesNotContain("SettingWinObj", battle);
-		Assert.Contains("MainCameraObject/TurnXButtonSprite", battle);
+		Assert.Contains("ConvWin_Label", battle);
 	}
 }
