@@ -2,14 +2,17 @@
 // object MainFlowObject with MainFlow, registers the scene-wide objects, and says:
 // - the scene objects that a script names differently: BattleFlow.UnitSelectWin is MainFlow.UnitSelectObj;
 //   UnitWin (UnitSelectHandler, UnitInfoHandler) is MainFlow.UnitWinObj; MapSelectHandler.ExpWinObj is
-//   MainFlow.MapExpObj;
+//   MainFlow.MapExpObj; BattleField.ModelRoot is BattleFlow.ModelRoot; and the one object that two
+//   scripts name alike but are two: BattleFlow.ResultObj (the win/lose banner) is not MainFlow.ResultObj;
 // - the game-script fields that no script assigns: BattleWinHandler's HP and damage controllers;
 // - the components nothing asks for but whose Update/OnGUI the game waits on: FadeInOut on the root,
-//   TurnMsgHandler on BattleFlow.TurnMsgObject;
+//   TurnMsgHandler on BattleFlow.TurnMsgObject; and the button message of BattleFlow.HitObjectMap, the
+//   battle's full-screen touch catcher (FieldPress: a finger down sends StartMouseCheck);
 // - which of a window's objects sit under one of its pages, so that the page hides them: a field named
 //   after a GameObject field "<Name>Obj" ("ExpWinLabel_title", "LabelBeginnerWin" after "ExpWinObj",
-//   "BeginnerWinObj") sits under it, and s_Under
-//   names the others;
+//   "BeginnerWinObj") sits under it (BattleFlow.OccupyResultObj excepted), and s_Under names the others;
+//   BattleFlow's windows (s_BattlePanel) sit under MainFlow.GameObject_PanelBattle, and the camera's
+//   tilt button sprite (MainCamera.TurnXButtonSprite) under BattleFlow.TurnButtonObject;
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -25,8 +28,18 @@ public static class Scene
 		{ "AreaSelectHandler", "ExpWinButton_OK", "ExpWinLabel_OK" },
 		{ "MapExpWin", "LevelButtonObj_T", "LevelButton_T1 LevelButton_T2 LevelButton_T3 LabelLBtn_T1 LabelLBtn_T2 LabelLBtn_T3" },
 		{ "MapExpWin", "LevelButtonObj_N", "NormalButton ChallengeButton ChallengeLevelTitle ChallengeLevelNum BeginnerButton LabelLBtn_N LabelLBtn_C LabelLBtn_B" },
+		{ "StatusWinHandler", "SW_UnitSpriteObj", "SW_CharaSprite SW_StatusSprite SW_LevelNum_0 SW_LevelNum_1" },
+		{ "StatusWinHandler", "SW_PageHP", "SW_HPNumSprite_C1 SW_HPNumSprite_C2 SW_HPNumSprite_C3 SW_HPNumSprite_M1 SW_HPNumSprite_M2 SW_HPNumSprite_M3 SW_HPHideBar SW_AttrSprite SW_AttackTypeSprite SW_AttackNumSprite SW_ReachNumSprite SW_MoveNumSprite SW_GenderSprite" },
+		{ "StatusWinHandler", "SW_PageATDF", "SW_LabelAT SW_ATParam SW_ATNumSprite_1 SW_ATNumSprite_2 SW_ATNumSprite_3 SW_ATAMObj SW_LabelDF SW_DFParam SW_DFNumSprite_1 SW_DFNumSprite_2 SW_DFNumSprite_3 SW_DFAMObj" },
+		{ "StatusWinHandler", "SW_PageStatus", "SW_LabelStatus SW_LabelStatusTurn" },
+		{ "StatusWinHandler", "SW_PageExp", "SW_OccupyNumObj SW_LabelOccupy SW_RareRankObj SW_LabelRareRank SW_LabelExp" },
+		{ "StatusWinHandler", "SW_PageSlime", "SW_SlimeSprite SW_LabelSlimeExp" },
+		{ "DebugHandler", "DebugParamButtons", "LabelDebugNeverEnd LabelDebugRapidMode LabelDebugFPSMode LabelDebugParamName LabelDebugParamValue" },
 		{ "MapExpWin", "ChallengeWin", "LevelButton_C1 LevelButton_C2 LevelButton_C3 LevelButton_C4 LevelButton_C5 LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5 ChallengeWinTitle LabelChWinTitle" },
 	};
+
+	// BattleFlow's windows, which sit under MainFlow's battle panel.
+	const string s_BattlePanel = "ConvWin StatusWin BattleWin TurnButtonObject ResultObj OccupyResultObj TurnMsgObject ActionButtonObject PauseWin BattleMesWin BattleConfirmWin TutorialWin";
 
 	public static MainFlow Build()
 	{
@@ -56,6 +69,9 @@ public static class Scene
 
 	static void OnAdd(Component c)
 	{
+		BattleFlow bf = c as BattleFlow;
+		if (bf != null)	// the battle's own win/lose banner, not MainFlow's result screen of the same name
+			bf.ResultObj = bf.transform.Find("ResultObj").gameObject;
 		FieldInfo[] fields = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
 		foreach (FieldInfo page in fields)
 		{
@@ -76,8 +92,20 @@ public static class Scene
 		}
 		if (c is MapSelectHandler)
 			((MapSelectHandler)c).ExpWinObj = GameObject.Registered("MapExpObj");
-		if (c is BattleFlow)
-			((BattleFlow)c).TurnMsgObject.GetComponent<TurnMsgHandler>();
+		if (bf != null)
+		{
+			bf.TurnMsgObject.GetComponent<TurnMsgHandler>();
+			bf.HitObjectMap.AddComponent<FieldPress>();
+			bf.OccupyResultObj.transform.parent = bf.transform;
+			foreach (string f in s_BattlePanel.Split(' ')) FieldObject(bf, f).transform.parent = GameObject.Registered("GameObject_PanelBattle").transform;
+		}
+		if (c is BattleField)
+		{
+			Object.Destroy(((BattleField)c).ModelRoot);
+			((BattleField)c).ModelRoot = c.gameObject.FindComponent<BattleFlow>().ModelRoot;
+		}
+		if (c is MainCamera)
+			((MainCamera)c).TurnXButtonSprite.transform.parent = GameObject.Find("MainFlowObject").FindComponent<BattleFlow>().TurnButtonObject.transform;
 		BattleWinHandler bw = c as BattleWinHandler;
 		if (bw != null)
 		{
@@ -86,5 +114,15 @@ public static class Scene
 			bw.MyUnitDamage = bw.transform.Find("MyUnitDamage").GetComponent<BattleDamageController>();
 			bw.EnemyUnitDamage = bw.transform.Find("EnemyUnitDamage").GetComponent<BattleDamageController>();
 		}
+	}
+}
+
+// The button message on BattleFlow.HitObjectMap, the battle's full-screen touch catcher behind the
+// buttons: a finger going down on the field sends StartMouseCheck to MainFlowObject.
+public class FieldPress : MonoBehaviour
+{
+	void Update()
+	{
+		if (Input.GetMouseButtonDown(0)) GameObject.Find("MainFlowObject").SendMessage("StartMouseCheck");
 	}
 }

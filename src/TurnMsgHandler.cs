@@ -64,6 +64,7 @@ public class TurnMsgHandler : MonoBehaviour {
             // Every label restarts at the same X, so a banner already running is cut off and
             // begins again.
             LabelMsg[i].transform.SetLocalPositionX( 640.0f );
+            LabelMsg[i].SetActive( true );
         }
 
         gameObject.SetActive( true );
