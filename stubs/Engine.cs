@@ -60,7 +60,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// There is no geometry: a ray hits the object under the finger when its layer is in the mask.
+		// There is no geometry: a ray hits the object under the finger when its layer is in the mask,
+		// else it goes on to an object in the mask that stands at the same x and z (a unit's tile).
 		// An object's layer is its own, else the one its name's prefix says (as the prefabs set it).
 		public static Dictionary<string, int> s_NameLayers = new Dictionary<string, int>();
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
@@ -68,10 +69,20 @@ namespace UnityEngine
 			hit = new RaycastHit();
 			GameObject go = Input.s_FingerObject;
 			if (go == null || !go.activeInHierarchy) return false;
-			if ((layerMask & (1 << LayerOf(go))) == 0) return false;
+			if ((layerMask & (1 << LayerOf(go))) == 0) go = Below(go.transform.position, layerMask);
+			if (go == null) return false;
 			hit.collider = go.GetComponent<Collider>();
 			hit.point = go.transform.position;
 			return true;
+		}
+		static GameObject Below(Vector3 p, int layerMask)
+		{
+			foreach (GameObject o in GameObject.All())
+			{
+				Vector3 q = o.transform.position;
+				if (o.activeInHierarchy && (layerMask & (1 << LayerOf(o))) != 0 && Mathf.Abs(q.x - p.x) < 0.001f && Mathf.Abs(q.z - p.z) < 0.001f) return o;
+			}
+			return null;
 		}
 		public static int LayerOf(GameObject go)
 		{
