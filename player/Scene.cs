@@ -42,7 +42,7 @@ public static class Scene
 	};
 
 	// BattleFlow's windows, which sit under MainFlow's battle panel.
-	const string s_BattlePanel = "ConvWin StatusWin BattleWin TurnButtonObject ResultObj OccupyResultObj TurnMsgObject ActionButtonObject PauseWin BattleMesWin BattleConfirmWin TutorialWin";
+	const string s_BattlePanel = "ConvWin StatusWin BattleWin TurnButtonObject ResultObj OccupyResultObj TurnMsgObject ActionButtonObject PauseWin BattleMesWin BattleConfirmWin TutorialWin HitObjectMap";
 
 	public static MainFlow Build()
 	{
