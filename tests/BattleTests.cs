@@ -110,6 +110,34 @@ public class BattleTests
 		Assert.DoesNotContain("ActionButtonObject/", s);
 	}
 
+	// The pause window: settings over a hidden battle and back, a retry from the start, and the
+	// way back to the title.
+	[Fact]
+	public void PauseWindowOpensSettingsRetriesAndLeaves()
+	{
+		Run run = new Run();
+		run.Do(Tutorial + "\n" + Tips + "\ntap HC_04_06\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150");
+		string s = run.Do("key Escape\nwait 10\nshow");
+		Assert.Contains("PauseWin/PauseItemLabel_1: " + Strs.GetWord(WORD_ID.word_menu_settings), s);
+		s = run.Do("send PauseWin OpenSetting\nwait 10\nshow");
+		Assert.Contains("SettingWinObj/", s);
+		Assert.DoesNotContain("GameObject_PanelBattle", s);
+		s = run.Do("key Escape\nwait 10\nshow");
+		Assert.DoesNotContain("SettingWinObj/", s);
+		Assert.Contains("GameObject_PanelBattle/ActionButtonObject/", s);
+		Assert.False(Battle().bPause);
+
+		s = run.Do("send MainFlowObject OpenPauseWin\nwait 10\nsend PauseWin RestartGame\nwait 10\nshow");
+		Assert.Contains("BattleConfirmWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.confirm_restart_battle), s);
+		run.Do("send BattleConfirmWin ConfirmYes\nwait 400");
+		Assert.Equal(new int[] { 4, 8 }, new int[] { Battle().UnitDataArray[0].nPosX, Battle().UnitDataArray[0].nPosZ });
+		Assert.Equal(BATTLE_MODE.conv, Battle().nBattleMode);
+
+		s = run.Do("key Escape\nwait 10\nsend PauseWin Return2TitleTop\nwait 10\nsend BattleConfirmWin ConfirmYes\nwait 400\nshow");
+		Assert.Contains("TitlePageObj/LabelVersion", s);
+		Assert.DoesNotContain("GameObject_PanelBattle", s);
+	}
+
 	// Damage: the defence is lowered from higher ground and by an attribute advantage; a counter is
 	// half an attack.
 	[Fact]
