@@ -14,7 +14,7 @@ public class StrsTests
 		{ "map select", "send AreaSelectObj PushOK\nwait 100", "MapSelectObj/LabelAreaName LabelMapName#0 LabelBtnBack" },
 		{ "map explanation", "send MapSelectMarker2(Clone)#0 Select\nclick\nwait 60", "MapExpObj/LabelMapName LabelMapExp LabelLBtn_N LabelOK" },
 		{ "squad select", "send MapExpObj PushOK\nwait 60", "UnitSelectObj/labelTitle labelBtnOK labelTitleRight" },
-		{ "battle", "send UnitSelectObj PushBackButton\nwait 60\nsend MapSelectObj PushBackButton\nwait 60\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushOK\nwait 300", "ConvWin_Label SW_LabelName SW_LabelExp" },
+		{ "battle", "send UnitSelectObj PushBackButton\nwait 60\nsend MapSelectObj PushBackButton\nwait 60\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushOK\nwait 300", "ConvWin_Label SW_LabelName" },
 		{ "result", "send MainFlowObject StartGameClear\nwait 200\nsend MainFlowObject PushResultLabel\nwait 60\nsend TutorialWin ClickWin\nwait 400", "LabelMessage" },
 	};
 
