@@ -39,7 +39,7 @@ public class ResultTests
 	public void WonBattleShowsPrizeLevelsAndOpenedMap()
 	{
 		Run run = WinBattle(1, 0, 0);
-		Assert.Contains("ResultObj/PrizeMessageObj/LabelMessage: " + Strs.GetMesStr(MESSTR_ID.slime_coming), run.Do("show"));
+		Assert.Contains("PrizeMessageObj/LabelMessage: " + Strs.GetMesStr(MESSTR_ID.slime_coming), run.Do("show"));
 		string looking = run.Do("wait 400\nshow");
 		Assert.Contains("LabelMessage: " + Name(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.slime_looking), looking);
 
@@ -111,15 +111,15 @@ public class ResultTests
 		Action fill = () => {
 			for (int i = 1; i < SlimeDataTable.m_nUserSlimeMax; i++) SlimeDataTable.DataArray[i].SetData(UNIT_TYPE.s_zako, 1, 0);
 		};
-		string full = "TitleConfirmWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.slime_full).Replace("\n", "\\n");
 		Run run = WinBattle(1, 0, 0, fill);
+		string full = "TitleConfirmWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.slime_full).Replace("\n", "\\n");
 		string ask = run.Do("wait 400\nsend ResultObj PushPrizeMessageWin\nwait 10\nsend UnitWinObj PushConfirm_OK\nwait 40\nshow");
 		Assert.Contains(full, ask);
 		Assert.Contains("TitleConfirmWin/ExtraButton/Label", ask);
 		Assert.Contains("ShopWinObj/LabelTitle", run.Do("send TitleConfirmWin ConfirmExtra\nwait 10\nshow"));
-		Assert.Contains("UnitWinObj/ButtonLabelJoinOK", run.Do("key Escape\nwait 10\nshow"));
+		Assert.Contains("/ButtonLabelJoinOK: " + Strs.GetWord(WORD_ID.word_join_ok), run.Do("key Escape\nwait 10\nshow"));
 		Assert.Contains(full, run.Do("send UnitWinObj PushConfirm_OK\nwait 40\nshow"));
-		Assert.Contains("UnitWinObj/ButtonLabelJoinNG", run.Do("send TitleConfirmWin ConfirmNo\nwait 10\nshow"));
+		Assert.Contains("/ButtonLabelJoinNG: " + Strs.GetWord(WORD_ID.word_join_ng), run.Do("send TitleConfirmWin ConfirmNo\nwait 10\nshow"));
 		string gone = run.Do("send UnitWinObj PushConfirm_NG\nwait 10\nshow");
 		Assert.Contains("LabelMessage: " + Name(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.slime_leave), gone);
 		Assert.False(SlimeDataTable.IsExistSlimeType(UNIT_TYPE.s_occupy));
@@ -139,10 +139,10 @@ public class ResultTests
 	[Fact]
 	public void TheFixedPrizeComesOnAFirstClearOrWhenTheTypeIsMissing()
 	{
-		string fixedPrize = "LabelMessage: " + Name(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.slime_looking);
 		Action owned = () => SlimeDataTable.DataArray[1].SetData(UNIT_TYPE.s_occupy, 1, 0);
-
-		Assert.Contains(fixedPrize, WinBattle(1, 0, 0, owned).Do("wait 400\nshow"));
+		Run first = WinBattle(1, 0, 0, owned);
+		string fixedPrize = "LabelMessage: " + Name(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.slime_looking);
+		Assert.Contains(fixedPrize, first.Do("wait 400\nshow"));
 
 		string replay = WinBattle(1, 0, 0, () => { owned(); AreaInfoTable.DebugSetMapClear(1, 0, 0); }).Do("wait 400\nshow");
 		Assert.DoesNotContain(fixedPrize, replay);
@@ -214,7 +214,7 @@ public class ResultTests
 		string ask = run.Do("click\nwait 120\nclick\nwait 120\nclick\nwait 120\nshow");
 		Assert.Contains("BattleConfirmWin/LabelMes: " + Mes(MESSTR_ID.confirm_devil), ask);
 		string result = run.Do("send BattleConfirmWin ConfirmNo\nwait 120\nclick\nwait 120\nclick\nwait 120\nclick\nwait 400\nshow");
-		Assert.Contains("ResultObj/PrizeMessageObj/LabelMessage", result);
+		Assert.Contains("PrizeMessageObj/LabelMessage", result);
 
 		string all = TakePrizeAndNext(run) + Pages(run, 12);
 		InOrder(all, "EndingObj/LabelEndingMes: " + Mes(MESSTR_ID.ending_f_0), "LabelEndingMes: " + Mes(MESSTR_ID.ending_f_1),
