@@ -67,6 +67,40 @@ public class ResultTests
 		Assert.Equal(1, GameData.m_nBattleTurn);
 	}
 
+	// J9 from a battle won by play (the first tutorial battle, as BattleTests plays it): the result
+	// offers the map's slime, which joins, announces the next tutorial part and goes back to map
+	// select with the part cleared.
+	[Fact]
+	public void TutorialBattleWonByPlayEndsInTheResult()
+	{
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		Run run = new Run();
+		run.Do("wait 300\nsend TitleTopObj PushTitleStart\nwait 10\nsend TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\n" +
+			"send prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\n" +
+			"send MapExpObj PushOK\nwait 300\nclick\nwait 60\nclick\nwait 60\nclick\nwait 60\nclick\nwait 300\n" +
+			"send TutorialWin ClickWin\nwait 40\nsend TutorialWin ClickWin\nwait 40\nsend TutorialWin ClickWin\nwait 40\nsend MainFlowObject CloseMesWin\nwait 40\n" +
+			"tap HC_04_06\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\nsend MainFlowObject PushActionEndButton\nwait 30\n" +
+			"tap HC_03_05\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\nsend MainFlowObject PushActionEndButton\nwait 30\n" +
+			"tap HC_05_04\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\nsend MainFlowObject PushActionEndButton\nwait 1500\n" +
+			"tap HC_05_04\nwait 30\ntap HC_05_02\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\nsend MainFlowObject CloseMesWin\nwait 40\n" +
+			"send MainFlowObject PushActionOccupyButton\nwait 10\nsend MainFlowObject PushActionOKButton\nwait 1200\n" +
+			"tap HC_03_05\nwait 30\ntap HC_03_03\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\n" +
+			"send MainFlowObject PushActionOccupyButton\nwait 10\nsend MainFlowObject PushActionOKButton\nwait 1200\nwait 200\n" +
+			"send MainFlowObject PushResultLabel\nwait 40\nsend TutorialWin ClickWin");
+		Assert.Contains("PrizeMessageObj/LabelMessage: " + Strs.GetMesStr(MESSTR_ID.slime_coming), run.Do("wait 60\nshow"));
+		string looking = run.Do("wait 400\nshow");
+		Assert.Contains("LabelMessage: " + Name(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.slime_looking), looking);
+		Assert.DoesNotContain("GameObject_PanelBattle", looking);
+		Assert.Contains("UnitWinObj/slimeTypeLabel: " + Name(UNIT_TYPE.s_occupy), run.Do("send ResultObj PushPrizeMessageWin\nwait 10\nshow"));
+		Assert.Contains("LabelMessage: " + Name(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.slime_join), run.Do("send UnitWinObj PushConfirm_OK\nwait 70\nshow"));
+		string open = run.Do("send ResultObj PushPrizeMessageWin\nwait 60\nshow");
+		Assert.Contains("OpenMessageObj/LabelOpenMessage: " + Strs.GetWord(WORD_ID.word_tutorial) + "[00FF4F]｢" + Strs.GetWord(WORD_ID.word_level) + "2｣", open);
+		Assert.DoesNotContain("LevelUpObj", open);
+		Assert.Contains("MapSelectObj/MapSelectMarker2(Clone)/LabelMapName: " + AreaInfoTable.GetMapName(0, 0), run.Do("send ResultObj CloseMessageWin\nwait 60\nshow"));
+		Assert.Equal(0, AreaInfoTable.GetMapClearedLevel(0, 0));
+		Assert.Equal(UNIT_TYPE.s_occupy, SlimeDataTable.DataArray[1].nType);
+	}
+
 	// Exp and level-up: each squad slime's exp shrinks with its lead over the battle's difficulty
 	// and carries over into the next level; crossing its type's border level earns the bonus message,
 	// a slime already past it earns none.
