@@ -209,6 +209,25 @@ public class ResultTests
 		Assert.False(GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.area_1]);
 	}
 
+	// A result left by quitting comes back on the next start, after the resume message, with the same
+	// prize drawn from the same stored seed.
+	[Fact]
+	public void AResultLeftByQuittingComesBackWithTheSamePrize()
+	{
+		Run run = WinBattle(1, 0, 0, () => { SlimeDataTable.DataArray[1].SetData(UNIT_TYPE.s_occupy, 1, 0); AreaInfoTable.DebugSetMapClear(1, 0, 0); });
+		string before = run.Do("wait 400\nshow");
+		string prize = before.Substring(before.IndexOf("PrizeMessageObj/LabelMessage: "));
+		prize = prize.Substring(0, prize.IndexOf('\n'));
+		int seed = GameData.m_nResultRandomSeed;
+		run.Do("quit");
+
+		run = new Run(run.m_strDir);
+		UnityEngine.Random.seed = 2;	// another start draws other numbers
+		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.start_from_battle), run.Do("wait 300\nshow"));
+		Assert.Contains(prize, run.Do("send TitleMesWin CloseWin\nwait 600\nshow"));
+		Assert.Equal(seed, GameData.m_nResultRandomSeed);
+	}
+
 	static string Mes(MESSTR_ID id) { return Strs.GetMesStr(id).Replace("\n", "\\n"); }
 
 	// Pages on: a click, then time for the next page, conversation line or battle to come.
