@@ -273,8 +273,8 @@ public class MainFlow : MonoBehaviour {
 		InitTitle();
 
 		// 0 opens the title top, 2 opens the result screen, and 3 or above opens an ending of type
-		// value minus 2 (e.g. 4 gives ending 2, matching GoTitleEnding(2) which stores 3 + 2...
-		// ending type type+1). Value 1 opens nothing.
+		// value minus 2 (e.g. 4 gives ending 2, which GoTitleEnding(1) stores as 3 + 1, so
+		// GoTitleEnding(type) opens ending type+1). Value 1 opens nothing.
 		if(m_nReturnTargetType == 0){
 			TitleTopComponent.OpenTitlePage();
 			AudioHandler.bgm.StartBgm(BGMID.title);
