@@ -5,9 +5,8 @@ public class InfoTests
 {
 	static Run Start()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do("wait 300\nsend TitleTopObj PushTitleStart\nwait 10");
+		run.Do(Run.Menu);
 		return run;
 	}
 

@@ -4,7 +4,6 @@ using Xunit;
 
 public class RankingTests
 {
-	const string Menu = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10";
 	const string Ranking = "send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonRanking\nwait 5";
 	const string MapSelect = "send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100";
 
@@ -19,9 +18,8 @@ public class RankingTests
 	[Fact]
 	public void ShowsPointsPerAreaAndTheBoardsGiveTheNetworkError()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do(Menu);
+		run.Do(Run.Menu);
 		// Maps cleared: Green Hills' first at normal (1 point) and second at level 3 (7 points),
 		// Stone Valley's first at easy (no points).
 		AreaInfoTable.SetAreaOpen(1);
@@ -66,9 +64,8 @@ public class RankingTests
 	[Fact]
 	public void BannerShowsWhereTheScreensAskUnlessSwitchedOff()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do(Menu);
+		run.Do(Run.Menu);
 		Assert.False(Banner());
 		run.Do(MapSelect);
 		Assert.True(Banner());
@@ -96,7 +93,7 @@ public class RankingTests
 		run.Do("key Escape\nwait 2\nsend PauseWin Return2TitleTop\nwait 2\nsend BattleConfirmWin ConfirmYes\nwait 400\nquit");
 
 		Run again = new Run(run.m_strDir);
-		again.Do(Menu + "\n" + MapSelect);
+		again.Do(Run.Menu + "\n" + MapSelect);
 		Assert.True(GameData.m_bAdOff);
 		Assert.False(Banner());
 	}
@@ -106,9 +103,8 @@ public class RankingTests
 	[Fact]
 	public void EarnedAchievementStaysUnreportedWhileSignInIsRefused()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do(Menu);
+		run.Do(Run.Menu);
 		// The first two tutorial levels are cleared.
 		AreaInfoTable.DebugSetMapClear(0, 0, 1);
 		run.Do(MapSelect + "\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushLevel3\nsend MapExpObj PushOK\nwait 300");

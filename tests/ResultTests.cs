@@ -15,7 +15,6 @@ public class ResultTests
 	// pressed.
 	static Run WinBattle(int area, int map, int level, Action setup = null)
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300");
 		AreaInfoTable.SetAreaOpen(area);
@@ -73,7 +72,6 @@ public class ResultTests
 	[Fact]
 	public void TutorialBattleWonByPlayEndsInTheResult()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300\nsend TitleTopObj PushTitleStart\nwait 10\nsend TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\n" +
 			"send prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\n" +

@@ -8,12 +8,19 @@ using Xunit;
 
 public class Run
 {
+	// The commands from the start to the menu, and from the menu to the first tutorial battle.
+	public const string Menu = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10";
+	public const string ToTutorialBattle = "send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\n" +
+		"send AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushOK\nwait 300";
+
 	public readonly Player m_Player;
 	readonly StringWriter m_Out = new StringWriter();
 	public readonly string m_strDir;
 
-	public Run(string dir = null)
+	// The game starts in the language LANG gives, English unless a test asks for another.
+	public Run(string dir = null, string lang = "en_US.UTF-8")
 	{
+		Environment.SetEnvironmentVariable("LANG", lang);
 		m_strDir = dir ?? Directory.CreateTempSubdirectory("game").FullName;
 		Application.persistentDataPath = m_strDir;
 		Console.SetOut(m_Out);

@@ -13,8 +13,7 @@ using Xunit;
 
 public class SaveTests
 {
-	const string ToBattle = "send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushOK\nwait 300";
-	const string StartBattle = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10\n" + ToBattle;
+	const string StartBattle = Run.Menu + "\n" + Run.ToTutorialBattle;
 
 	static BattleFlow Battle() { return GameObject.Find("MainFlowObject").GetComponent<BattleFlow>(); }
 
@@ -43,11 +42,10 @@ public class SaveTests
 	[Fact]
 	public void ProgressAndSettingsComeBackAfterARestart()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300\nsend TitleTopObj PushTitleStart\nwait 10\nsend TitleTopObj ReleaseTitleTopButton ButtonOption\nsend TitleTopObj ReleaseTitleTopButton ButtonSetting\nwait 5");
 		run.Do("send SettingWinObj ToggleBgm\nsend SettingWinObj ToggleLanguage\nsend SettingWinObj PushBackButton\nsend TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5");
-		run.Do(ToBattle + "\nclick\nwait 30\nclick\nwait 230");
+		run.Do(Run.ToTutorialBattle + "\nclick\nwait 30\nclick\nwait 230");
 		Battle().StartGameClear();
 		run.Do("wait 150\nsend MainFlowObject PushResultLabel\nwait 40\nsend TutorialWin ClickWin\nwait 300");
 		run.Do("send ResultObj PushPrizeMessageWin\nwait 60\nsend UnitWinObj PushConfirm_OK\nwait 100\nsend ResultObj PushPrizeMessageWin\nwait 100\nsend ResultObj CloseMessageWin\nwait 100");
@@ -69,7 +67,6 @@ public class SaveTests
 	[Fact]
 	public void BattleLeftFromThePauseWindowResumesAfterARestart()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do(StartBattle + "\nclick\nwait 30\nclick\nwait 230");
 		for (int i = 0; i < 8; i++) run.Do("send TutorialWin ClickWin\nwait 40");
@@ -96,7 +93,6 @@ public class SaveTests
 	[Fact]
 	public void TirednessFallsWithTimeAwayAndWhilePlaying()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300\nquit");
 		EditSave(run, new Dictionary<string, string> {
@@ -132,7 +128,6 @@ public class SaveTests
 	[Fact]
 	public void HeaderAndVersionDecideNewGameAndUpdateNotice()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		Assert.Contains("No save data", run.Do("wait 300\nquit"));
 
@@ -157,7 +152,6 @@ public class SaveTests
 	[Fact]
 	public void MissingKeysFallBackAsTheTablesSay()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300\nquit");
 		Assert.False(AreaInfoTable.m_AreaInfo[1].m_bOpen);
@@ -167,9 +161,7 @@ public class SaveTests
 			if (line.StartsWith("AD1") || line.StartsWith("MD1_")) edits[line.Split('\t')[0]] = null;
 		EditSave(run, edits);
 
-		Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
-		string title = new Run(run.m_strDir).Do("wait 300\nshow");
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		string title = new Run(run.m_strDir, "ja_JP.UTF-8").Do("wait 300\nshow");
 		Assert.Contains("TitleSprite [00_title_jp]", title);
 		Assert.True(AreaInfoTable.m_AreaInfo[1].m_bOpen);
 		Assert.True(AreaInfoTable.m_AreaInfo[1].m_MapInfo[0].m_bOpen);
@@ -180,7 +172,6 @@ public class SaveTests
 	[Fact]
 	public void EraseStartsOver()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300\nquit");
 		EditSave(run, new Dictionary<string, string> { { "MD0_0m_nClearedLevel", "2" }, { "SD1nType", ((int)UNIT_TYPE.s_occupy).ToString() } });

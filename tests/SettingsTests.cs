@@ -4,15 +4,14 @@ using Xunit;
 
 public class SettingsTests
 {
-	const string Settings = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10\nsend TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonSetting\nwait 5";
-	const string Battle = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10\nsend TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushOK\nwait 300";
+	const string Settings = Run.Menu + "\nsend TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonSetting\nwait 5";
+	const string Battle = Run.Menu + "\n" + Run.ToTutorialBattle;
 
 	// J14: the switches show; Japanese switches the labels and the option page behind; high speed
 	// toggles; the choices come back after a restart in the same folder.
 	[Fact]
 	public void SwitchesLanguageAndSpeedAndKeepsThem()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		string en = run.Do(Settings + "\nshow");
 		string title = Strs.GetWord(WORD_ID.word_menu_settings);
@@ -46,7 +45,6 @@ public class SettingsTests
 	[Fact]
 	public void OpenedFromBattleReturnsToBattle()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do(Battle);
 		string setting = run.Do("key Escape\nwait 2\nsend PauseWin OpenSetting\nwait 2\nshow");

@@ -3,14 +3,12 @@ using Xunit;
 
 public class ShopTests
 {
-	const string Menu = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10";
 	const string Shop = "send TitleTopObj ReleaseTitleTopButton ButtonShop\nwait 10";
 
 	static Run Start()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do(Menu);
+		run.Do(Run.Menu);
 		return run;
 	}
 

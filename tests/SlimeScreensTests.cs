@@ -6,9 +6,8 @@ public class SlimeScreensTests
 {
 	static Run Menu()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do("wait 300\nsend TitleTopObj PushTitleStart\nwait 10");
+		run.Do(Run.Menu);
 		return run;
 	}
 

@@ -4,8 +4,6 @@ using Xunit;
 
 public class SoundTests
 {
-	const string Start = "wait 300\nsend TitleTopObj PushTitleStart\nwait 10";
-	const string ToBattle = "send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushOK\nwait 300";
 
 	// The tune the stand-in is playing, or null.
 	static string Tune()
@@ -28,16 +26,15 @@ public class SoundTests
 	[Fact]
 	public void EachScreenHasItsTuneAndEachActionItsEffect()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do(Start);
+		run.Do(Run.Menu);
 		Assert.Equal("title", Tune());
 		Assert.Equal("start", Effect());
 		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5");
 		Assert.Equal("click", Effect());
 		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonRanking\nwait 5\nsend RankingWinObj PushBackButton\nwait 5");
 		Assert.Equal("cancel", Effect());
-		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + ToBattle);
+		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + Run.ToTutorialBattle);
 		Assert.Equal("battle_plane", Tune());
 		run.Do("key Escape\nwait 2");
 		Assert.Equal("pause", Effect());
@@ -53,13 +50,12 @@ public class SoundTests
 	[Fact]
 	public void NothingPlaysWhileSwitchedOff()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
-		run.Do(Start + "\nsend TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonSetting\nwait 5");
+		run.Do(Run.Menu + "\nsend TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonSetting\nwait 5");
 		run.Do("send SettingWinObj ToggleSe\nsend SettingWinObj ToggleBgm\nwait 5");
 		Assert.Null(Tune());
 		Effect();
-		run.Do("send SettingWinObj PushBackButton\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + ToBattle + "\nkey Escape\nwait 2");
+		run.Do("send SettingWinObj PushBackButton\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + Run.ToTutorialBattle + "\nkey Escape\nwait 2");
 		Assert.Null(Tune());
 		Assert.Null(Effect());
 

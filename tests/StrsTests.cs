@@ -22,7 +22,6 @@ public class StrsTests
 	// what each screen shows.
 	static List<string> Screens(bool bJapanese)
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300");
 		// Green Hills' first map is open, for squad select.

@@ -7,16 +7,13 @@ public class TitleTests
 	[Fact]
 	public void StartShowsTitlePageInTheSystemLanguage()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		string en = new Run().Do("wait 60\nshow");
 		Assert.DoesNotContain("TitleSprite", en);
 		en = new Run().Do("wait 300\nshow");
 		Assert.Contains("LabelVersion: Ver.4.01", en);
 		Assert.Contains("TitleSprite [00_title_en]", en);
 
-		Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
-		string ja = new Run().Do("wait 300\nshow");
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		string ja = new Run(null, "ja_JP.UTF-8").Do("wait 300\nshow");
 		Assert.Contains("TitleSprite [00_title_jp]", ja);
 	}
 
@@ -25,7 +22,6 @@ public class TitleTests
 	[Fact]
 	public void MenusStepBackAndQuit()
 	{
-		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Run run = new Run();
 		run.Do("wait 300\nsend TitleTopObj PushTitleStart\nwait 5");
 		string menu = run.Do("show");
