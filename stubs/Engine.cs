@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float frameTime = 1f / 60f;
 		public static float time;
 		public static float deltaTime { get { return frameTime * timeScale; } }
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 
 	public enum KeyCode { None, Escape, UpArrow, DownArrow, Alpha0, Alpha1, Alpha2, Alpha3, Return, Space }
@@ -36,7 +35,6 @@ namespace UnityEngine
 		// The object under the finger, which Physics.Raycast reports.
 		public static GameObject s_FingerObject;
 		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
 		public static bool GetMouseButton(int button) { return s_bButton[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_bButtonDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return s_bButtonUp[button]; }
@@ -114,8 +112,6 @@ namespace UnityEngine
 	public class Texture : Object { }
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { }
 	}
 	public class Shader : Object
 	{
@@ -126,11 +122,7 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Shader shader;
 		public Color color = Color.white;
-		public Vector2 mainTextureScale = new Vector2(1f, 1f);
 		public Vector2 mainTextureOffset;
-		public Material() { }
-		public Material(Material m) { mainTexture = m.mainTexture; shader = m.shader; color = m.color; }
-		public void SetColor(string prop, Color c) { color = c; }
 	}
 	public class Renderer : Component
 	{
@@ -174,14 +166,12 @@ namespace UnityEngine
 		public bool isPlaying { get { return false; } }
 		public bool Play() { return true; }
 		public bool Play(string clip) { m_strPlaying = clip; return true; }
-		public bool IsPlaying(string clip) { return false; }
 		public void Stop() { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get { return false; } }
-		public bool IsAlive() { return false; }
 		public void Play() { }
 		public void Stop() { }
 	}
@@ -193,9 +183,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool m_bPlaying;
 		public AudioClip m_LastOneShot;
 		public bool isPlaying { get { return m_bPlaying && clip != null; } }
@@ -290,12 +278,10 @@ namespace UnityEngine
 	}
 
 	public enum SystemLanguage { English, Japanese }
-	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Application
 	{
 		public static int targetFrameRate;
-		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static string persistentDataPath = Directory.GetCurrentDirectory();
 		public static bool s_bQuit;
 		public static SystemLanguage systemLanguage
@@ -325,7 +311,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 	}
 
 	public enum EventType { Repaint, Layout }

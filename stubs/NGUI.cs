@@ -11,20 +11,16 @@ public class UIWidget : MonoBehaviour
 	public int width = 100;
 	public int height = 100;
 	public Pivot pivot = Pivot.Center;
-	public float alpha { get { return color.a; } set { color.a = value; } }
-	public void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
 {
 	public string text = "";
-	public int lineWidth;
 }
 
 public class UISprite : UIWidget
 {
 	public string spriteName = "";
-	public float fillAmount = 1f;
 	public UIAtlas atlas = new UIAtlas();
 }
 
