@@ -1,22 +1,14 @@
-using System;
 using Xunit;
 
 public class InfoTests
 {
-	static Run Start()
-	{
-		Run run = new Run();
-		run.Do(Run.Menu);
-		return run;
-	}
-
 	// J18: the information page's labels; each link prints its address; the other-games list opens,
 	// its game buttons print their store pages and its back returns to the page; a result's share
 	// prints the clear text with the map's name.
 	[Fact]
 	public void LinksPrintAddressesAndGameListReturnsToInfoPage()
 	{
-		Run run = Start();
+		Run run = Run.AtMenu();
 		string info = run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 10\nsend TitleTopObj ReleaseTitleTopButton ButtonInfo\nwait 10\nshow");
 		Assert.Contains("InfoWinObj/LabelTitle: " + Strs.GetWord(WORD_ID.word_menu_information), info);
 		Assert.Contains("InfoWinObj/Label_pelrolia: " + Strs.GetWord(WORD_ID.word_info_pelrolia), info);
@@ -44,7 +36,7 @@ public class InfoTests
 	[Fact]
 	public void GameListFromMapSelectBannerReturnsToMapSelect()
 	{
-		Run run = Start();
+		Run run = Run.AtMenu();
 		string map = run.Do("send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100\nshow");
 		Assert.Contains("LabelBanner_pelrolia: " + Strs.GetWord(WORD_ID.word_info_pelrolia), map);
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -18,8 +17,7 @@ public class RankingTests
 	[Fact]
 	public void ShowsPointsPerAreaAndTheBoardsGiveTheNetworkError()
 	{
-		Run run = new Run();
-		run.Do(Run.Menu);
+		Run run = Run.AtMenu();
 		// Maps cleared: Green Hills' first at normal (1 point) and second at level 3 (7 points),
 		// Stone Valley's first at easy (no points).
 		AreaInfoTable.SetAreaOpen(1);
@@ -64,8 +62,7 @@ public class RankingTests
 	[Fact]
 	public void BannerShowsWhereTheScreensAskUnlessSwitchedOff()
 	{
-		Run run = new Run();
-		run.Do(Run.Menu);
+		Run run = Run.AtMenu();
 		Assert.False(Banner());
 		run.Do(MapSelect);
 		Assert.True(Banner());
@@ -103,8 +100,7 @@ public class RankingTests
 	[Fact]
 	public void EarnedAchievementStaysUnreportedWhileSignInIsRefused()
 	{
-		Run run = new Run();
-		run.Do(Run.Menu);
+		Run run = Run.AtMenu();
 		// The first two tutorial levels are cleared.
 		AreaInfoTable.DebugSetMapClear(0, 0, 1);
 		run.Do(MapSelect + "\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushLevel3\nsend MapExpObj PushOK\nwait 300");

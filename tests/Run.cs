@@ -29,6 +29,14 @@ public class Run
 		m_Player = new Player(m_Out);
 	}
 
+	// A new game, on the menu.
+	public static Run AtMenu()
+	{
+		Run run = new Run();
+		run.Do(Menu);
+		return run;
+	}
+
 	// Runs the commands (one a line) and returns what was printed while they ran.
 	public string Do(string commands)
 	{

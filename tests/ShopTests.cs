@@ -1,23 +1,15 @@
-using System;
 using Xunit;
 
 public class ShopTests
 {
 	const string Shop = "send TitleTopObj ReleaseTitleTopButton ButtonShop\nwait 10";
 
-	static Run Start()
-	{
-		Run run = new Run();
-		run.Do(Run.Menu);
-		return run;
-	}
-
 	// J15: the menu's shop shows the store's prices; a purchase comes back unpaid and grants nothing;
 	// back returns to the menu.
 	[Fact]
 	public void UnpaidPurchaseGrantsNothingAndBackReturnsToMenu()
 	{
-		Run run = Start();
+		Run run = Run.AtMenu();
 		string shop = run.Do(Shop + "\nshow");
 		Assert.Contains("ShopWinObj/ItemPrice_p0: ¥120", shop);
 		Assert.Contains("ShopWinObj/ItemPrice_x: ¥480", shop);
@@ -47,7 +39,7 @@ public class ShopTests
 		GoogleIAB.setTestPaid(true);
 		try
 		{
-			Run run = Start();
+			Run run = Run.AtMenu();
 			string buy = run.Do(Shop + "\nsend ShopWinObj PushBuy_p0\nwait 5\nshow");
 			Assert.Contains("GoogleIAB: purchase potion_5 paid", buy);
 			Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.buy_p0), buy);
@@ -61,7 +53,7 @@ public class ShopTests
 			Assert.Equal(1, GameData.GetItemNum(ITEM_TYPE.powerstone));
 
 			// A new save: opening the shop restores the power stone, not the potions.
-			run = Start();
+			run = Run.AtMenu();
 			Assert.False(GameData.m_bEnabelAdOff);
 			string restored = run.Do(Shop + "\nshow");
 			Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.restore_item), restored);
@@ -82,7 +74,7 @@ public class ShopTests
 	[Fact]
 	public void FullAndAlreadyBoughtStopPurchasesBeforeTheStore()
 	{
-		Run run = Start();
+		Run run = Run.AtMenu();
 		GameData.SetItemNum(ITEM_TYPE.potion, 95);
 		GameData.SetItemNum(ITEM_TYPE.powerstone, 1);
 		string full = run.Do(Shop + "\nsend ShopWinObj PushBuy_p0\nwait 5\nshow");

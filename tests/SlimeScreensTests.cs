@@ -1,16 +1,8 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 public class SlimeScreensTests
 {
-	static Run Menu()
-	{
-		Run run = new Run();
-		run.Do(Run.Menu);
-		return run;
-	}
-
 	// A text as show prints it.
 	static string Shown(string text)
 	{
@@ -27,7 +19,7 @@ public class SlimeScreensTests
 	[Fact]
 	public void SlimeListShowsDetailsUsesPotionAndReleases()
 	{
-		Run run = Menu();
+		Run run = Run.AtMenu();
 		SlimeDataTable.Add(UNIT_TYPE.s_speed, 5, 1);
 		SlimeDataTable.Add(UNIT_TYPE.s_magic, 12, 2);
 		SlimeDataTable.DataArray[1].fTired = 150;
@@ -78,7 +70,7 @@ public class SlimeScreensTests
 	[Fact]
 	public void ListSortsOccupyingSlimesAndScrollsToTheLastRow()
 	{
-		Run run = Menu();
+		Run run = Run.AtMenu();
 		SlimeDataTable.Add(UNIT_TYPE.s_speed, 5, 2);
 		SlimeDataTable.Add(UNIT_TYPE.s_occupy, 2, 1);
 		SlimeDataTable.DataArray[2].nOccupyingTurn = 2;
@@ -116,7 +108,7 @@ public class SlimeScreensTests
 	[Fact]
 	public void PotionNeedsTirednessAndRecoveryTimeFollowsTheGem()
 	{
-		Run run = Menu();
+		Run run = Run.AtMenu();
 		GameData.SetItemNum(ITEM_TYPE.potion, 1);
 		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonSlime\nwait 2");
 		Open(run, "UB_00");
@@ -139,7 +131,7 @@ public class SlimeScreensTests
 	[Fact]
 	public void CollectionShowsSeenTypesAndTheirVariations()
 	{
-		Run run = Menu();
+		Run run = Run.AtMenu();
 		UnitTypeData sword = UnitTypeTable.DataArray[(int)UNIT_TYPE.sword_w];
 		sword.SetCollectionEnable();
 		sword.SetCollectionUnderWearEnable();
@@ -175,7 +167,7 @@ public class SlimeScreensTests
 	[Fact]
 	public void GemWindowShowsPartsAndExplanations()
 	{
-		Run run = Menu();
+		Run run = Run.AtMenu();
 		GameData.m_nGemStatus[0] = -1;
 		GameData.m_nGemStatus[1] = 2;
 

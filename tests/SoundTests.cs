@@ -26,8 +26,7 @@ public class SoundTests
 	[Fact]
 	public void EachScreenHasItsTuneAndEachActionItsEffect()
 	{
-		Run run = new Run();
-		run.Do(Run.Menu);
+		Run run = Run.AtMenu();
 		Assert.Equal("title", Tune());
 		Assert.Equal("start", Effect());
 		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5");
