@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's services: time, input, physics picking, cameras, rendering assets,
 // animation, particles, audio, Resources, PlayerPrefs, Application, Screen, Debug, GUI and fog. It keeps
-// only the state that the game reads back; nothing is drawn and no sound is played.
+// only the state that the game reads back; nothing is drawn, and the speaker prints what it plays.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -176,9 +176,13 @@ namespace UnityEngine
 		public void Stop() { }
 	}
 
-	public class AudioClip : Object { }
+	public class AudioClip : Object
+	{
+		public string m_strPath;
+	}
 
-	// Keeps which clip is playing so the game and the tests can read it back; there is no sound.
+	// The stand-in speaker: keeps which clip is playing so the game can read it back, and prints a
+	// line for each tune it starts, stops or pauses and for each effect it plays.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -187,11 +191,12 @@ namespace UnityEngine
 		public bool m_bPlaying;
 		public AudioClip m_LastOneShot;
 		public bool isPlaying { get { return m_bPlaying && clip != null; } }
-		public void Play() { m_bPlaying = true; }
-		public void Stop() { m_bPlaying = false; }
-		public void Pause() { m_bPlaying = false; }
-		public void PlayOneShot(AudioClip c) { m_LastOneShot = c; }
-		public void PlayOneShot(AudioClip c, float volumeScale) { m_LastOneShot = c; }
+		public void Play() { m_bPlaying = true; Speak("play", clip); }
+		public void Stop() { if (isPlaying) Speak("stop", clip); m_bPlaying = false; }
+		public void Pause() { if (isPlaying) Speak("pause", clip); m_bPlaying = false; }
+		public void PlayOneShot(AudioClip c) { m_LastOneShot = c; Speak("effect", c); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
+		static void Speak(string what, AudioClip c) { if (c != null) Debug.Log("Sound: " + what + " " + c.m_strPath); }
 	}
 	public static class AudioListener
 	{
@@ -206,7 +211,7 @@ namespace UnityEngine
 		{
 			Object o;
 			if (s_Loaded.TryGetValue(path, out o)) return o;
-			if (path.StartsWith("sound/")) o = new AudioClip();
+			if (path.StartsWith("sound/")) o = new AudioClip { m_strPath = path };
 			else if (path.StartsWith("chara/")) o = new Texture2D();
 			else if (path.StartsWith("UnitMaterials/")) o = new Material();
 			else

@@ -22,11 +22,12 @@ public class SoundTests
 	}
 
 	// J20: the title tune, the battle's tune, the effect of each button, the pause stopping the tune
-	// until the pause window closes, and the title tune again back on the title.
+	// until the pause window closes, and the title tune again back on the title; the speaker prints each.
 	[Fact]
 	public void EachScreenHasItsTuneAndEachActionItsEffect()
 	{
-		Run run = Run.AtMenu();
+		Run run = new Run();
+		Assert.Contains("Sound: play sound/BGM/title\nSound: effect sound/SE/start\n", run.Do(Run.Menu).Replace(Environment.NewLine, "\n"));
 		Assert.Equal("title", Tune());
 		Assert.Equal("start", Effect());
 		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5");
@@ -35,7 +36,7 @@ public class SoundTests
 		Assert.Equal("cancel", Effect());
 		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + Run.ToTutorialBattle);
 		Assert.Equal("battle_plane", Tune());
-		run.Do("key Escape\nwait 2");
+		Assert.Contains("Sound: pause sound/BGM/battle_plane", run.Do("key Escape\nwait 2"));
 		Assert.Equal("pause", Effect());
 		Assert.Null(Tune());
 		run.Do("send PauseWin ClosePauseWin\nwait 2");
@@ -54,7 +55,7 @@ public class SoundTests
 		run.Do("send SettingWinObj ToggleSe\nsend SettingWinObj ToggleBgm\nwait 5");
 		Assert.Null(Tune());
 		Effect();
-		run.Do("send SettingWinObj PushBackButton\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + Run.ToTutorialBattle + "\nkey Escape\nwait 2");
+		Assert.DoesNotContain("Sound:", run.Do("send SettingWinObj PushBackButton\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5\n" + Run.ToTutorialBattle + "\nkey Escape\nwait 2"));
 		Assert.Null(Tune());
 		Assert.Null(Effect());
 
