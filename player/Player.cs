@@ -1,7 +1,7 @@
 // The short example that does Unity's part: it builds the scene (Scene.Build), runs frames of 1/60 s and
 // turns typed commands, one a line, into what a finger on the screen would do:
 //   wait N | send OBJ METHOD [ARG] | tap OBJ | click | key NAME | show | quit
-// show prints the labels and sprites that hold something.
+// show prints the labels and sprites that hold something, with a sprite's colour where it is not white.
 using System;
 using System.IO;
 using UnityEngine;
@@ -80,8 +80,9 @@ public class Player
 		case "send":
 			go = w.Length > 2 ? Find(w[1]) : null;
 			if (go == null) { m_Out.WriteLine("no object " + (w.Length > 1 ? w[1] : "")); break; }
-			// The pressed button itself is a scene object that no script names: made the first time.
-			if (w.Length > 3) go.SendMessage(w[2], Find(w[3]) ?? GameObject.Find(w[3])); else go.SendMessage(w[2]);
+			// The pressed button itself is a scene object that no script names: made the first time. Without
+			// one, OBJ is the button and sends its message to itself (UIButtonMessage with no target).
+			go.SendMessage(w[2], w.Length > 3 ? Find(w[3]) ?? GameObject.Find(w[3]) : go);
 			break;
 		case "tap":
 			go = w.Length > 1 ? Find(w[1]) : null;
@@ -150,7 +151,7 @@ public class Player
 			UILabel label = wd as UILabel;
 			if (label != null && label.text != "") m_Out.WriteLine(path + ": " + label.text.Replace("\n", "\\n"));
 			UISprite sprite = wd as UISprite;
-			if (sprite != null && sprite.spriteName != "") m_Out.WriteLine(path + " [" + sprite.spriteName + "]");
+			if (sprite != null && sprite.spriteName != "") m_Out.WriteLine(path + " [" + sprite.spriteName + "]" + (sprite.color.Equals(Color.white) ? "" : " " + sprite.color));
 		}
 		foreach (Transform t in go.transform) Show(t.gameObject, count, index);
 	}

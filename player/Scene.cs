@@ -16,7 +16,8 @@
 //   sprite (MainCamera.TurnXButtonSprite) under BattleFlow.TurnButtonObject; the result
 //   screen's full-gem window (ResultHandler.GemMessage2Obj) sits beside its gem window, not under it;
 // - what a prefab showed that no script sets: the prize slot's hundreds digit (PrizeObjController "num_3")
-//   is a 1;
+//   is a 1; s_Art names the objects whose art only the prefab gave, which scripts switch on and off or
+//   colour: a blank placeholder sprite named after the object, or the label's text;
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -65,6 +66,20 @@ public static class Scene
 		{ "UnitWinHandler", "ButtonJoinOK", "ButtonLabelJoinOK" },
 		{ "UnitWinHandler", "ButtonJoinNG", "ButtonLabelJoinNG" },
 		{ "UnitWinHandler2", "VariationButtonObj", "LabelVariation" },
+		{ "ShopHandler", "RestoreButton_s", "ItemTitle_res" },
+		{ "ShopHandler", "RestoreButton_x", "ItemTitle_x_res" },
+	};
+
+	// Window type, its objects (a field, else the child of that path), the labels' text ("" for sprites).
+	static readonly string[,] s_Art = {
+		{ "MainFlow", "DummyAdBanner", "" },
+		{ "MapSelectMarker2", "StarObj_1 StarObj_2 StarObj_3 StarObj_4 StarObj_5 StarObj_6", "" },
+		{ "AreaButtonHandler", "SpriteCleared", "" },
+		{ "MapExpWin", "LabelCleared_Lv1 LabelCleared_Lv2 LabelCleared_Lv3 LabelCleared_Lv4 LabelCleared_Lv5", "CLEAR" },
+		{ "BattleFlow", "ResultObj_win ResultObj_lose", "" },
+		{ "UnitBlockHandler", "SpriteTired SpriteMax", "" },
+		{ "UnitCollectionBlock", "LabelQ", "?" },
+		{ "GemButtonHandler", "num/num_s", "" },
 	};
 
 	// BattleFlow's windows, which sit under MainFlow's battle panel.
@@ -118,6 +133,16 @@ public static class Scene
 			if (c.GetType().Name != s_Under[i, 0]) continue;
 			Transform page = FieldObject(c, s_Under[i, 1]).transform;
 			foreach (string f in s_Under[i, 2].Split(' ')) FieldObject(c, f).transform.parent = page;
+		}
+		for (int i = 0; i < s_Art.GetLength(0); ++i)
+		{
+			if (c.GetType().Name != s_Art[i, 0]) continue;
+			foreach (string f in s_Art[i, 1].Split(' '))
+			{
+				GameObject go = c.GetType().GetField(f) != null ? FieldObject(c, f) : c.transform.Find(f).gameObject;
+				if (s_Art[i, 2] != "") go.GetComponent<UILabel>().text = s_Art[i, 2];
+				else go.GetComponent<UISprite>().spriteName = go.name;
+			}
 		}
 		if (c is MapSelectHandler)
 			((MapSelectHandler)c).ExpWinObj = GameObject.Registered("MapExpObj");

@@ -88,7 +88,7 @@ public static class AdAccess
 	public static void CheckAchievementDone(){
 		for( int i=0; i<GameData.m_bAchivementResult_local.Length; i++ ){
 			if( GameData.m_bAchivementResult_local[i] && !GameData.m_bAchivementResult[i] ){
-				GameData.m_bAchivementResult[i] = SignInService.ReportAchievement( i );
+				GameData.m_bAchivementResult[i] = SignInService.ReportAchievement( ((ACHIEVEMENT_TYPE)i).ToString() );
 			}
 		}
 	}

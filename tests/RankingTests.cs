@@ -6,20 +6,20 @@ public class RankingTests
 	const string Ranking = "send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonRanking\nwait 5";
 	const string MapSelect = "send TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 30\nsend prefabAreaButton(Clone)#0 ReleaseButton\nsend AreaSelectObj PushOK\nwait 100";
 
-	static bool Banner()
+	static bool Banner(Run run)
 	{
-		return GameObject.Registered("DummyAdBanner").activeInHierarchy;
+		return run.Do("show").Contains("DummyAdBanner [DummyAdBanner]");
 	}
 
 	// J17: the ranking window shows the points of the cleared maps and each area's maps with their
-	// cleared level; the leaderboard and achievement buttons meet the refused sign-in and give the
-	// network error; back returns to the option page.
+	// cleared level; the leaderboard button signs the local player in and prints the board with that
+	// total, the achievements button the achievements earned in the save; back returns to the option page.
 	[Fact]
-	public void ShowsPointsPerAreaAndTheBoardsGiveTheNetworkError()
+	public void ShowsPointsPerAreaAndTheBoardsPrintThem()
 	{
 		Run run = Run.AtMenu();
 		// Maps cleared: Green Hills' first at normal (1 point) and second at level 3 (7 points),
-		// Stone Valley's first at easy (no points).
+		// Stone Valley's first at easy (no points); the tutorial's achievement earned.
 		AreaInfoTable.SetAreaOpen(1);
 		AreaInfoTable.SetMapOpen(1, 0);
 		AreaInfoTable.SetMapOpen(1, 1);
@@ -28,6 +28,7 @@ public class RankingTests
 		AreaInfoTable.SetAreaOpen(2);
 		AreaInfoTable.SetMapOpen(2, 0);
 		AreaInfoTable.DebugSetMapClear(2, 0, 100);
+		GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.tutorial] = true;
 
 		string win = run.Do(Ranking + "\nshow");
 		Assert.Contains("RankingWinObj/RankingNum_0 [" + EtcFunc.GetNumberSpriteName(8, NUMBER_TYPE.menu_24) + "]", win);
@@ -40,17 +41,13 @@ public class RankingTests
 		Assert.Contains("labelAreaName#2: " + Strs.GetAreaName(3), win);
 		Assert.DoesNotContain("labelAreaName#3", win);
 
-		string error = "TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.ranking_network_error).Replace("\n", "\\n");
 		string board = run.Do("send RankingWinObj PushRankingButton\nwait 3\nshow");
-		Assert.Contains("sign-in refused", board);
-		Assert.Contains(error, board);
-		Assert.False(AdAccess.m_bSignedIn);
+		Assert.Contains("leaderboard\n  1. local player  8", board);
+		Assert.DoesNotContain("TitleMesWin", board);
 		Assert.False(AdAccess.m_bSocialBusy);
+		Assert.Contains("SignInService: achievements: tutorial", run.Do("send RankingWinObj PushAchievementButton\nwait 3"));
 
-		string ach = run.Do("send TitleMesWin CloseWin\nwait 2\nsend RankingWinObj PushAchievementButton\nwait 3\nshow");
-		Assert.Contains(error, ach);
-
-		string option = run.Do("send TitleMesWin CloseWin\nwait 2\nkey Escape\nwait 5\nshow");
+		string option = run.Do("key Escape\nwait 5\nshow");
 		Assert.DoesNotContain("RankingWinObj", option);
 		Assert.Contains("OptionPageObj/Label_s2: " + Strs.GetWord(WORD_ID.word_menu_ranking), option);
 	}
@@ -63,22 +60,22 @@ public class RankingTests
 	public void BannerShowsWhereTheScreensAskUnlessSwitchedOff()
 	{
 		Run run = Run.AtMenu();
-		Assert.False(Banner());
+		Assert.False(Banner(run));
 		run.Do(MapSelect);
-		Assert.True(Banner());
+		Assert.True(Banner(run));
 		run.Do("send MapSelectMarker2(Clone)#0 Select\nclick\nwait 60");
-		Assert.False(Banner());
+		Assert.False(Banner(run));
 		run.Do("send MapExpObj PushOK\nwait 300");
-		Assert.True(Banner());
+		Assert.True(Banner(run));
 		run.Do("key Escape\nwait 2\nsend PauseWin OpenSetting\nwait 2");
-		Assert.False(Banner());
+		Assert.False(Banner(run));
 
 		string locked = run.Do("send SettingWinObj ToggleAd\nwait 1\nshow");
 		Assert.Contains("SettingWinObj/labelAdSetting: ON\n", locked);
 		Assert.Contains("SettingWinObj/labelAdExp: ", locked);
 		Assert.False(GameData.m_bAdOff);
 		run.Do("send SettingWinObj PushBackButton\nwait 2");
-		Assert.True(Banner());
+		Assert.True(Banner(run));
 
 		// What a purchase in the shop unlocks.
 		GameData.m_bEnabelAdOff = true;
@@ -86,31 +83,31 @@ public class RankingTests
 		Assert.Contains("SettingWinObj/labelAdSetting: [808080]ON [FFFFFF]OFF", off);
 		Assert.DoesNotContain("labelAdExp", off);
 		run.Do("send SettingWinObj PushBackButton\nwait 2");
-		Assert.False(Banner());
+		Assert.False(Banner(run));
 		run.Do("key Escape\nwait 2\nsend PauseWin Return2TitleTop\nwait 2\nsend BattleConfirmWin ConfirmYes\nwait 400\nquit");
 
 		Run again = new Run(run.m_strDir);
 		again.Do(Run.Menu + "\n" + MapSelect);
 		Assert.True(GameData.m_bAdOff);
-		Assert.False(Banner());
+		Assert.False(Banner(again));
 	}
 
-	// Achievements: the last tutorial level won earns the tutorial achievement (the result checks
-	// it); with the sign-in refused it is kept as earned but not reported, for a later report.
+	// Achievements: the last tutorial level won earns the tutorial achievement (the result checks it);
+	// the signed-in player's service is told of it once.
 	[Fact]
-	public void EarnedAchievementStaysUnreportedWhileSignInIsRefused()
+	public void EarnedAchievementIsReportedOnce()
 	{
 		Run run = Run.AtMenu();
+		run.Do(Ranking + "\nsend RankingWinObj PushAchievementButton\nwait 3\nkey Escape\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonOptionBack\nwait 5");
+		Assert.True(AdAccess.m_bSignedIn);
 		// The first two tutorial levels are cleared.
 		AreaInfoTable.DebugSetMapClear(0, 0, 1);
 		run.Do(MapSelect + "\nsend MapSelectMarker2(Clone)#0 Select\nclick\nwait 60\nsend MapExpObj PushLevel3\nsend MapExpObj PushOK\nwait 300");
-		Assert.False(GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.tutorial]);
 		// The battle's win (the battle's own test plays one) and its result.
-		run.Do("send MainFlowObject StartGameClear\nwait 200\nsend MainFlowObject PushResultLabel\nwait 60");
-		run.Do("send TutorialWin ClickWin\nwait 30\nsend TutorialWin ClickWin\nwait 30\nsend TutorialWin ClickWin\nwait 400");
+		string result = run.Do("send MainFlowObject StartGameClear\nwait 200\nsend MainFlowObject PushResultLabel\nwait 60\n" +
+			"send TutorialWin ClickWin\nwait 30\nsend TutorialWin ClickWin\nwait 30\nsend TutorialWin ClickWin\nwait 400\n" + Ranking + "\nsend RankingWinObj PushAchievementButton\nwait 3");
 		Assert.True(AreaInfoTable.IsAreaCleared(0));
-		Assert.True(GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.tutorial]);
-		Assert.False(GameData.m_bAchivementResult[(int)ACHIEVEMENT_TYPE.tutorial]);
-		Assert.False(AdAccess.m_bSignedIn);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(result, "achievement unlocked: tutorial"));
+		Assert.Contains("SignInService: achievements: tutorial", result);
 	}
 }

@@ -43,7 +43,7 @@ public class StrsTests
 		foreach (string line in show.Split('\n'))
 		{
 			int colon = line.IndexOf(": ");
-			if (colon > 0) labels[line.Substring(0, colon)] = line.Substring(colon + 2);
+			if (colon > 0 && !line.StartsWith("Sound: ")) labels[line.Substring(0, colon)] = line.Substring(colon + 2);
 		}
 		return labels;
 	}
