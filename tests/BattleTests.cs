@@ -69,10 +69,11 @@ public class BattleTests
 		s = run.Do("tap HC_05_04\nwait 30\ntap HC_05_02\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\nshow");
 		Assert.Contains("BattleMesWin/LabelMes: " + TutorialMsgHandler.GetTutorialMsg(1, 0).Replace("\n", "\\n"), s);
 		run.Do("send MainFlowObject CloseMesWin\nwait 40\nsend MainFlowObject PushActionOccupyButton\nwait 10\nsend MainFlowObject PushActionOKButton\nwait 1200");
-		run.Do("tap HC_03_05\nwait 30\ntap HC_03_03\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\n" +
-			"send MainFlowObject PushActionOccupyButton\nwait 10\nsend MainFlowObject PushActionOKButton\nwait 1200");
+		s = run.Do("tap HC_03_05\nwait 30\ntap HC_03_03\nwait 30\nsend MainFlowObject PushActionMoveButton\nwait 150\n" +
+			"send MainFlowObject PushActionOccupyButton\nwait 10\nsend MainFlowObject PushActionOKButton\nwait 1200\nshow");
 		Assert.True(BattleInfoTable.m_bLatestBattleWin);
-		Assert.True(Battle().ResultObj_win.activeInHierarchy);
+		Assert.Contains("BattleResultObj/ResultObj_win [ResultObj_win]", s);
+		Assert.DoesNotContain("ResultObj_lose", s);
 
 		s = run.Do("send MainFlowObject PushResultLabel\nwait 40\nshow");
 		Assert.Contains("TutorialWin/LabelTitle: " + Strs.GetWord(WORD_ID.word_tut_win), s);
@@ -229,7 +230,9 @@ public class BattleTests
 		for (int i = 0; i < 8 && bf.nBattleMode != BATTLE_MODE.result; ++i)
 			run.Do("send MainFlowObject OpenTurnEndWin\nwait 40\nsend BattleConfirmWin ConfirmYes\nwait 1500");
 		Assert.Equal(BATTLE_MODE.result, bf.nBattleMode);
-		Assert.True(bf.ResultObj_lose.activeInHierarchy);
+		string lost = run.Do("show");
+		Assert.Contains("BattleResultObj/ResultObj_lose [ResultObj_lose]", lost);
+		Assert.DoesNotContain("ResultObj_win", lost);
 		Assert.False(BattleInfoTable.m_bLatestBattleWin);
 		Assert.Contains("TitlePageObj/LabelVersion", run.Do("wait 200\nsend MainFlowObject PushResultLabel\nwait 400\nshow"));
 

@@ -147,15 +147,24 @@ public class SelectTests
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.ng_select_map), ng);
 		Assert.Contains("MapSelectMarker2(Clone)/LabelMapName#1: ？？？", ng);
 
+		// The area select marks a cleared area; a map cleared to level 2 shows its stars, the ones past
+		// the first in red, and a locked map none.
 		AreaInfoTable.DebugSetMapClear(1, 0, 2);
-		run.Do("send TitleMesWin CloseWin\nsend MapSelectObj PushBackButton\nwait 5\nsend prefabAreaButton(Clone)#1 ReleaseButton\nsend AreaSelectObj PushOK\nwait 60");
-		Assert.True(Active("MapSelectMarker2(Clone)/Stars/StarObj_3#0"));
-		Assert.False(Active("MapSelectMarker2(Clone)/Stars/StarObj_4#0"));
-		Assert.False(Active("MapSelectMarker2(Clone)/Stars/StarObj_1#1"));
+		AreaInfoTable.SetAreaCleared_Normal(1);
+		string areas = run.Do("send TitleMesWin CloseWin\nsend MapSelectObj PushBackButton\nwait 5\nshow");
+		Assert.Contains("AreaButton(Clone)/SpriteCleared#1 [SpriteCleared]\n", areas);
+		Assert.DoesNotContain("SpriteCleared#2", areas);
+		string stars = run.Do("send prefabAreaButton(Clone)#1 ReleaseButton\nsend AreaSelectObj PushOK\nwait 60\nshow");
+		Assert.Contains("Stars/StarObj_1#0 [StarObj_1]\n", stars);
+		Assert.Contains("Stars/StarObj_3#0 [StarObj_3] RGBA(1.000, 0.000, 0.000, 1.000)", stars);
+		Assert.DoesNotContain("StarObj_4#0", stars);
+		Assert.DoesNotContain("StarObj_1#1", stars);
 		exp = run.Do("send MapSelectMarker2(Clone)#0 Select\nclick\nwait 5\nshow");
 		Assert.Contains("LevelButtonObj_N/ChallengeLevelNum [10_number3]", exp);
 		string tiers = run.Do("send MapExpObj PushChallenge\nwait 2\nshow");
 		Assert.Contains("ChallengeWin/ChallengeWinTitle: " + Strs.GetMesStr(MESSTR_ID.title_challenge_win), tiers);
+		Assert.Contains("ChallengeWin/LabelCleared_Lv2: CLEAR", tiers);
+		Assert.DoesNotContain("LabelCleared_Lv3", tiers);
 		run.Do("send MapExpObj PushCLV2\nsend MapExpObj PushOK\nwait 5");
 		Assert.False(AreaInfoTable.m_bBeginnerMode);
 		Assert.Equal(5, BattleInfoTable.m_nCurrentBattleInfoID);

@@ -15,8 +15,10 @@ public class ShopTests
 		Assert.Contains("ShopWinObj/ItemPrice_x: ¥480", shop);
 		Assert.Contains("ShopWinObj/ItemPotionNum_0 [10_number0]", shop);
 		Assert.DoesNotContain("MenuPageObj", shop);
+		Assert.DoesNotContain("_res:", shop);
 
-		string buy = run.Do("send ShopWinObj PushBuy_p0\nwait 5\nsend ShopWinObj PushBuy_x0\nwait 5\nshow");
+		// The grant itself is no button: a button's message cannot call it.
+		string buy = run.Do("send ShopWinObj ExecBuy\nsend ShopWinObj PushBuy_p0\nwait 5\nsend ShopWinObj PushBuy_x0\nwait 5\nshow");
 		Assert.Contains("GoogleIAB: purchase potion_5 cancelled", buy);
 		Assert.Contains("GoogleIAB: purchase powerstone cancelled", buy);
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.android_buy_warning).Replace("\n", "\\n"), buy);

@@ -31,6 +31,8 @@ public class SlimeScreensTests
 		Assert.Contains("UB_00/SpriteUnit [slime04]", list);
 		Assert.Contains("UB_01/SpriteUnit [slime03]", list);
 		Assert.Contains("UB_02/SpriteUnit [slime01]", list);
+		Assert.Contains("UB_00/SpriteTired [SpriteTired]", list);
+		Assert.DoesNotContain("UB_02/SpriteTired", list);
 		Assert.Contains("SortButtonLevel [06_04_2_en]", list);
 
 		string win = Open(run, "UB_00");
@@ -142,7 +144,9 @@ public class SlimeScreensTests
 
 		string slimes = run.Do("send CollectionRootObj PushSlime\nwait 2\nshow");
 		Assert.Contains("UB_00/SpriteUnit [slime01]", slimes);
+		Assert.DoesNotContain("UB_00/LabelQ", slimes);
 		Assert.DoesNotContain("UB_01/SpriteUnit", slimes);
+		Assert.Contains("UB_01/LabelQ: ?", slimes);
 		string zako = Open(run, "UB_00");
 		Assert.Contains("UnitWin2/LabelUnitName: " + Strs.GetUnitTypeName(UNIT_TYPE.s_zako), zako);
 		Assert.DoesNotContain("LabelVariation", zako);
