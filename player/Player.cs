@@ -110,11 +110,11 @@ public class Player
 		}
 	}
 
-	// The finger goes down on the object for one frame and up on the next.
+	// The finger goes down on the object for one frame and up on the next; without one, where it was.
 	void Touch(GameObject go)
 	{
 		Input.s_FingerObject = go;
-		Input.mousePosition = go != null ? go.transform.position : new Vector3(-1f, -1f, 0f);
+		if (go != null) Input.mousePosition = go.transform.position;
 		Input.s_bButton[0] = true;
 		Input.s_bButtonDown[0] = true;
 		Frame();

@@ -18,6 +18,7 @@
 // - what a prefab showed that no script sets: the prize slot's hundreds digit (PrizeObjController "num_3")
 //   is a 1; s_Art names the objects whose art only the prefab gave, which scripts switch on and off or
 //   colour: a blank placeholder sprite named after the object, or the label's text;
+// - the places of the squad select's two windows (LeftWin, RightWin), apart;
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -143,6 +144,11 @@ public static class Scene
 				if (s_Art[i, 2] != "") go.GetComponent<UILabel>().text = s_Art[i, 2];
 				else go.GetComponent<UISprite>().spriteName = go.name;
 			}
+		}
+		if (c is UnitSelectHandler)	// the squad's window on the left of the screen, the waiting slimes' on the right
+		{
+			((UnitSelectHandler)c).LeftWin.transform.localPosition = new Vector3(-250f, 0f, 0f);
+			((UnitSelectHandler)c).RightWin.transform.localPosition = new Vector3(250f, 0f, 0f);
 		}
 		if (c is MapSelectHandler)
 			((MapSelectHandler)c).ExpWinObj = GameObject.Registered("MapExpObj");

@@ -247,8 +247,12 @@ public class SelectTests
 		string tired = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_01", "LeftWin") + "\nshow");
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetUnitTypeName(UNIT_TYPE.s_speed) + Strs.GetMesStr(MESSTR_ID.too_tired), tired);
 
-		// By join time the list is zako, tired speed, the occupy slimes joined at 3, 4 and 5, speed.
-		run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_02", "LeftWin") + "\n" + Drag("USBR_02", "LeftWin"));
+		// By join time the list is zako, tired speed, the occupy slimes joined at 3, 4 and 5, speed; the
+		// middle one is dragged too, and a slime dropped inside the team stays in it.
+		string middle = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_04", "LeftWin") + "\n" + Drag("USBL_00", "LeftWin") + "\nshow");
+		Assert.Contains("LeftWin/USBL_00/LevelNum0 [00_numbermini_white3]", middle);
+		Assert.DoesNotContain("UnitWinObj", middle);
+		run.Do(Drag("USBR_02", "LeftWin"));
 		string limit = run.Do(Drag("USBR_02", "LeftWin") + "\nshow");
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetUnitTypeName(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.over_sally_num), limit);
 
