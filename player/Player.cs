@@ -114,7 +114,8 @@ public class Player
 	void Touch(GameObject go)
 	{
 		Input.s_FingerObject = go;
-		if (go != null) Input.mousePosition = go.transform.position;
+		// The screen point through the camera that sees it: the main camera for the 3D field's layers, else NGUI's.
+		if (go != null) Input.mousePosition = (Physics.LayerOf(go) != 0 ? Camera.main : GameObject.Find("NGUI2CameraObject").GetComponent<Camera>()).WorldToScreenPoint(go.transform.position);
 		Input.s_bButton[0] = true;
 		Input.s_bButtonDown[0] = true;
 		Frame();

@@ -18,7 +18,8 @@
 // - what a prefab showed that no script sets: the prize slot's hundreds digit (PrizeObjController "num_3")
 //   is a 1; s_Art names the objects whose art only the prefab gave, which scripts switch on and off or
 //   colour: a blank placeholder sprite named after the object, or the label's text;
-// - the places of the squad select's two windows (LeftWin, RightWin), apart;
+// - the places of the squad select's two windows (LeftWin, RightWin), apart; the NGUI cameras are orthographic,
+//   and the squad select stands under NGUI's root, which scales a pixel of the 960-high screen to 1/480 unit;
 // - the layers the prefabs gave the touchable objects (map hit cubes 9, unit hits 12, fingers 8).
 using System.Reflection;
 using UnityEngine;
@@ -100,6 +101,10 @@ public static class Scene
 			if (f.FieldType == typeof(GameObject)) GameObject.Register(f.Name);
 		GameObject.Share("UnitSelectWin", GameObject.Registered("UnitSelectObj"));
 		GameObject.Share("UnitWin", GameObject.Registered("UnitWinObj"));
+
+		GameObject.Registered("NGUICameraObject").GetComponent<Camera>().orthographic = true;
+		GameObject.Registered("NGUI2CameraObject").GetComponent<Camera>().orthographic = true;
+		GameObject.Registered("UnitSelectObj").transform.localScale = Vector3.one / 480f;
 
 		GameObject.s_OnAdd = OnAdd;
 		root.AddComponent<FadeInOut>();

@@ -93,7 +93,8 @@ namespace UnityEngine
 
 	public enum CameraClearFlags { Skybox, SolidColor, Depth, Nothing }
 
-	// Maps points plainly: screen = world for the NGUI cameras, as the game reads them back.
+	// Maps points plainly, without the camera's place or tilt; an orthographic camera, as in Unity, takes a
+	// screen pixel for 2 * orthographicSize / Screen.height world units.
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 1f;
@@ -104,8 +105,9 @@ namespace UnityEngine
 		public Color backgroundColor;
 		public CameraClearFlags clearFlags;
 		public static Camera main { get { return GameObject.Find("MainCameraObject").GetComponent<Camera>(); } }
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
+		float UnitsPerPixel { get { return orthographic ? 2f * orthographicSize / Screen.height : 1f; } }
+		public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3(p.x * UnitsPerPixel, p.y * UnitsPerPixel, p.z); }
+		public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x / UnitsPerPixel, p.y / UnitsPerPixel, p.z); }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(p, Vector3.forward); }
 	}
 

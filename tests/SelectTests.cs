@@ -6,7 +6,7 @@ public class SelectTests
 {
 	const string Menu = "wait 300\nsend TitleTopObj PushTitleStart\nwait 5\nsend TitleTopObj ReleaseTitleTopButton ButtonGame\nwait 60";
 
-	// The finger goes down on a slime block, moves onto a window and is lifted there: a drag.
+	// The finger goes down on a slime block, moves onto a window or a team place and is lifted there: a drag.
 	static string Drag(string block, string win)
 	{
 		return "tap " + block + "\nsend " + block + " _OnMouseDown\ntap " + win + "\nsend " + block + " _OnMouseRelease\nwait 2";
@@ -206,10 +206,13 @@ public class SelectTests
 		Assert.Contains("LeftWin/USBL_02/SpriteSheet [06_01]", units);
 		Assert.DoesNotContain("USBL_03", units);
 
-		string picked = run.Do(Drag("USBR_00", "LeftWin") + "\n" + Drag("USBR_00", "LeftWin") + "\nshow");
+		string picked = run.Do(Drag("USBR_00", "USBL_00") + "\n" + Drag("USBR_00", "USBL_01") + "\nshow");
 		Assert.Contains("LeftWin/USBL_00/LevelNum0 [00_numbermini_white3]", picked);
 		Assert.Contains("LeftWin/USBL_01/LevelNum0 [00_numbermini_white2]", picked);
 		Assert.DoesNotContain("USBR_01/SpriteUnit", picked);
+		string swapped = run.Do(Drag("USBL_00", "USBL_01") + "\nshow");
+		Assert.Contains("LeftWin/USBL_00/LevelNum0 [00_numbermini_white2]", swapped);
+		Assert.Contains("LeftWin/USBL_01/LevelNum0 [00_numbermini_white3]", swapped);
 
 		string confirm = run.Do("send UnitSelectObj PushOK\nwait 40\nshow");
 		Assert.Contains("TitleConfirmWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.confirm_sally), confirm);
@@ -222,7 +225,7 @@ public class SelectTests
 	}
 
 	// J6's rules: the sorts, unpicking, the warnings (none picked, too tired, a type over its limit),
-	// a full squad taking no more, the enemy info, and the sally-plus item adding a place.
+	// a full squad exchanging, the enemy info, and the sally-plus item adding a place.
 	[Fact]
 	public void SquadSelectSortsWarnsAndTakesTheItem()
 	{
@@ -248,17 +251,19 @@ public class SelectTests
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetUnitTypeName(UNIT_TYPE.s_speed) + Strs.GetMesStr(MESSTR_ID.too_tired), tired);
 
 		// By join time the list is zako, tired speed, the occupy slimes joined at 3, 4 and 5, speed; the
-		// middle one is dragged too, and a slime dropped inside the team stays in it.
-		string middle = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_04", "LeftWin") + "\n" + Drag("USBL_00", "LeftWin") + "\nshow");
+		// middle one is dragged too.
+		string middle = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_04", "USBL_00") + "\nshow");
 		Assert.Contains("LeftWin/USBL_00/LevelNum0 [00_numbermini_white3]", middle);
 		Assert.DoesNotContain("UnitWinObj", middle);
-		run.Do(Drag("USBR_02", "LeftWin"));
-		string limit = run.Do(Drag("USBR_02", "LeftWin") + "\nshow");
+		run.Do(Drag("USBR_02", "USBL_01"));
+		string limit = run.Do(Drag("USBR_02", "USBL_02") + "\nshow");
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetUnitTypeName(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.over_sally_num), limit);
 
-		string full = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_00", "LeftWin") + "\n" + Drag("USBR_02", "LeftWin") + "\nshow");
+		// In a full squad a slime dropped on a picked one takes its place.
+		string full = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_00", "USBL_02") + "\n" + Drag("USBR_02", "USBL_01") + "\nshow");
 		Assert.Contains("LeftWin/USBL_02/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_zako, false, UNIT_TYPE.max), full);
-		Assert.Contains("RightWin/USBR_02/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_speed, false, UNIT_TYPE.max), full);
+		Assert.Contains("LeftWin/USBL_01/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_speed, false, UNIT_TYPE.max), full);
+		Assert.Contains("RightWin/USBR_02/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_occupy, false, UNIT_TYPE.max), full);
 		Assert.DoesNotContain("TitleMesWin", full);
 		string unpicked = run.Do(Drag("USBL_02", "RightWin") + "\nshow");
 		Assert.Contains("LeftWin/USBL_02/SpriteSheet [06_01]", unpicked);
