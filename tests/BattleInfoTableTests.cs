@@ -1,6 +1,9 @@
-// BattleInfoTable's rules that the jobs rest on: the ids the areas hand out, the tutorial and ending ids, and
-// the current battle kept in the save.
+// BattleInfoTable's rules that the jobs rest on: the ids the areas hand out, the tutorial and ending ids, the
+// current battle kept in the save, the enemies the battles place and their talks.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 public class BattleInfoTableTests
@@ -101,5 +104,62 @@ public class BattleInfoTableTests
 		Assert.Equal(3, BattleInfoTable.m_nCurrentBattleInfoLevel);
 		Assert.True(BattleInfoTable.m_bLatestBattleWin);
 		Assert.Equal(MAP_ID.map_5_5, BattleInfoTable.GetCurrentMapID());
+	}
+
+	// J13: every enemy of the enemy book stands in some battle that a map hands out, so it can be met.
+	[Fact]
+	public void EveryEnemyOfTheBookIsMetInAMapBattle()
+	{
+		new Run().Do("wait 1");
+		HashSet<UNIT_TYPE> met = new HashSet<UNIT_TYPE>();
+		for (int area = 0; area < Defs.MAX_AREA_NUM; area++)
+			for (int map = 0; map < AreaInfoTable.GetMapNum(area); map++)
+				for (int level = 0; level < 3; level++)
+				{
+					BattleInfoData data = BattleInfoTable.DataArray[AreaInfoTable.GetBattleInfoID(area, map, level)];
+					for (int i = 0; i < data.nEnemyUnitNum[0]; i++) met.Add(data.EnemyInfoArray[i].type);
+				}
+		CollectionHandler book = GameObject.Find("MainFlowObject").GetComponent<MainFlow>().CollectionObj.GetComponent<CollectionHandler>();
+		UNIT_TYPE[] enemies = (UNIT_TYPE[])typeof(CollectionHandler).GetField("m_enemy_array", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(book);
+		Assert.NotEmpty(enemies);
+		foreach (UNIT_TYPE type in enemies) Assert.Contains(type, met);
+	}
+
+	// J7: every map battle after the tutorial opens with its start talk, set N, and its win with its
+	// win talk, set 78 + N; both are sets of the script, spoken by speaker 00 (the first enemy).
+	[Fact]
+	public void MapBattlesOpenAndEndWithTheirTalks()
+	{
+		new Run().Do("wait 1");
+		List<int> sets = new List<int> { 0 };	// the first line of each set: a set ends at "E"
+		for (int i = 0; Strs.GetConvStr(i) != "F"; i++) if (Strs.GetConvStr(i) == "E") sets.Add(i + 1);
+		for (int area = 1; area < Defs.MAX_AREA_NUM; area++)
+			for (int map = 0; map < AreaInfoTable.GetMapNum(area); map++)
+				for (int level = 0; level < 3; level++)
+				{
+					int id = AreaInfoTable.GetBattleInfoID(area, map, level);
+					BattleInfoData data = BattleInfoTable.DataArray[id];
+					Assert.Equal(new int[] { id, 78 + id }, new int[] { data.nConvID_start, data.nConvID_win });
+					Assert.StartsWith("00 ", Strs.GetConvStr(sets[id]));
+					Assert.StartsWith("00 ", Strs.GetConvStr(sets[78 + id]));
+				}
+	}
+
+	// J7: taking over an enemy that is hard to take over (the bandit chief of the valley's last map,
+	// 1%) fails, and the field says so.
+	[Fact]
+	public void TakeOverOfAHardEnemyFails()
+	{
+		Run run = Run.AtMenu();
+		GameObject.Find("MainFlowObject").GetComponent<MainFlow>().StartBattleSC(22);
+		run.Do("wait 300");
+		UnitData chief = Array.Find(GameObject.Find("MainFlowObject").GetComponent<BattleFlow>().UnitDataArray, u => u.nType == UNIT_TYPE.thief_boss);
+		chief.nPosX = 4;	// next to the first slime, while the start talk shows
+		chief.nPosZ = 7;
+		chief.SetFieldPos();
+		string s = run.Do("click\nwait 400\nsend MainFlowObject PushActionMoveButton\nwait 40\nsend MainFlowObject PushActionOccupyButton\nwait 10\n" +
+			"tap HC_04_07\nwait 30\nsend MainFlowObject PushActionOKButton\nwait 600\nshow");
+		Assert.Contains("OccupyResultObj [07_no", s);
+		Assert.True(chief.IsEnemyUnit());
 	}
 }

@@ -82,6 +82,20 @@ public class BattleTests
 		Assert.DoesNotContain("GameObject_PanelBattle", s);
 	}
 
+	// J7: on the enemy turn the lodge's cleric seeks out its wounded ally and heals it.
+	[Fact]
+	public void EnemyHealerHealsItsWoundedAlly()
+	{
+		Run run = Run.AtMenu();
+		GameObject.Find("MainFlowObject").GetComponent<MainFlow>().StartBattleSC(20);
+		run.Do("wait 300\nclick\nwait 200");
+		UnitData miner = Array.Find(Battle().UnitDataArray, u => u.nType == UNIT_TYPE.mine);
+		miner.nHP = 1;
+		string turn = run.Do("send MainFlowObject OpenTurnEndWin\nwait 40\nsend BattleConfirmWin ConfirmYes\nwait 1500");
+		Assert.Contains("Sound: effect sound/SE/recover", turn);
+		Assert.True(miner.nHP > 1);
+	}
+
 	// Issue 6: the command buttons fit each step of a turn, and the enemy's turn offers none.
 	[Fact]
 	public void CommandButtonsFollowTheStepsOfATurn()

@@ -28,7 +28,7 @@ public class ResultTests
 		SlimeDataTable.DataArray[0].nBattleInfoOffs = 0;
 		if (setup != null) setup();
 		Main.OpenBattle();
-		run.Do("wait 400\nsend MainFlowObject StartGameClear\nwait 200\nsend MainFlowObject PushResultLabel\nwait 60");
+		run.Do("wait 400\nclick\nwait 200\nsend MainFlowObject StartGameClear\nwait 200\nsend MainFlowObject PushResultLabel\nwait 60");
 		return run;
 	}
 

@@ -216,7 +216,7 @@ public class SelectTests
 
 		string confirm = run.Do("send UnitSelectObj PushOK\nwait 40\nshow");
 		Assert.Contains("TitleConfirmWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.confirm_sally), confirm);
-		string battle = run.Do("send TitleConfirmWin ConfirmYes\nwait 150\nshow");
+		string battle = run.Do("send TitleConfirmWin ConfirmYes\nwait 150\nclick\nwait 150\nshow");
 		Assert.Contains("TurnMsgObject/prefabMsg(Clone)#0 [sl_s]", battle);
 		Assert.DoesNotContain("UnitSelectObj", battle);
 		Assert.NotEqual(-1, SlimeDataTable.DataArray[1].nUnitDataOffs);
