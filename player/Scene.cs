@@ -104,7 +104,6 @@ public static class Scene
 
 		GameObject.Registered("NGUICameraObject").GetComponent<Camera>().orthographic = true;
 		GameObject.Registered("NGUI2CameraObject").GetComponent<Camera>().orthographic = true;
-		GameObject.Registered("UnitSelectObj").transform.localScale = Vector3.one / 480f;
 
 		GameObject.s_OnAdd = OnAdd;
 		root.AddComponent<FadeInOut>();
@@ -150,8 +149,9 @@ public static class Scene
 				else go.GetComponent<UISprite>().spriteName = go.name;
 			}
 		}
-		if (c is UnitSelectHandler)	// the squad's window on the left of the screen, the waiting slimes' on the right
+		if (c is UnitSelectHandler)	// under NGUI's root; the squad's window on the left of the screen, the waiting slimes' on the right
 		{
+			c.transform.localScale = Vector3.one / 480f;
 			((UnitSelectHandler)c).LeftWin.transform.localPosition = new Vector3(-250f, 0f, 0f);
 			((UnitSelectHandler)c).RightWin.transform.localPosition = new Vector3(250f, 0f, 0f);
 		}
