@@ -27,7 +27,7 @@ public class SoundTests
 	public void EachScreenHasItsTuneAndEachActionItsEffect()
 	{
 		Run run = new Run();
-		Assert.Contains("Sound: play sound/BGM/title\nSound: effect sound/SE/start\n", run.Do(Run.Menu).Replace(Environment.NewLine, "\n"));
+		Assert.Contains("Sound: play sound/BGM/title\nSound: effect sound/SE/start\n", run.Do(Run.Menu));
 		Assert.Equal("title", Tune());
 		Assert.Equal("start", Effect());
 		run.Do("send TitleTopObj ReleaseTitleTopButton ButtonOption\nwait 5");
