@@ -51,9 +51,9 @@ public class BgmController : MonoBehaviour
 			return;	
 		}
 
-		// A playing track is either kept (same id) or faded over 0.5s before the reserved track
-		// starts.
-		if( this.audioSource.isPlaying == true ){
+		// A playing or paused track is kept when it is the same id; a playing one is otherwise faded
+		// over 0.5s before the reserved track starts.
+		if( this.audioSource.isPlaying == true || this.isPause == true ){
 
 			// 同じＢＧＭの可能性
 			if( this.m_nCurrentBGMID == id ){
@@ -61,6 +61,7 @@ public class BgmController : MonoBehaviour
 				// フェードアウト開始していたら、再生を継続する
 				this.bFadeOut = false;		
 				this.bWaitReserved = false;
+				this.audioSource.volume	= this.fVolumeBase;
 				
 				// ポーズ状態だったら解除
 				if( this.isPause == true ){
