@@ -46,9 +46,9 @@ public static class SlimeDataTable {
 	{
 		int i;
 
-		// Stored with the current culture's DateTime format and parsed back the same way, so a
-		// culture change between save and load can make Parse throw.
-		string timeStr = m_latestUpdateTime.ToString();
+		// Stored in the invariant culture's format, so a culture change between save and load reads
+		// the same time back.
+		string timeStr = m_latestUpdateTime.ToString( System.Globalization.CultureInfo.InvariantCulture );
 		EtcFunc.SaveString( "m_latestUpdateTime", nSlotNo, timeStr );
 		EtcFunc.SaveInt( "m_nUserSlimeMax", nSlotNo, m_nUserSlimeMax );
 		
@@ -64,7 +64,7 @@ public static class SlimeDataTable {
 		string timeStr = EtcFunc.LoadString( "m_latestUpdateTime", nSlotNo );
 		// With no stored time the clock restarts at now, so no offline recovery is granted.
 		if ( timeStr != System.String.Empty ) {
-			m_latestUpdateTime = System.DateTime.Parse( timeStr );
+			m_latestUpdateTime = System.DateTime.Parse( timeStr, System.Globalization.CultureInfo.InvariantCulture );
 		}
 		else {
 			m_latestUpdateTime = System.DateTime.Now;

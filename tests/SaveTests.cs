@@ -2,10 +2,10 @@
 // restart (J8), tiredness falling with the time that passes (J19), and the save rules they rest on.
 // A restart is a new Run in the same folder. The clock that SlimeDataTable.UpdateRecover reads is
 // System.DateTime.Now against the time it last counted (m_latestUpdateTime, saved with the game):
-// the tests let time pass by setting that time back, in memory while playing and in the save
-// while away.
+// the tests let time pass by setting that time back, in memory while playing and before leaving.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -94,10 +94,16 @@ public class SaveTests
 	public void TirednessFallsWithTimeAwayAndWhilePlaying()
 	{
 		Run run = new Run();
-		run.Do("wait 300\nquit");
-		EditSave(run, new Dictionary<string, string> {
-			{ "SD0fTired", "30" },
-			{ "m_latestUpdateTime", DateTime.Now.AddSeconds(-2.5 * Defs.RecoverTime).ToString() } });
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");	// left where dates count the Buddhist era, back where they do not
+		try {
+			run.Do("wait 300");
+			SlimeDataTable.DataArray[0].fTired = 30;
+			SlimeDataTable.m_latestUpdateTime = DateTime.Now.AddSeconds(-2.5 * Defs.RecoverTime);
+			run.Do("quit");
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 
 		run = new Run(run.m_strDir);
 		run.Do("wait 300");
