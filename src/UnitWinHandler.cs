@@ -144,7 +144,7 @@ public class UnitWinHandler : MonoBehaviour
 			SetChangeButtonLabel();
 			ButtonLabelRelease.text = Strs.GetWord(WORD_ID.word_exit);
 		}
-		ButtonChangeInfo.SetActive(false);
+		ButtonChangeInfo.SetActive(m_bDispOccupyUnitInfo);
 
 		ButtonExitUnit.SetActive(m_bDispOccupyUnitInfo);
 

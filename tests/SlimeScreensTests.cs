@@ -88,6 +88,7 @@ public class SlimeScreensTests
 		Assert.Contains("UB_02/SpriteUnit [slime03]", time);
 		string occ = Open(run, "UB_01");
 		Assert.Contains("ButtonExitUnit/ButtonLabelRelease: " + Strs.GetWord(WORD_ID.word_exit), occ);
+		Assert.Contains("ButtonChangeInfo/ButtonLabelPage: " + Strs.GetWord(WORD_ID.word_slime_info), occ);
 		Assert.DoesNotContain("ButtonLabelDrop", occ);
 		string freed = run.Do("send UnitWinObj OpenReleaseConfirm\nwait 40\nsend TitleConfirmWin ConfirmYes\nwait 2\nshow");
 		Assert.Equal(0, SlimeDataTable.DataArray[2].nOccupyingTurn);
