@@ -676,6 +676,9 @@ public class BattleFlow : MonoBehaviour {
 			x, z,
 			lookdir,
 			nBattleInfoOffs);
+		if (offs == -1) {
+			return -1;
+		}
 		UnitDataArray[offs].SetSlimeData(slimeOffs);
 
 		// With the Emerald gem, the designated slot gets one extra ability use, but only when the
@@ -748,6 +751,9 @@ public class BattleFlow : MonoBehaviour {
 				lookdir,
 				nBattleInfoOffs,
 				SlimeDataTable.DataArray[slimeOffs].nOccupyUnitOriginalType);
+		if (offs == -1) {
+			return -1;
+		}
 		UnitDataArray[offs].SetSlimed(-1, slimeOffs, false);
 		return offs;
 	}
@@ -1417,7 +1423,7 @@ public class BattleFlow : MonoBehaviour {
 	}
 
 	public void SetMaterial_MatchMarker(GameObject obj) {
-		obj.renderer.sharedMaterial = materialStatusLoveMarker;
+		obj.renderer.sharedMaterial = materialMatchMarker;
 	}
 
 	public void SetMaterial_StatusBadMarker(GameObject obj) {
@@ -2269,6 +2275,9 @@ public class BattleFlow : MonoBehaviour {
 			UnitDataArray[srcOffs].nPosZ,
 			UnitDataArray[srcOffs].nLookDir,
 			nBattleInfoOffs);
+		if (newOffs == -1) {
+			return -1;
+		}
 		// Backup values of -1 or less mean "not stored"; only stored values overwrite the fresh
 		// slime's defaults.
 		if (UnitDataArray[offs].m_nAbilityCountMaxBack >= 0) {
@@ -2292,6 +2301,9 @@ public class BattleFlow : MonoBehaviour {
 			UnitDataArray[offs].nPosZ,
 			UnitDataArray[offs].nLookDir,
 			nOffs);
+		if (newOffs == -1) {
+			return -1;
+		}
 		UnitDataArray[newOffs].SetAlgoParam(ALGO_TYPE.possession, 0, 0, ALGO_TYPE.active, -1, -1, -1, -1, -1, -1);
 		UnitDataArray[newOffs].nHP = UnitDataArray[offs].m_nPossessionHP;
 		// Restored possession HP is clamped to the revived unit's maximum.
@@ -2751,7 +2763,7 @@ public class BattleFlow : MonoBehaviour {
 
 	public void SetEnemyNextUnit() {
 		if (m_bResetEnemyTurn) {
-			nCurrentUnitOffs = 0;
+			nCurrentUnitOffs = -1;
 			m_bResetEnemyTurn = false;
 		}
 		int i;

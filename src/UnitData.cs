@@ -563,17 +563,17 @@ public class UnitData
 		switch (SlimeDataTable.DataArray[sdoffs].GetAbility()) {
 			case ABILITY_TYPE.revive:				//復活能力1
 				// A revive-ability slime uses up one capture each time it occupies, except when it
-				// comes from possession. Once the count reaches the source's maximum, revival is
-				// off.
+				// comes from possession. Once the count reaches the source's maximum (the unit's own
+				// with no source unit), revival is off.
 				if (bFromPossession == false) {
 					SlimeDataTable.DataArray[sdoffs].nOccupyCount++;
 				}
-				if (IsPossessionAbilityType()) {
+				if (IsPossessionAbilityType() && slimeOffs != -1) {
 					//憑依の場合は基本データ参照（1回目捕獲したあとに憑りついたとき用）
 					m_nOccupyCountMax = BattleFlowComponent.UnitDataArray[slimeOffs].m_nOccupyCountMax;
 				}
-				if (SlimeDataTable.DataArray[sdoffs].nOccupyCount < BattleFlowComponent.UnitDataArray[slimeOffs].m_nOccupyCountMax) {
-					if (bFromPossession == false) {
+				if (SlimeDataTable.DataArray[sdoffs].nOccupyCount < (slimeOffs != -1 ? BattleFlowComponent.UnitDataArray[slimeOffs].m_nOccupyCountMax : m_nOccupyCountMax)) {
+					if (bFromPossession == false && slimeOffs != -1) {
 						SlimeDataTable.DataArray[sdoffs].nHP = BattleFlowComponent.UnitDataArray[slimeOffs].nHP;
 					}
 					m_bReviveAble = true;						//復活能力を使用可能にする
@@ -582,7 +582,7 @@ public class UnitData
 				}
 				break;
 			case ABILITY_TYPE.revive_inf:			//復活能力2
-				if (bFromPossession == false) {
+				if (bFromPossession == false && slimeOffs != -1) {
 					SlimeDataTable.DataArray[sdoffs].nHP = BattleFlowComponent.UnitDataArray[slimeOffs].nHP;
 				}
 				m_bReviveAble = true;						//復活能力を使用可能にする
@@ -925,7 +925,7 @@ public class UnitData
 	
 	public void DispShadow(bool bFlag)
 	{
-		shadow.SetActive(false);
+		shadow.SetActive(bFlag);
 	}
 
 	public void SetPosWhileJumping(Vector3 pos)
@@ -1038,8 +1038,9 @@ public class UnitData
 		
 		nUnitSpriteDir = unit_dir;
 		float quadSx = quadScaleX;
-		// Back-facing sprites are mirrored horizontally by flipping the sign of the X scale.
-		if (nUnitSpriteDir == UNIT_SPRITE_DIR.BackLeft || nUnitSpriteDir == UNIT_SPRITE_DIR.BackRight) {
+		// Sprites that look left on screen (front-left and back-right, as the occupy scene counts
+		// them) are mirrored horizontally by flipping the sign of the X scale.
+		if (nUnitSpriteDir == UNIT_SPRITE_DIR.FrontLeft || nUnitSpriteDir == UNIT_SPRITE_DIR.BackRight) {
 			quadSx = -quadSx;
 		}
 		unitQuad.transform.SetLocalScaleX(quadSx);
@@ -3397,7 +3398,7 @@ public class UnitData
 					} else if (m_nPossessionType > 0) {
 						int reviveOffs = BattleFlowComponent.RevivePossession(myOffs);
 						if (BattleInfoTable.m_nCurrentBattleInfoID == Defs.BATTLEINFOID_NORMAL_54 || BattleInfoTable.m_nCurrentBattleInfoID == Defs.BATTLEINFOID_CHALLENGE_54) {
-							if (BattleFlowComponent.UnitDataArray[reviveOffs].m_nEventConvID != -1) {
+							if (reviveOffs != -1 && BattleFlowComponent.UnitDataArray[reviveOffs].m_nEventConvID != -1) {
 								BattleFlowComponent.ConvWinComponent.StartConvSet(BattleFlowComponent.UnitDataArray[reviveOffs].m_nEventConvID, 1, -1);
 								BattleFlowComponent.UnitDataArray[reviveOffs].SetUnitAction(UNIT_ACTION.wait_event);
 								DestroyObject();

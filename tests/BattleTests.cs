@@ -96,6 +96,23 @@ public class BattleTests
 		Assert.True(miner.nHP > 1);
 	}
 
+	// J7: a revive slime still occupying a farmer from an earlier battle sallies as that farmer; with
+	// every unit slot taken, a revive finds no place.
+	[Fact]
+	public void OccupyingReviveSlimeSalliesInItsUnit()
+	{
+		Run run = Run.AtMenu();
+		SlimeDataTable.DataArray[0].SetData(UNIT_TYPE.s_revive, 5, 0);
+		SlimeDataTable.DataArray[0].nOccupyingTurn = 2;
+		SlimeDataTable.DataArray[0].nOccupyUnitType = UNIT_TYPE.farmer;
+		GameObject.Find("MainFlowObject").GetComponent<MainFlow>().StartBattleSC(20);
+		run.Do("wait 300");
+		UnitData farmer = Array.Find(Battle().UnitDataArray, u => u.nType == UNIT_TYPE.farmer && u.IsMyUnit());
+		Assert.True(farmer.nSlimedType > 0);
+		foreach (UnitData u in Battle().UnitDataArray) if (u.nType == UNIT_TYPE.vacant) u.nType = UNIT_TYPE.farmer;
+		Assert.Equal(-1, Battle().ReviveSlime(Array.IndexOf(Battle().UnitDataArray, farmer)));
+	}
+
 	// Issue 6: the command buttons fit each step of a turn, and the enemy's turn offers none.
 	[Fact]
 	public void CommandButtonsFollowTheStepsOfATurn()
@@ -204,6 +221,16 @@ public class BattleTests
 		Assert.Equal(-1, field.nMovePointTable[6][4]);
 		Assert.True(field.nMovePointTable[7][3] >= 0);
 		Assert.DoesNotContain("ActionMoveButton", run.Do("tap HC_04_06\nwait 30\nshow"));
+
+		// A unit that turns from left to right on screen is drawn mirrored, from the front and from the back.
+		UnitData u = bf.UnitDataArray[0];
+		foreach (UNIT_SPRITE_DIR[] turn in new UNIT_SPRITE_DIR[][] { new[] { UNIT_SPRITE_DIR.FrontLeft, UNIT_SPRITE_DIR.FrontRight }, new[] { UNIT_SPRITE_DIR.BackLeft, UNIT_SPRITE_DIR.BackRight } })
+		{
+			u.SetUnitAnime(turn[0]);
+			float left = u.unitQuad.transform.localScale.x;
+			u.SetUnitAnime(turn[1]);
+			Assert.Equal(-left, u.unitQuad.transform.localScale.x);
+		}
 	}
 
 	// Take over: only an adjacent enemy can be taken; a taken enemy joins the player's side and the
