@@ -475,25 +475,24 @@ public class MapExpWin : MonoBehaviour
 		else
 		{
 			c1stOffset = 0;
-			// c1stOffset counts the slots used, so the hide loop below starts after them. A -1
-			// type in a middle column, with a later one set, would leave a shown slot inside the
-			// hidden range.
+			// c1stOffset counts the slots used: each set column fills the next slot, and the hide
+			// loop below starts after them.
 			if (BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_0[nPosOrder] != -1)
 			{
-				this.PrizeUnitObj[0].GetComponent<PrizeObjController>().SetData((UNIT_TYPE)BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_0[nPosOrder], BattleInfoTable.DataArray[nBtlInfoID].nPrizeRate_0[nPosOrder]);
-				this.PrizeUnitObj[0].SetActive(true);
+				this.PrizeUnitObj[c1stOffset].GetComponent<PrizeObjController>().SetData((UNIT_TYPE)BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_0[nPosOrder], BattleInfoTable.DataArray[nBtlInfoID].nPrizeRate_0[nPosOrder]);
+				this.PrizeUnitObj[c1stOffset].SetActive(true);
 				c1stOffset++;
 			}
 			if (BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_1[nPosOrder] != -1)
 			{
-				this.PrizeUnitObj[1].GetComponent<PrizeObjController>().SetData((UNIT_TYPE)BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_1[nPosOrder], BattleInfoTable.DataArray[nBtlInfoID].nPrizeRate_1[nPosOrder]);
-				this.PrizeUnitObj[1].SetActive(true);
+				this.PrizeUnitObj[c1stOffset].GetComponent<PrizeObjController>().SetData((UNIT_TYPE)BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_1[nPosOrder], BattleInfoTable.DataArray[nBtlInfoID].nPrizeRate_1[nPosOrder]);
+				this.PrizeUnitObj[c1stOffset].SetActive(true);
 				c1stOffset++;
 			}
 			if (BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_2[nPosOrder] != -1)
 			{
-				this.PrizeUnitObj[2].GetComponent<PrizeObjController>().SetData((UNIT_TYPE)BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_2[nPosOrder], BattleInfoTable.DataArray[nBtlInfoID].nPrizeRate_2[nPosOrder]);
-				this.PrizeUnitObj[2].SetActive(true);
+				this.PrizeUnitObj[c1stOffset].GetComponent<PrizeObjController>().SetData((UNIT_TYPE)BattleInfoTable.DataArray[nBtlInfoID].nPrizeType_2[nPosOrder], BattleInfoTable.DataArray[nBtlInfoID].nPrizeRate_2[nPosOrder]);
+				this.PrizeUnitObj[c1stOffset].SetActive(true);
 				c1stOffset++;
 			}
 		}
