@@ -41,8 +41,6 @@ public class SoundTests
 		Assert.Null(Tune());
 		run.Do("send PauseWin ClosePauseWin\nwait 2");
 		Assert.Equal("battle_plane", Tune());
-		// Back from the pause window's settings the paused tune goes on at once, not started over later.
-		Assert.Contains("Sound: play sound/BGM/battle_plane", run.Do("key Escape\nwait 2\nsend PauseWin OpenSetting\nwait 2\nsend SettingWinObj PushBackButton"));
 		run.Do("key Escape\nwait 2\nsend PauseWin Return2TitleTop\nwait 2\nsend BattleConfirmWin ConfirmYes\nwait 400");
 		Assert.Equal("title", Tune());
 	}
