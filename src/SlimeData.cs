@@ -10,7 +10,7 @@ public class SlimeData {
 	public int			nHP;
 	public float		fTired;
 	public int			nExp;
-	public int			nJoinTurn;			// 部隊参加（復帰）してからの経過ターン数
+	public int			nJoinTurn;			// GameData.m_nBattleTurn when it joined the squad; the time sorts put the highest first
 	public int			nOccupyingTurn;		// ★0以外は、現在、生存している状態ではない
 	public UNIT_TYPE	nOccupyUnitType;
 	public int			nOccupyUnitLevel;

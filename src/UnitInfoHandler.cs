@@ -217,7 +217,7 @@ public class UnitInfoHandler : MonoBehaviour {
 					}
 				} else { // m_nSortType == 2
 					// turn sort
-					if( SlimeDataTable.DataArray[m_nUnitTable[i]].nJoinTurn > SlimeDataTable.DataArray[m_nUnitTable[j]].nJoinTurn ) {
+					if( SlimeDataTable.DataArray[m_nUnitTable[i]].nJoinTurn < SlimeDataTable.DataArray[m_nUnitTable[j]].nJoinTurn ) {
 						bSwap = true;
 					}
 				}

@@ -311,7 +311,7 @@ public class UnitSelectHandler : MonoBehaviour
 					else if ( iType == jType && iLevel < jLevel ) bSortOn = true;
 				} else {
 					// 新しい順。入手順
-					if ( SlimeDataTable.DataArray[m_nWaitUnitTable[i]].nJoinTurn > SlimeDataTable.DataArray[m_nWaitUnitTable[j]].nJoinTurn ) bSortOn = true;
+					if ( SlimeDataTable.DataArray[m_nWaitUnitTable[i]].nJoinTurn < SlimeDataTable.DataArray[m_nWaitUnitTable[j]].nJoinTurn ) bSortOn = true;
 				}
 
 				if ( bSortOn ) {

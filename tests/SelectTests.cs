@@ -244,26 +244,26 @@ public class SelectTests
 		Assert.Contains(sprite + Strs.GetUnitSpriteName(UNIT_TYPE.s_zako, false, UNIT_TYPE.max), run.Do("send UnitSelectObj PushTypeSort\nshow"));
 		string time = run.Do("send UnitSelectObj PushTimeSort\nshow");
 		Assert.Contains("spriteSortButtonTime [06_06_2", time);
-		Assert.Contains("USBR_01/LevelNum0 [00_numbermini_white5]", time);
+		Assert.Contains("USBR_04/LevelNum0 [00_numbermini_white5]", time);
 
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetMesStr(MESSTR_ID.select_unit), run.Do("send UnitSelectObj PushOK\nwait 2\nshow"));
-		string tired = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_01", "LeftWin") + "\nshow");
+		string tired = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_04", "LeftWin") + "\nshow");
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetUnitTypeName(UNIT_TYPE.s_speed) + Strs.GetMesStr(MESSTR_ID.too_tired), tired);
 
-		// By join time the list is zako, tired speed, the occupy slimes joined at 3, 4 and 5, speed; the
-		// middle one is dragged too.
-		string middle = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_04", "USBL_00") + "\nshow");
+		// Newest first the list is speed, the occupy slimes joined at 5, 4 and 3, tired speed, zako; the
+		// occupy slime joined at 5 is dragged too.
+		string middle = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_01", "USBL_00") + "\nshow");
 		Assert.Contains("LeftWin/USBL_00/LevelNum0 [00_numbermini_white3]", middle);
 		Assert.DoesNotContain("UnitWinObj", middle);
 		run.Do(Drag("USBR_02", "USBL_01"));
-		string limit = run.Do(Drag("USBR_02", "USBL_02") + "\nshow");
+		string limit = run.Do(Drag("USBR_01", "USBL_02") + "\nshow");
 		Assert.Contains("TitleMesWin/LabelMes: " + Strs.GetUnitTypeName(UNIT_TYPE.s_occupy) + Strs.GetMesStr(MESSTR_ID.over_sally_num), limit);
 
 		// In a full squad a slime dropped on a picked one takes its place.
-		string full = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_00", "USBL_02") + "\n" + Drag("USBR_02", "USBL_01") + "\nshow");
+		string full = run.Do("send TitleMesWin CloseWin\n" + Drag("USBR_03", "USBL_02") + "\n" + Drag("USBR_00", "USBL_01") + "\nshow");
 		Assert.Contains("LeftWin/USBL_02/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_zako, false, UNIT_TYPE.max), full);
 		Assert.Contains("LeftWin/USBL_01/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_speed, false, UNIT_TYPE.max), full);
-		Assert.Contains("RightWin/USBR_02/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_occupy, false, UNIT_TYPE.max), full);
+		Assert.Contains("RightWin/USBR_01/SpriteUnit [" + Strs.GetUnitSpriteName(UNIT_TYPE.s_occupy, false, UNIT_TYPE.max), full);
 		Assert.DoesNotContain("TitleMesWin", full);
 		string unpicked = run.Do(Drag("USBL_02", "RightWin") + "\nshow");
 		Assert.Contains("LeftWin/USBL_02/SpriteSheet [06_01]", unpicked);

@@ -67,7 +67,7 @@ public class SlimeScreensTests
 	}
 
 	// The list's rules: occupying slimes rank first by level and by the type they occupy as, the
-	// time sort follows the join turn, letting go of the occupied unit brings the slime back, and
+	// time sort puts the newest first, letting go of the occupied unit brings the slime back, and
 	// the scroll steps a row and stops at the last one.
 	[Fact]
 	public void ListSortsOccupyingSlimesAndScrollsToTheLastRow()
@@ -85,7 +85,7 @@ public class SlimeScreensTests
 		Assert.Contains("UB_02/SpriteUnit [oc_", type);
 		string time = run.Do("send UnitInfoObj PushTimeSort\nshow");
 		Assert.Contains("UB_01/SpriteUnit [oc_", time);
-		Assert.Contains("UB_02/SpriteUnit [slime03]", time);
+		Assert.Contains("UB_00/SpriteUnit [slime03]", time);
 		string occ = Open(run, "UB_01");
 		Assert.Contains("ButtonExitUnit/ButtonLabelRelease: " + Strs.GetWord(WORD_ID.word_exit), occ);
 		Assert.Contains("ButtonChangeInfo/ButtonLabelPage: " + Strs.GetWord(WORD_ID.word_slime_info), occ);
