@@ -60,27 +60,27 @@ public class UnitAttachNum : MonoBehaviour {
 	int SetDispNum(int dispNum, Color col) {
 
 		int i;
-		int num;
+		int nDigit;
 		int		nKetasuu;
 		bool	bLeadingZero = true;
 
 		nKetasuu = 0;
 
-		num = dispNum / 100 % 10;
-		if (num != 0) {
-			NumObj[nKetasuu].GetComponent<UISprite>().spriteName = EtcFunc.GetNumberSpriteName(num, NUMBER_TYPE.mini_18);
+		nDigit = dispNum / 100 % 10;
+		if (nDigit != 0) {
+			NumObj[nKetasuu].GetComponent<UISprite>().spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_18);
 			nKetasuu++;
 			bLeadingZero = false;
 		}
 
-		num = dispNum / 10 % 10;
-		if (!bLeadingZero || num != 0) {
-			NumObj[nKetasuu].GetComponent<UISprite>().spriteName = EtcFunc.GetNumberSpriteName(num, NUMBER_TYPE.mini_18);
+		nDigit = dispNum / 10 % 10;
+		if (!bLeadingZero || nDigit != 0) {
+			NumObj[nKetasuu].GetComponent<UISprite>().spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_18);
 			nKetasuu++;
 		}
 
-		num = dispNum % 10;
-		NumObj[nKetasuu].GetComponent<UISprite>().spriteName = EtcFunc.GetNumberSpriteName(num, NUMBER_TYPE.mini_18);
+		nDigit = dispNum % 10;
+		NumObj[nKetasuu].GetComponent<UISprite>().spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_18);
 		nKetasuu++;
 
 		for (i = 0; i < nKetasuu; i++) {

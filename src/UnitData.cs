@@ -763,11 +763,11 @@ public class UnitData
 		SetUnitDir(BattleFlowComponent.UnitDataArray[target_offs].nPosX, BattleFlowComponent.UnitDataArray[target_offs].nPosZ);
 	}
 	
-	public void DispStatusMarker(bool bDisp, int nType = 0)
+	public void DispStatusMarker(bool bDisp, int nMarkerType = 0)
 	{
 		if (bDisp == true) {
 			statusMarker.transform.localPosition = new Vector3(0.02f, 0.04f, -0.02f);
-			switch (nType) {
+			switch (nMarkerType) {
 				case 0:
 					BattleFlowComponent.SetMaterial_StatusBadMarker(statusMarker);
 					break;
@@ -945,29 +945,29 @@ public class UnitData
 
 	public UNIT_SPRITE_DIR GetUnitSpriteDir()
 	{
-		float a;
+		float lookAngle;
 		
 		if (nLookDir == DIR.e) {
-			a = 90.0f;
+			lookAngle = 90.0f;
 		} else if (nLookDir == DIR.n) {
-			a = 0.0f;
+			lookAngle = 0.0f;
 		} else if (nLookDir == DIR.w) {
-			a = -90.0f;
+			lookAngle = -90.0f;
 		} else {
-			a = 180.0f;
+			lookAngle = 180.0f;
 		}
 		
 		//カメラの角度を引いて０を基準にする
-		float ff = (MainCameraComponent.GetCameraAngY() - a) % 360.0f;
-		if (ff > 180.0f) {ff -=  360.0f;}
-		if (ff < -180.0f) {ff +=  360.0f;}
+		float relAngle = (MainCameraComponent.GetCameraAngY() - lookAngle) % 360.0f;
+		if (relAngle > 180.0f) {relAngle -=  360.0f;}
+		if (relAngle < -180.0f) {relAngle +=  360.0f;}
 	
 		UNIT_SPRITE_DIR ret;
-		if (ff > 90.0f) {
+		if (relAngle > 90.0f) {
 			ret = UNIT_SPRITE_DIR.FrontRight;
-		} else if (ff < -90.0f) {
+		} else if (relAngle < -90.0f) {
 			ret = UNIT_SPRITE_DIR.FrontLeft;
-		} else if (ff < 0.0f) {
+		} else if (relAngle < 0.0f) {
 			ret = UNIT_SPRITE_DIR.BackRight;
 		} else {
 			ret = UNIT_SPRITE_DIR.BackLeft;
@@ -989,7 +989,7 @@ public class UnitData
 		SetUnitAnime(GetUnitSpriteDir());
 	}
 	
-	public void PlayOccupyAnime(int nStep, bool m_bLookLeft)
+	public void PlayOccupyAnime(int nStep, bool bLookLeft)
 	{
 		string	animeName;
 		float	animeSpeed = 1.0f;
@@ -997,7 +997,7 @@ public class UnitData
 		
 		if (GameData.m_bHighSpeedMode == true) { animeSpeed = 2.0f; }
 
-		if (m_bLookLeft == true) {
+		if (bLookLeft == true) {
 			animeScale = quadScaleX;
 		} else {
 			animeScale = -quadScaleX;
@@ -1011,14 +1011,14 @@ public class UnitData
 		unitQuad.animation.Play(animeName);
 	}
 	
-	public void PlayOccupiedAnime(int nStep, bool m_bLookLeft)
+	public void PlayOccupiedAnime(int nStep, bool bLookLeft)
 	{
 		string	animeName;
 		float	animeSpeed = 1.0f;
 		float	animeScale;
 		
 		if (GameData.m_bHighSpeedMode == true) { animeSpeed = 2.0f; }
-		if (m_bLookLeft == true) {
+		if (bLookLeft == true) {
 			animeScale = -quadScaleX;
 		} else {
 			animeScale = quadScaleX;
@@ -1061,11 +1061,11 @@ public class UnitData
 	}
 	
 	//Quadのスケールを設定する
-	public void SetQuadScale(float scale, bool m_bLookLeft)
+	public void SetQuadScale(float scale, bool bLookLeft)
 	{
 		float animeSx;
 		
-		if (m_bLookLeft == true) {
+		if (bLookLeft == true) {
 			animeSx = -quadScaleX * scale;
 		} else {
 			animeSx = quadScaleX * scale;
@@ -1450,18 +1450,18 @@ public class UnitData
 		if (targetOffs < 0) { return false; }
 		
 		//自勢力判定
-		bool b = IsSameSideUnit(targetOffs);
+		bool bSameSide = IsSameSideUnit(targetOffs);
 
 		bool ret = false;
 		switch (targetType) {
 			case UNIT_TARGET.ally:
-				ret = b;
+				ret = bSameSide;
 				break;
 			case UNIT_TARGET.enemy:
-				ret = (b == true) ? false : true;
+				ret = (bSameSide == true) ? false : true;
 				break;
 			case UNIT_TARGET.enemy_g:
-				if (b == true) {
+				if (bSameSide == true) {
 					ret = false;
 				} else {
 					GENDER_TYPE gender = BattleFlowComponent.UnitDataArray[targetOffs].GetGenderType();
@@ -1572,12 +1572,12 @@ public class UnitData
 	}
 
 	//オーラエフェクトの登録と表示
-	private void StartDispAuraEffect(int nType)
+	private void StartDispAuraEffect(int nAuraType)
 	{
 		// Only one aura is allowed per unit. A second start is ignored, so end it before switching
 		// aura type, as SetPossessionSub does.
 		if (auraEffect != null) { return; }
-		BattleFlowComponent.AttachAuraEffect(myOffs, nType);
+		BattleFlowComponent.AttachAuraEffect(myOffs, nAuraType);
 		// AttachAuraEffect is expected to set auraEffect. After that it is parented to the model
 		// so it moves with it.
 		auraEffect.transform.parent = unitObj.transform;
@@ -2042,7 +2042,7 @@ public class UnitData
 		int tOffset = -1;
 		int tVal = 100;
 		int calc;
-		int	win;
+		int	targetAreaId;
 		int myAreaId = GetFieldAreaID();		
 
 		for (ii=0; ii<Defs.UNIT_DATA_MAX; ii++) {
@@ -2056,8 +2056,8 @@ public class UnitData
 				// Targets more than one area ahead get +10 so nearer areas win. The metal,
 				// weak-enemy and slime-priority adjustments apply only when no such penalty was
 				// given.
-				win = BattleFlowComponent.UnitDataArray[ii].GetFieldAreaID();
-				if (win > (myAreaId + 1)) {
+				targetAreaId = BattleFlowComponent.UnitDataArray[ii].GetFieldAreaID();
+				if (targetAreaId > (myAreaId + 1)) {
 					calc += 10;
 				} else {
 					//壁を挟む場合は優先度を下げる
@@ -2275,8 +2275,8 @@ public class UnitData
 					if (BattleFieldComponent.nCurrentFieldUnitOffs[jj][ii] == -1) {
 						point += 16;
 					}
-					int win = BattleFieldComponent.GetFieldAreaID(ii, jj);
-					if (win > (myAreaId + 1)) {
+					int flagAreaId = BattleFieldComponent.GetFieldAreaID(ii, jj);
+					if (flagAreaId > (myAreaId + 1)) {
 						point -= 17;	//他地帯の旗は優先度を下げる
 					}
 				}
@@ -2341,7 +2341,7 @@ public class UnitData
 		
 		int targetOffs;
 		
-		int tx = 0;
+		int point = 0;
 		
 		for (ii=0; ii<BattleFieldComponent.nFieldSize_X; ii++) {
 			for (jj=0; jj<BattleFieldComponent.nFieldSize_Z; jj++) {
@@ -2360,23 +2360,23 @@ public class UnitData
 				if (IsExistAnotherUnit(ii, jj) == false) {
 					if (m_bPossessionMode == true) {
 						//憑依モードなら憑依対象を探す
-						targetOffs = BattleFlowComponent.GetUnitOffsCanPossessionFrom(myOffs, ii, jj, ref tx);
+						targetOffs = BattleFlowComponent.GetUnitOffsCanPossessionFrom(myOffs, ii, jj, ref point);
 					} else {
-						targetOffs = BattleFlowComponent.GetUnitOffsCanAttackFrom(myOffs, ii, jj, ref tx);
+						targetOffs = BattleFlowComponent.GetUnitOffsCanAttackFrom(myOffs, ii, jj, ref point);
 					}
 					//タイルに移動しても攻撃対象がいない場合、採用しない
 					if (targetOffs == -1) {
-						tx = 0;
+						point = 0;
 					} else {
 						bAttackableExist = true;
 					}
 				} else {
 					//ユニットがいる場合は採用しない
-					tx = -1;
+					point = -1;
 				}
 				// The table holds the value reported for an attack from that tile, 0 when there is
 				// no target, or -1 when the tile is occupied.
-				BattleFieldComponent.nAlgoPointTable[jj][ii] = tx;
+				BattleFieldComponent.nAlgoPointTable[jj][ii] = point;
 			}
 		}
 		
@@ -2413,8 +2413,8 @@ public class UnitData
 					// waypoints depending on the unit's position.
 					if (BattleInfoTable.m_nCurrentBattleInfoID == Defs.BATTLEINFOID_NORMAL_55 || BattleInfoTable.m_nCurrentBattleInfoID == Defs.BATTLEINFOID_CHALLENGE_55) {
 						//目標が奥の地帯にいる場合は経由地点を目標にする
-						int win = BattleFieldComponent.GetFieldAreaID(tempX, tempZ);
-						if (win >= 2) {
+						int targetAreaId = BattleFieldComponent.GetFieldAreaID(tempX, tempZ);
+						if (targetAreaId >= 2) {
 							if (nPosX >= 6) {
 								tempX = 4;
 								tempZ = 8;
@@ -2459,7 +2459,7 @@ public class UnitData
 		int ii, jj;
 		int calc;
 		int targetOffs;
-		int tx = 0;
+		int point = 0;
 		
 		bool bHealableExist = false;
 		
@@ -2471,18 +2471,18 @@ public class UnitData
 				//回復可能判定
 				if (BattleFieldComponent.nAlgoPointTable[jj][ii] >= 0) {
 					if (IsExistAnotherUnit(ii, jj) == false) {
-						targetOffs = BattleFlowComponent.GetUnitOffsCanHealFrom(myOffs, ii, jj, ref tx);
+						targetOffs = BattleFlowComponent.GetUnitOffsCanHealFrom(myOffs, ii, jj, ref point);
 						//タイルに移動しても回復対象がいない場合、採用しない
 						if (targetOffs == -1) {
-							tx = 0;
+							point = 0;
 						} else {
 							bHealableExist = true;
 						}
 					} else {
 						//ユニットがいる場合は採用しない
-						tx = -1;
+						point = -1;
 					}
-					BattleFieldComponent.nAlgoPointTable[jj][ii] = tx;
+					BattleFieldComponent.nAlgoPointTable[jj][ii] = point;
 				}
 			}
 		}
@@ -2548,7 +2548,7 @@ public class UnitData
 	public void SetAlgoData()
 	{
 		int ii, jj;
-		int tx = 0;
+		int bestPoint = 0;
 		int nValue = 0;
 
 		//指定ターンでチェンジ発動
@@ -2639,28 +2639,28 @@ public class UnitData
 				}
 				
 				//ポイントマップから最適な位置を取得する
-				tx = -1;
+				bestPoint = -1;
 				// The search picks the highest point. Ties go to the later candidate on stage 1
 				// and the earlier on stage 2. Elsewhere the later one wins whenever it is not 2 or
 				// more lower than the current best, and otherwise a coin flip decides.
 				for (ii=0; ii<BattleFieldComponent.nFieldSize_X; ii++) {
 					for (jj=0; jj<BattleFieldComponent.nFieldSize_Z; jj++) {
-						if (tx < BattleFieldComponent.nAlgoPointTable[jj][ii]) {
-							tx = BattleFieldComponent.nAlgoPointTable[jj][ii];
+						if (bestPoint < BattleFieldComponent.nAlgoPointTable[jj][ii]) {
+							bestPoint = BattleFieldComponent.nAlgoPointTable[jj][ii];
 							nAlgoUnitMoveX = ii;
 							nAlgoUnitMoveZ = jj;
-						} else if (tx == BattleFieldComponent.nAlgoPointTable[jj][ii]) {
+						} else if (bestPoint == BattleFieldComponent.nAlgoPointTable[jj][ii]) {
 							//同点の場合は偏りが出ないようにランダムで選ぶ
-							bool bRandum = (UnityEngine.Random.Range(0, 2) == 1) ? true : false;
+							bool bTakeLater = (UnityEngine.Random.Range(0, 2) == 1) ? true : false;
 							if (BattleInfoTable.m_nCurrentBattleInfoID == 1) {
-								bRandum = true;		//訓練マップは後の候補を採用
+								bTakeLater = true;		//訓練マップは後の候補を採用
 							} else if (BattleInfoTable.m_nCurrentBattleInfoID == 2) {
-								bRandum = false;	//訓練マップは先の候補を採用
+								bTakeLater = false;	//訓練マップは先の候補を採用
 							} else {
-								if (BattleFieldComponent.GetPosY(ii, jj) + 2 > BattleFieldComponent.GetPosY(nAlgoUnitMoveX, nAlgoUnitMoveZ)) { bRandum = true; }
+								if (BattleFieldComponent.GetPosY(ii, jj) + 2 > BattleFieldComponent.GetPosY(nAlgoUnitMoveX, nAlgoUnitMoveZ)) { bTakeLater = true; }
 							}
-							if (bRandum == true) {
-								tx = BattleFieldComponent.nAlgoPointTable[jj][ii];
+							if (bTakeLater == true) {
+								bestPoint = BattleFieldComponent.nAlgoPointTable[jj][ii];
 								nAlgoUnitMoveX = ii;
 								nAlgoUnitMoveZ = jj;
 							}
@@ -2668,7 +2668,7 @@ public class UnitData
 					}
 				}
 				// If every tile is -1, the unit stays where it is.
-				if (tx == -1) {
+				if (bestPoint == -1) {
 					nAlgoUnitMoveX = nPosX;
 					nAlgoUnitMoveZ = nPosZ;
 				}
@@ -2716,7 +2716,7 @@ public class UnitData
 	private void UpdateUnitAlgo()
 	{
 		fAlgoProcessCounter += Time.deltaTime;
-		int	turnOffs;
+		int	cursorX;
 		float waitTime;
 		
 		if (nUnitAction == UNIT_ACTION.algo_movesel) {
@@ -2750,12 +2750,12 @@ public class UnitData
 				
 				if (fAlgoProcessCounter > waitTime) {
 					//対象位置にカーソル
-					turnOffs = BattleFlowComponent.UnitDataArray[nAlgoUnitAttackUnitOffs].nPosX;
-					int ay = BattleFlowComponent.UnitDataArray[nAlgoUnitAttackUnitOffs].nPosZ;
+					cursorX = BattleFlowComponent.UnitDataArray[nAlgoUnitAttackUnitOffs].nPosX;
+					int cursorZ = BattleFlowComponent.UnitDataArray[nAlgoUnitAttackUnitOffs].nPosZ;
 					if (nAttackRange > 1) {
-						BattleFlowComponent.GetRangeAttackPos(myOffs, nPosX, nPosZ, nAlgoUnitAttackUnitOffs, ref turnOffs, ref ay);
+						BattleFlowComponent.GetRangeAttackPos(myOffs, nPosX, nPosZ, nAlgoUnitAttackUnitOffs, ref cursorX, ref cursorZ);
 					}
-					BattleFieldComponent.SetMapCursor(turnOffs, ay, false);
+					BattleFieldComponent.SetMapCursor(cursorX, cursorZ, false);
 					nAlgoProcessStep = 1;
 				}
 			} else if (nAlgoProcessStep == 1) {
@@ -3507,17 +3507,17 @@ public class UnitData
 		// received, down to a floor of 40. For example, after 4 heals the range is 40..84.
 		int ret = (nAttackPow + nAttackPow_SA) * Defs.RECOVER_CALC_BASE / 128;
 		
-		int recover;
+		int missingHP;
 		int variRange = UnityEngine.Random.Range(75, 125);
 		variRange = variRange - (BattleFlowComponent.UnitDataArray[targetOffs].m_nRecoverCountOnHeal * 10);	//回復を受けた回数で減らす
 		if (variRange < 40) { variRange = 40; }
 		ret = ret * variRange / 100;		//ランダム指定
 		
-		recover = BattleFlowComponent.UnitDataArray[targetOffs].nMAXHP - BattleFlowComponent.UnitDataArray[targetOffs].nHP;
+		missingHP = BattleFlowComponent.UnitDataArray[targetOffs].nMAXHP - BattleFlowComponent.UnitDataArray[targetOffs].nHP;
 		// The heal is clamped to the missing HP. The heal counter only rises when something was
 		// actually restored, so healing a full-HP unit costs nothing.
-		if (recover < ret) {
-			ret = recover;
+		if (missingHP < ret) {
+			ret = missingHP;
 		}
 		
 		if (ret > 0) {
@@ -3563,7 +3563,7 @@ public class UnitData
 		int defence;
 		int defence_default;
 
-		UNIT_TYPE t_type = BattleFlowComponent.UnitDataArray[targetOffs].nType;
+		UNIT_TYPE targetUnitType = BattleFlowComponent.UnitDataArray[targetOffs].nType;
 
 		//DFの数値を取得
 		defence = BattleFlowComponent.UnitDataArray[targetOffs].nDefencePow + BattleFlowComponent.UnitDataArray[targetOffs].nDefencePow_SA;
@@ -3599,7 +3599,7 @@ public class UnitData
 		}
 
 		//防御特性チューニング（メタル耐性）
-		if (t_type == UNIT_TYPE.s_metal && defence < defence_default * 3 / 4) {
+		if (targetUnitType == UNIT_TYPE.s_metal && defence < defence_default * 3 / 4) {
 			defence = defence_default * 3 / 4;
 		}
 		
@@ -3632,8 +3632,8 @@ public class UnitData
 		
 		//系統による補正
 		if (nAttackType == UNIT_ATTACK.magic) {
-			UNIT_ATTACK t = BattleFlowComponent.UnitDataArray[targetOffs].nAttackType;
-			if (t == UNIT_ATTACK.magic || t == UNIT_ATTACK.heal) {
+			UNIT_ATTACK targetAttackType = BattleFlowComponent.UnitDataArray[targetOffs].nAttackType;
+			if (targetAttackType == UNIT_ATTACK.magic || targetAttackType == UNIT_ATTACK.heal) {
 				calc = calc * 7 / 10;
 			}
 			if (BattleFlowComponent.UnitDataArray[targetOffs].m_nRegistMagicType == 1) {	//防魔
@@ -3651,7 +3651,7 @@ public class UnitData
 			randMin = 75;
 			randMax = 125;
 		}
-		int calc_int;
+		int randRate;
 		if (BattleFlowComponent.m_bTutorialMode == true &&
 			(BattleFlowComponent.UnitDataArray[targetOffs].nSlimedType > 0)) {
 			//チュートリアル中は、攻撃力で大体のダメージ目安を決める都合上
@@ -3666,11 +3666,11 @@ public class UnitData
 		}
 		// Random.Range with int arguments excludes the upper bound, so the default roll is 75..124
 		// percent. With advantage it is 115..144.
-		calc_int = UnityEngine.Random.Range(randMin, randMax);
-		calc = calc * calc_int / 100;
+		randRate = UnityEngine.Random.Range(randMin, randMax);
+		calc = calc * randRate / 100;
 	
 		if ((nType == UNIT_TYPE.merchant) || (nType == UNIT_TYPE.girl)) {
-			if ((t_type == UNIT_TYPE.merchant) || (t_type == UNIT_TYPE.girl)) {
+			if ((targetUnitType == UNIT_TYPE.merchant) || (targetUnitType == UNIT_TYPE.girl)) {
 				calc = calc * 3 / 2;
 			}
 		}

@@ -12,7 +12,7 @@ public static class UnitTex
         // Slot i holds the picture named after UNIT_TEX value i in Resources/chara; a missing file
         // leaves null. The count must exceed every texture ID in the table, including a naked ID
         // plus one.
-        int top = 121;
+        int top = (int)UNIT_TEX.max;
         TextureArray = new Texture[top];
 
         for (int i = 0; i < top; i++)

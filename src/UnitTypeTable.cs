@@ -101,9 +101,9 @@ public static class UnitTypeTable
     //*****************************************************************************
     public static void Prepare()
     {
-        // There are 80 slots. Index 0 is a blank default entry and 1 to 79 take the raw rows. The
-        // loops below hard-code the same 80, so adding a unit means changing every one.
-        int top = 80;
+        // There is a slot for each UNIT_TYPE. Index 0 is a blank default entry and 1 to 79 take
+        // the raw rows.
+        int top = (int)UNIT_TYPE.max;
 
         DataArray = new UnitTypeData[top];
 
@@ -147,7 +147,7 @@ public static class UnitTypeTable
     {
         // Index 0 is skipped here, in Save and in Load, so it has no saved flags. After the reset
         // only type 1 starts unlocked in the collection.
-        for (int i = 1; i < 80; i++)
+        for (int i = 1; i < (int)UNIT_TYPE.max; i++)
             DataArray[i].Init();
 
         DataArray[1].SetCollectionEnable();
@@ -160,7 +160,7 @@ public static class UnitTypeTable
     {
         // Each type saves under its own table index. Reordering raw rows therefore reassigns saved
         // progress between types.
-        for (int i = 1; i < 80; i++)
+        for (int i = 1; i < (int)UNIT_TYPE.max; i++)
             DataArray[i].Save(i, nSlotNo);
     }
 
@@ -169,7 +169,7 @@ public static class UnitTypeTable
     //*****************************************************************************
     public static void Load(int nSlotNo)
     {
-        for (int i = 1; i < 80; i++)
+        for (int i = 1; i < (int)UNIT_TYPE.max; i++)
             DataArray[i].Load(i, nSlotNo);
     }
 
@@ -180,7 +180,7 @@ public static class UnitTypeTable
     {
         // Unlocks every type and both outfit variants in memory only; nothing persists until Save
         // is called.
-        for (int i = 1; i < 80; i++)
+        for (int i = 1; i < (int)UNIT_TYPE.max; i++)
         {
             DataArray[i].SetCollectionEnable();
             DataArray[i].SetCollectionUnderWearEnable();
