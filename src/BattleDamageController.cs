@@ -22,23 +22,23 @@ public class BattleDamageController : MonoBehaviour
 		m_nValue = value;
 		m_fCounter = 0;
 		
-		int a;
+		int nDigit;
 		float x;
 		
 		// Only three digits are drawn; a value of 1234 shows as 234.
-		a = value % 10;
-		NumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(a, NUMBER_TYPE.mini_18);
+		nDigit = value % 10;
+		NumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_18);
 		
 		if(value >= 10)
 		{
-			a = (value / 10) % 10;
-			NumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(a, NUMBER_TYPE.mini_18);
+			nDigit = (value / 10) % 10;
+			NumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_18);
 			NumSprite_2.gameObject.SetActive(true);
 			
 			if(value >= 100)
 			{
-				a = (value / 100) % 10;
-				NumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(a, NUMBER_TYPE.mini_18);
+				nDigit = (value / 100) % 10;
+				NumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_18);
 				NumSprite_3.gameObject.SetActive(true);
 				
 				x = -26;

@@ -35,14 +35,14 @@ public class BattleHPController : MonoBehaviour
 		SetCurrentHP( nCurrent );
 
 		// Only the last three digits are shown; a max of 1234 displays as 234.
-		int num = (nMax/100) % 10;
-		NumSprite_M3.spriteName = EtcFunc.GetNumberSpriteName( num, NUMBER_TYPE.mini_16 );
+		int nDigit = (nMax/100) % 10;
+		NumSprite_M3.spriteName = EtcFunc.GetNumberSpriteName( nDigit, NUMBER_TYPE.mini_16 );
 
-		num = (nMax/10) % 10;
-		NumSprite_M2.spriteName = EtcFunc.GetNumberSpriteName( num, NUMBER_TYPE.mini_16 );
+		nDigit = (nMax/10) % 10;
+		NumSprite_M2.spriteName = EtcFunc.GetNumberSpriteName( nDigit, NUMBER_TYPE.mini_16 );
 
-		num = nMax % 10;
-		NumSprite_M1.spriteName = EtcFunc.GetNumberSpriteName( num, NUMBER_TYPE.mini_16 );
+		nDigit = nMax % 10;
+		NumSprite_M1.spriteName = EtcFunc.GetNumberSpriteName( nDigit, NUMBER_TYPE.mini_16 );
 
 		// ステータス異常をスタイル変えて表示
 		switch( status )
@@ -75,14 +75,14 @@ public class BattleHPController : MonoBehaviour
 		// Negative HP is drawn as zero, but the stored value is left unchanged.
 		if( nCurrent < 0 ) nCurrent = 0;
 
-		int num = (nCurrent/100) % 10;
-		NumSprite_C3.spriteName = EtcFunc.GetNumberSpriteName( num, NUMBER_TYPE.mini_16 );
+		int nDigit = (nCurrent/100) % 10;
+		NumSprite_C3.spriteName = EtcFunc.GetNumberSpriteName( nDigit, NUMBER_TYPE.mini_16 );
 
-		num = (nCurrent/10) % 10;
-		NumSprite_C2.spriteName = EtcFunc.GetNumberSpriteName( num, NUMBER_TYPE.mini_16 );
+		nDigit = (nCurrent/10) % 10;
+		NumSprite_C2.spriteName = EtcFunc.GetNumberSpriteName( nDigit, NUMBER_TYPE.mini_16 );
 
-		num = nCurrent % 10;
-		NumSprite_C1.spriteName = EtcFunc.GetNumberSpriteName( num, NUMBER_TYPE.mini_16 );
+		nDigit = nCurrent % 10;
+		NumSprite_C1.spriteName = EtcFunc.GetNumberSpriteName( nDigit, NUMBER_TYPE.mini_16 );
 
 
 		// カバーのゲージ更新
@@ -105,10 +105,10 @@ public class BattleHPController : MonoBehaviour
 		m_nChangeValue	= hp - m_nCurrentHP;
 
 		// 数値によって演出時間変更
-		float val = Mathf.Abs(m_nChangeValue);
+		float fChangeSize = Mathf.Abs(m_nChangeValue);
 		// Duration grows with the square root of the change: a change of 100 gives 0.5 + 10 * 0.08
 		// = 1.3 seconds.
-		m_fEffectTime = 0.5f + Mathf.Sqrt( val ) * 0.08f;
+		m_fEffectTime = 0.5f + Mathf.Sqrt( fChangeSize ) * 0.08f;
 		m_fCounter = 0;
 	}
 
@@ -128,20 +128,20 @@ public class BattleHPController : MonoBehaviour
 		}
 
 		// 演出時間中
-		int val;
-		float data = (float)m_nChangeValue * m_fCounter / m_fEffectTime;
+		int nShownChange;
+		float fShownChange = (float)m_nChangeValue * m_fCounter / m_fEffectTime;
 
 		// Rounding toward zero keeps the shown value from overshooting the target in either
 		// direction.
-		if( data > 0 )
+		if( fShownChange > 0 )
 		{
-			val = Mathf.FloorToInt( data );
+			nShownChange = Mathf.FloorToInt( fShownChange );
 		}
 		else
 		{
-			val = Mathf.CeilToInt( data );
+			nShownChange = Mathf.CeilToInt( fShownChange );
 		}
 
-		SetCurrentHP( m_nCurrentHP + val );
+		SetCurrentHP( m_nCurrentHP + nShownChange );
 	}
 }

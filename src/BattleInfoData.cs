@@ -164,11 +164,11 @@ public class BattleInfoData
 	/// <summary>
 	/// Arguments are taken in order as the start, occupy and win conversation IDs.
 	/// </summary>
-	public void SetConvID( int convID_1, int convID_2, int convID_3 )
+	public void SetConvID( int convID_start, int convID_occupy, int convID_win )
 	{
-		nConvID_start		= convID_1;
-		nConvID_occupy		= convID_2;
-		nConvID_win			= convID_3;
+		nConvID_start		= convID_start;
+		nConvID_occupy		= convID_occupy;
+		nConvID_win			= convID_win;
 	}
 
 	public void SetFirstPrize( int prize )

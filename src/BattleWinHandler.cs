@@ -651,7 +651,7 @@ public class BattleWinHandler : MonoBehaviour {
 	void UpdateAttack()
 	{
 		float	rate;
-		float	scl;
+		float	alpha;
 		float	diff_x;
 		float	diff_y;
 		
@@ -903,14 +903,14 @@ public class BattleWinHandler : MonoBehaviour {
 			
 			if(fBattleWinCounter > m_fDeadDisappearStartTime)
 			{
-				scl = 1.0f - ((fBattleWinCounter - m_fDeadDisappearStartTime) / m_fDeadDisappearTime);
-				if(scl < 0)
+				alpha = 1.0f - ((fBattleWinCounter - m_fDeadDisappearStartTime) / m_fDeadDisappearTime);
+				if(alpha < 0)
 				{
-					scl = 0;
+					alpha = 0;
 				}
 			}else
 			{
-				scl = 1.0f;
+				alpha = 1.0f;
 			}
 			
 			// Step 30 whitens the defender and step 31 whitens the attacker. Both steps share the
@@ -919,23 +919,23 @@ public class BattleWinHandler : MonoBehaviour {
 			{
 				if(m_bMyUnitAttack)
 				{
-					BWinSpriteEnemyUnit.color = new Color(rate , rate , rate, scl);
+					BWinSpriteEnemyUnit.color = new Color(rate , rate , rate, alpha);
 				}else
 				{
-					BWinSpriteMyUnit.color = new Color(rate , rate , rate, scl);
+					BWinSpriteMyUnit.color = new Color(rate , rate , rate, alpha);
 				}
 			}else
 			{
 				if(!m_bMyUnitAttack)
 				{
-					BWinSpriteEnemyUnit.color = new Color(rate , rate , rate, scl);
+					BWinSpriteEnemyUnit.color = new Color(rate , rate , rate, alpha);
 				}else
 				{
-					BWinSpriteMyUnit.color = new Color(rate , rate , rate, scl);
+					BWinSpriteMyUnit.color = new Color(rate , rate , rate, alpha);
 				}
 			}
 			
-			if(scl<=0)
+			if(alpha<=0)
 			{
 				if(m_nBattleWinStep == 30)
 				{

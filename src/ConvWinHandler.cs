@@ -819,9 +819,7 @@ public class ConvWinHandler : MonoBehaviour {
 		v.y += fConvWin_amend_y;
 		v.z += fConvWin_amend_z;
 
-		Vector3	screenPos;
-		screenPos = BattleFlowComponent.TransWorld2Screen(v);
-		transform.position = screenPos;
+		transform.position = BattleFlowComponent.TransWorld2Screen(v);
 	}
 
 	// 会話したあとの処理まとめ。予約のチェック
@@ -922,7 +920,7 @@ public class ConvWinHandler : MonoBehaviour {
 		fConvCounter += Time.deltaTime;
 		
 		int letterCounter;
-		bool	bFlag;
+		bool	bAdvance;
 		bool	bMouseButtonUp;
 		
 		bMouseButtonUp = Input.GetMouseButtonUp(0);
@@ -932,16 +930,16 @@ public class ConvWinHandler : MonoBehaviour {
 		case 0:
 			// Delay before the first page; a click with skipping allowed shortens it, but the
 			// click only matters on the frame it happens.
-			float fMaxWaitFrame = 0.75f;
+			float fMaxWaitTime = 0.75f;
 			if(bMouseButtonUp)
 			{
 				if(m_bSkipAble)
 				{
-					fMaxWaitFrame = 0.25f;
+					fMaxWaitTime = 0.25f;
 				}
 			}
 			
-			if(fConvCounter > fMaxWaitFrame)
+			if(fConvCounter > fMaxWaitTime)
 			{
 				//	会話開始
 				DispConv_Step2(false);
@@ -988,14 +986,14 @@ public class ConvWinHandler : MonoBehaviour {
 
 			if(m_bAutoMode)
 			{
-				bFlag = fConvCounter > 2.0f;
+				bAdvance = fConvCounter > 2.0f;
 			}
 			else
 			{
-				bFlag = bMouseButtonUp;
+				bAdvance = bMouseButtonUp;
 			}
 
-			if(bFlag)
+			if(bAdvance)
 			{
 				if(bCurrentConvEnd)
 				{

@@ -167,11 +167,11 @@ public class ResultHandler : MonoBehaviour {
 		LabelMessage.gameObject.transform.localScale = sclV;
 		GemMessageExp.gameObject.transform.localScale = sclV;
 		// USE WIDTH仕方なく直接指定
-		float		micSclWidth;
+		float		labelWidth;
 		// NGUI scales the label by sclX, so dividing keeps the on-screen width at 396. For
 		// example, with sclX 0.5 the width is set to 792.
-		micSclWidth = 396.0f / sclX;
-		GemMessageExp.GetComponent<UIWidget>().width = Mathf.CeilToInt(micSclWidth);
+		labelWidth = 396.0f / sclX;
+		GemMessageExp.GetComponent<UIWidget>().width = Mathf.CeilToInt(labelWidth);
 	}
 
 	/// <summary>
@@ -227,7 +227,7 @@ public class ResultHandler : MonoBehaviour {
 		
 		MainFlowComponent.MainCameraObject.SetActive( false );
 		
-		bool	bSlimeGet = false;
+		bool	bResultClosed = false;
 		if( BattleInfoTable.m_bLatestBattleWin ){
 			GameData.m_nBattleTurn++;
 
@@ -241,10 +241,10 @@ public class ResultHandler : MonoBehaviour {
 		else{
 			// Returns true only when a tutorial loss led straight to EndResult. In that case the
 			// camera is not turned back on.
-			bSlimeGet = CheckAfterPrizeSeq();
+			bResultClosed = CheckAfterPrizeSeq();
 		}
 		// After a win the prize sequence always follows, so the camera is set up here.
-		if( bSlimeGet == false ){
+		if( bResultClosed == false ){
 			MainFlowComponent.MainCameraComponent.Init4Result(); // カメラを初期化してからセットする
 			MainFlowComponent.MainCameraObject.SetActive( true );
 		}
@@ -329,7 +329,7 @@ public class ResultHandler : MonoBehaviour {
 		m_fCounter = 0.0f;
 		m_nStep = 0;
 			
-		int			a, work_b, work_c, work_d;
+		int			a, work_b, nSeed, nRateSum;
 		
 		if( m_bDebugMode ){
 			// デバッグの場合は原色なので、勝手に用意する
@@ -368,9 +368,9 @@ public class ResultHandler : MonoBehaviour {
 		
 		// The seed is 0..99 and is drawn in Open only when the result is not being reloaded. A
 		// reloaded result therefore picks the same prize again.
-		work_c = GameData.m_nResultRandomSeed;
+		nSeed = GameData.m_nResultRandomSeed;
 		
-		work_d = 0;
+		nRateSum = 0;
 		m_nPrizeID = -1; // 当たりはいずれかになるので
 		// The winner is the first index whose cumulative get rate exceeds the seed. For example,
 		// rates 20, 30, 50 with seed 45 give running sums 20 and 50, so index 1 wins.
@@ -387,8 +387,8 @@ public class ResultHandler : MonoBehaviour {
 			m_nPrizeUnitStep[a] = 0;
 			
 			if( m_nPrizeID == -1 ){
-				work_d += m_nPrizeUnitGetRate[a];
-				if( work_c < work_d ){
+				nRateSum += m_nPrizeUnitGetRate[a];
+				if( nSeed < nRateSum ){
 					m_nPrizeID = a;
 				}
 			}
@@ -411,19 +411,19 @@ public class ResultHandler : MonoBehaviour {
 		ModelRoot.SetActive(true);
 		string			str;
 		Material		tmpMat;
-		float			ulPos, dustancePos;
+		float			ulPos, distancePos;
 		
 		if (m_nPrizeUnitNum == 3) {
-			dustancePos = m_fUnitDW_3;
+			distancePos = m_fUnitDW_3;
 		} else if (m_nPrizeUnitNum == 4) {
-			dustancePos = m_fUnitDW_4;
+			distancePos = m_fUnitDW_4;
 		} else {
-			dustancePos = m_fUnitDW_5;
+			distancePos = m_fUnitDW_5;
 		}
 		// Centres the row on x = 0. For 5 units with spacing 1.25, ulPos = -(4 * 0.5 * 1.25) =
 		// -2.5, giving x at -2.5, -1.25, 0, 1.25 and 2.5. Counts of 1 and 2 use the 5-unit
 		// spacing.
-		ulPos = m_nPrizeUnitNum-1; ulPos *= 0.5f; ulPos *= (-dustancePos);
+		ulPos = m_nPrizeUnitNum-1; ulPos *= 0.5f; ulPos *= (-distancePos);
 		
 		for( a = 0; a < m_nPrizeUnitNum; a++ ){
 			str = "UnitMaterials/unit0" + a;
@@ -433,7 +433,7 @@ public class ResultHandler : MonoBehaviour {
 			tmpMat.mainTexture = UnitTex.GetTexture( mPrizeUnitType[a], UNIT_TYPE.vacant );
 			UnitQuad[a].renderer.sharedMaterial = tmpMat;
 			UnitQuad[a].renderer.sharedMaterial.shader = UnitShaderNormal;
-			UnitQuad[a].transform.localPosition = new Vector3( ulPos+dustancePos*a, m_fUnitStartPosY+Random.Range(0.0f,0.18f), 20.0f ); // あまり重ならないように調整
+			UnitQuad[a].transform.localPosition = new Vector3( ulPos+distancePos*a, m_fUnitStartPosY+Random.Range(0.0f,0.18f), 20.0f ); // あまり重ならないように調整
 			UnitQuad[a].SetActive( true );
 			
 			PlayUnitAnime( a, 2.0f );
@@ -483,12 +483,12 @@ public class ResultHandler : MonoBehaviour {
 		
 		int			a, total;
 		total = 0;
-		int			work_a = 0;
+		int			nFinishNum = 0;
 		
 		for( a = 0; a < m_nPrizeUnitNum; a++ ){
 			if( m_nPrizeUnitStep[a] == 3 ){
 				// もう終了しているケース
-				work_a++;
+				nFinishNum++;
 				continue;
 			}
 			
@@ -562,7 +562,7 @@ public class ResultHandler : MonoBehaviour {
 
 		// The winner counts as finished once it is parked, so this fires only when every other
 		// candidate has left and the winner stands at the stop position.
-		if( work_a == m_nPrizeUnitNum ){
+		if( nFinishNum == m_nPrizeUnitNum ){
 			// 全て終了している = ヒットが止まっている場合
 			m_nStep = 2;
 			m_fCounter = 0.0f;
@@ -712,39 +712,39 @@ public class ResultHandler : MonoBehaviour {
 		ResultSeq = RESULT_SEQ.levelup_start;
 		m_fCounter = 0.0f;
 		
-		int			a, work_b;
+		int			a, nSheetNum;
 		
 		// Debug mode fills in random experience for the first three party slots instead of reading
 		// the battle roster.
 		if( m_bDebugMode ){
-			work_b = 3;
-			for( a = 0; a < work_b; a++ ){
+			nSheetNum = 3;
+			for( a = 0; a < nSheetNum; a++ ){
 				SlimeDataTable.DataArray[a].m_nGetExp = Random.Range(30,280);
 				mUnitLevelUpSheet[a].GetComponent<UnitLevelUpSheetHandler>().SetData( a, a );
 				mUnitLevelUpSheet[a].SetActive( true ); // Activeにしてから処理してもらうようにする
 			}
 		}
 		else{
-			work_b = 0;
+			nSheetNum = 0;
 			// Takes only filled slots that fought in this battle, in slot order. The sheet array
 			// holds MAX_LEVELUP_UNIT entries.
-			for( int a2 = 0; a2 < Defs.SLIME_DATA_MAX; a2++ ){
-				if( SlimeDataTable.DataArray[a2].nType == UNIT_TYPE.vacant ){
+			for( int nSlot = 0; nSlot < Defs.SLIME_DATA_MAX; nSlot++ ){
+				if( SlimeDataTable.DataArray[nSlot].nType == UNIT_TYPE.vacant ){
 					continue;
 				}
-				if( SlimeDataTable.DataArray[a2].nBattleInfoOffs == -1 ){
+				if( SlimeDataTable.DataArray[nSlot].nBattleInfoOffs == -1 ){
 					continue;
 				}
 				
-				mUnitLevelUpSheet[work_b].GetComponent<UnitLevelUpSheetHandler>().SetData( work_b, a2 );
+				mUnitLevelUpSheet[nSheetNum].GetComponent<UnitLevelUpSheetHandler>().SetData( nSheetNum, nSlot );
 				// SetData runs before activation so that the sheet starts with its data in place.
-				mUnitLevelUpSheet[work_b].SetActive( true ); // Activeにしてから処理してもらうようにする
+				mUnitLevelUpSheet[nSheetNum].SetActive( true ); // Activeにしてから処理してもらうようにする
 				
-				work_b++;
+				nSheetNum++;
 			}
 		}
 		
-		m_nLevelUpUnitNum = work_b;
+		m_nLevelUpUnitNum = nSheetNum;
 		for( a = m_nLevelUpUnitNum; a < MAX_LEVELUP_UNIT; a++ ){
 			mUnitLevelUpSheet[a].SetActive( false );
 		}
@@ -895,7 +895,7 @@ public class ResultHandler : MonoBehaviour {
 				AudioHandler.se.PlayOneShot (SEID.ok, 1.0f);
 				EndResult (5);
 			} else {
-				CheckEndResult(1);
+				CheckEndResult(STATUS_MAPSELECT);
 				AudioHandler.se.PlayOneShot( SEID.ok, 1.0f );
 			}
 		}
@@ -929,7 +929,7 @@ public class ResultHandler : MonoBehaviour {
 			// sequence is set.
 			if( AreaInfoTable.IsAreaOpen(5) ){
 				// 既に開いている場合は何もしなくてよい
-				CheckEndResult(1);
+				CheckEndResult(STATUS_MAPSELECT);
 			}
 			else{
 				// Area5をオープン
@@ -988,7 +988,7 @@ public class ResultHandler : MonoBehaviour {
 			break;
 		case 30:
 			// マップ選択に戻る
-			CheckEndResult(1);
+			CheckEndResult(STATUS_MAPSELECT);
 			m_nEndingStep = 31;
 			break;
 		}
@@ -1003,11 +1003,11 @@ public class ResultHandler : MonoBehaviour {
 		
 		if( m_nEndingStep < 10 ){
 			if( m_fCounter > 3.0f ){
-				int		param;
+				int		nMesID;
 				// This relies on the four page messages having consecutive MESSTR_ID values.
-				param = 97 + m_nEndingStep;
+				nMesID = (int)MESSTR_ID.badend_1 + m_nEndingStep;
 				
-				LabelEndingMes.text = Strs.GetMesStr((MESSTR_ID)param);
+				LabelEndingMes.text = Strs.GetMesStr((MESSTR_ID)nMesID);
 				FadeInOut.setFade();
 				EndingObj.SetActive( true );
 				FadeInOut.fadeIn( 0.5f );
@@ -1139,28 +1139,28 @@ public class ResultHandler : MonoBehaviour {
 		if( nCurrentAreaID == 7 ){
 			if( nCurrentMapLevel == 0 ){
 				if( AreaInfoTable.IsAreaCleared(nCurrentAreaID) && !AreaInfoTable.IsAreaCleared_Easy(nCurrentAreaID) ){
-					GameData.m_bAchivementResult_local[12] = true;
+					GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.area_7] = true;
 					bChange = true;
 				}
 			}
 		}else if(nCurrentAreaID == 6){
 			if( nCurrentMapLevel == 0 ){
 				if( AreaInfoTable.IsAreaCleared(nCurrentAreaID) && !AreaInfoTable.IsAreaCleared_Easy(nCurrentAreaID) ){
-					GameData.m_bAchivementResult_local[11] = true;
+					GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.area_6] = true;
 					bChange = true;
 				}
 			}
 		}else if(nCurrentAreaID == 5){
 			if( nCurrentMapLevel == 0 ){
 				if( AreaInfoTable.IsAreaCleared(nCurrentAreaID) && !AreaInfoTable.IsAreaCleared_Easy(nCurrentAreaID) ){
-					GameData.m_bAchivementResult_local[10] = true;
+					GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.area_5] = true;
 					bChange = true;
 				}
 			}
 		}else if(nCurrentAreaID == 4){
 			if( nCurrentMapLevel == 0 ){
 				if( AreaInfoTable.IsAreaCleared(nCurrentAreaID) && !AreaInfoTable.IsAreaCleared_Easy(nCurrentAreaID) ){
-					GameData.m_bAchivementResult_local[9] = true;
+					GameData.m_bAchivementResult_local[(int)ACHIEVEMENT_TYPE.area_4] = true;
 					bChange = true;
 				}
 			}
@@ -1263,8 +1263,8 @@ public class ResultHandler : MonoBehaviour {
 		}
 		
 		// マップ・エリア開放情報を確認
-		int			work_a;
-		work_a = -1;
+		int			nReleaseID;
+		nReleaseID = -1;
 		// Tutorial levels 0 and 1 open tutorial levels 2 and 3. From level 2 on, only the map's
 		// release area is considered.
 		if( BattleInfoTable.IsCurrentDataTutorial() ){
@@ -1273,7 +1273,7 @@ public class ResultHandler : MonoBehaviour {
 				m_nOpenMessageNum++;
 			}
 			else{
-				work_a = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseAreaID;
+				nReleaseID = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseAreaID;
 			}
 		}
 		else {
@@ -1288,43 +1288,43 @@ public class ResultHandler : MonoBehaviour {
 				return;
 			}
 			
-			work_a = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseMapID_0;
-			if( work_a != -1 ){
-				if( AreaInfoTable.IsMapOpen(nCurrentAreaID,work_a) == false ){
-					AreaInfoTable.SetMapOpen(nCurrentAreaID,work_a);
-					m_nOpenID[m_nOpenMessageNum] = work_a;
+			nReleaseID = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseMapID_0;
+			if( nReleaseID != -1 ){
+				if( AreaInfoTable.IsMapOpen(nCurrentAreaID,nReleaseID) == false ){
+					AreaInfoTable.SetMapOpen(nCurrentAreaID,nReleaseID);
+					m_nOpenID[m_nOpenMessageNum] = nReleaseID;
 					m_nOpenMessageNum++;
 				}
-				work_a = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseMapID_1;
-				if( work_a != -1 ){
-					if( AreaInfoTable.IsMapOpen(nCurrentAreaID,work_a) == false ){
-						AreaInfoTable.SetMapOpen(nCurrentAreaID,work_a);
-						m_nOpenID[m_nOpenMessageNum] = work_a;
+				nReleaseID = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseMapID_1;
+				if( nReleaseID != -1 ){
+					if( AreaInfoTable.IsMapOpen(nCurrentAreaID,nReleaseID) == false ){
+						AreaInfoTable.SetMapOpen(nCurrentAreaID,nReleaseID);
+						m_nOpenID[m_nOpenMessageNum] = nReleaseID;
 						m_nOpenMessageNum++;
 					}
 				}
-				work_a = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseMapID_2;
-				if( work_a != -1 ){
-					if( AreaInfoTable.IsMapOpen(nCurrentAreaID,work_a) == false ){
-						AreaInfoTable.SetMapOpen(nCurrentAreaID,work_a);
-						m_nOpenID[m_nOpenMessageNum] = work_a;
+				nReleaseID = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseMapID_2;
+				if( nReleaseID != -1 ){
+					if( AreaInfoTable.IsMapOpen(nCurrentAreaID,nReleaseID) == false ){
+						AreaInfoTable.SetMapOpen(nCurrentAreaID,nReleaseID);
+						m_nOpenID[m_nOpenMessageNum] = nReleaseID;
 						m_nOpenMessageNum++;
 					}
 				}
 			}
-			work_a = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseAreaID;
+			nReleaseID = AreaInfoTable.m_AreaInfo[nCurrentAreaID].m_MapInfo[nCurrentMapID].m_nReleaseAreaID;
 		}
 		// The area entry is always added last. OpenMessageWin relies on this when it treats the
 		// final index as the area message while m_bAreaOpen is set.
-		if( work_a != -1 ){
-			if( AreaInfoTable.IsAreaOpen(work_a) == false ){
-				AreaInfoTable.SetAreaOpen(work_a);
+		if( nReleaseID != -1 ){
+			if( AreaInfoTable.IsAreaOpen(nReleaseID) == false ){
+				AreaInfoTable.SetAreaOpen(nReleaseID);
 				m_bAreaOpen = true;
-				m_nOpenID[m_nOpenMessageNum] = work_a;
+				m_nOpenID[m_nOpenMessageNum] = nReleaseID;
 				m_nOpenMessageNum++;
 				
 				// 新規エリアの場合は、デフォルトでMAP１を開く
-				AreaInfoTable.SetMapOpen(work_a,0);
+				AreaInfoTable.SetMapOpen(nReleaseID,0);
 			}
 		}
 	}
@@ -1411,7 +1411,7 @@ public class ResultHandler : MonoBehaviour {
 			// 表示前待機中
 			if( m_fCounter > 0.5f ){
 				m_nStep = 3;
-				CheckEndResult(1);
+				CheckEndResult(STATUS_MAPSELECT);
 			}
 			break;
 		}
@@ -1467,12 +1467,12 @@ public class ResultHandler : MonoBehaviour {
 		GemMessage2Exp2.gameObject.transform.localScale = sclV;
 		
 		// USE WIDTH仕方なく直接指定
-		float		micSclWidth;
+		float		labelWidth;
 		// NGUI scales the label by sclX, so dividing keeps the on-screen width at 462. For
 		// example, with sclX 0.5 the width is set to 924.
-		micSclWidth = 462.0f / sclX;
-		GemMessage2Title.GetComponent<UIWidget>().width = Mathf.CeilToInt(micSclWidth);
-		GemMessage2Exp.GetComponent<UIWidget>().width = Mathf.CeilToInt(micSclWidth);
+		labelWidth = 462.0f / sclX;
+		GemMessage2Title.GetComponent<UIWidget>().width = Mathf.CeilToInt(labelWidth);
+		GemMessage2Exp.GetComponent<UIWidget>().width = Mathf.CeilToInt(labelWidth);
 
 		
 		GemMessage2Title.text = Strs.GetGemAllGetTitle(type);
@@ -1543,7 +1543,7 @@ public class ResultHandler : MonoBehaviour {
 				}else if (m_bFirstClear && BattleInfoTable.m_bLatestBattleWin && AreaInfoTable.m_nCurrentMapLevel == 5 && AreaInfoTable.CheckChallengeCleared_All2(5)) {
 					EndResult (5);
 				}else{
-					CheckEndResult(1);
+					CheckEndResult(STATUS_MAPSELECT);
 				}
 			}
 			break;

@@ -9,11 +9,11 @@ public class TurnButtons : MonoBehaviour {
     MainCamera MainCameraComponent;
     BattleFlow BattleFlowComponent;
 
-    public void Prepare( MainCamera component, GameObject parent )
+    public void Prepare( MainCamera mainCamera, GameObject parent )
     {
         // The parent object is expected to carry a BattleFlow component.
         BattleFlowComponent = parent.GetComponent<BattleFlow>();
-        MainCameraComponent = component;
+        MainCameraComponent = mainCamera;
     }
 
 
