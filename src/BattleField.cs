@@ -439,10 +439,10 @@ public class BattleField : MonoBehaviour
 	}
 	public float GetFieldHeight( int x, int z )
 	{
-		float fz; 
-		fz = nFieldHeight[z][x]; 
-		fz *= fFieldBaseHeight; 
-		return fz; 
+		float fy; 
+		fy = nFieldHeight[z][x]; 
+		fy *= fFieldBaseHeight; 
+		return fy; 
 	}
 	public Vector3 GetFieldPos( int x, int z )
 	{
@@ -582,7 +582,7 @@ public class BattleField : MonoBehaviour
 	// マスタップ/移動検出時の、タップ先がマスだった場合と足場ブロックだった場合の分岐を集約した関数
 	private void CheckMapTapSub( GameObject HitObject )
 	{
-		int ix = 0, iz = 0, ix2; 
+		int ix = 0, iz = 0, unitOffs; 
 		string cut; 
 		
 		// A name starting with "H" is a map hit cube ("HC_xx_zz"). Any other name is a foothold
@@ -604,9 +604,9 @@ public class BattleField : MonoBehaviour
 		{
 			// 足場ブロックをタップ
 			cut = HitObject.name.Substring( 3, 2 ); 
-			int.TryParse( cut, out ix2 ); 
-			ix = BattleFlowComponent.UnitDataArray[( ix2 )].nPosX; 
-			iz = BattleFlowComponent.UnitDataArray[( ix2 )].nPosZ; 
+			int.TryParse( cut, out unitOffs ); 
+			ix = BattleFlowComponent.UnitDataArray[( unitOffs )].nPosX; 
+			iz = BattleFlowComponent.UnitDataArray[( unitOffs )].nPosZ; 
 		}
 		
 		// カーソルを作動
@@ -620,7 +620,7 @@ public class BattleField : MonoBehaviour
 		
 		// オブジェクト取得のレイヤー
 		int nObjectLayer = ( 1<<9 ); 
-		if( BattleFlowComponent.nBattleMode == BATTLE_MODE.unit_manual && (int)BattleFlowComponent.nActionStep == 0 )
+		if( BattleFlowComponent.nBattleMode == BATTLE_MODE.unit_manual && BattleFlowComponent.nActionStep == ACTION_STEP.move )
 		{
 			// 移動後は行動を入力する状態になり、その際もタップの検出をパスする
 		} else {
@@ -694,14 +694,14 @@ public class BattleField : MonoBehaviour
 	{
 		int x = sx - tx; 
 		int z = sz - tz; 
-		float rad; 
+		float slope; 
 		int i; 
 		if( x >= 2 )
 		{
-			rad = (float)z / (float)x; 
+			slope = (float)z / (float)x; 
 			for( i=1; i<x; i++ )
 			{
-				if( IsExistWallSubZ( sx-i, sz, -((float)i*rad) ) )
+				if( IsExistWallSubZ( sx-i, sz, -((float)i*slope) ) )
 				{
 					return true; 
 				}
@@ -709,10 +709,10 @@ public class BattleField : MonoBehaviour
 		}
 		if( x <= -2 )
 		{
-			rad = (float)z / (float)x; 
+			slope = (float)z / (float)x; 
 			for( i=1; i<-x; i++ )
 			{
-				if( IsExistWallSubZ( sx+i, sz, (i*rad) ) )
+				if( IsExistWallSubZ( sx+i, sz, (i*slope) ) )
 				{
 					return true; 
 				}
@@ -720,10 +720,10 @@ public class BattleField : MonoBehaviour
 		}
 		if( z >= 2 )
 		{
-			rad = (float)x / (float)z; 
+			slope = (float)x / (float)z; 
 			for( i=1; i<z; i++ )
 			{
-				if( IsExistWallSubX( sx, -((float)i*rad), sz-i ) )
+				if( IsExistWallSubX( sx, -((float)i*slope), sz-i ) )
 				{
 					return true; 
 				}
@@ -731,10 +731,10 @@ public class BattleField : MonoBehaviour
 		}
 		if( z <= -2 )
 		{
-			rad = (float)x / (float)z; 
+			slope = (float)x / (float)z; 
 			for( i=1; i<-z; i++ )
 			{
-				if( IsExistWallSubX( sx, (i*rad), sz+i ) )
+				if( IsExistWallSubX( sx, (i*slope), sz+i ) )
 				{
 					return true; 
 				}
@@ -774,11 +774,11 @@ public class BattleField : MonoBehaviour
 	// 旗ブロックの移動
 	public void SlideFlagPos( int x, int z, bool bSlide )
 	{
-		int i, j; 
-		j = x*100 + z; 
+		int i, posID; 
+		posID = x*100 + z; 
 		for( i=0; i<nFlagObjNum; i++ )
 		{
-			if( FlagPosID[i] == j && FlagObject[i] != null )
+			if( FlagPosID[i] == posID && FlagObject[i] != null )
 			{
 				float sx, sz; 
 				if( bSlide )
@@ -910,7 +910,7 @@ public class BattleField : MonoBehaviour
 		case BATTLE_MODE.unit_manual: 
 		case BATTLE_MODE.unit_algo: 
 			// 指定されたマスのステータスを解析して、必要ならテキストを書き換え、行動選択のキーの表示/非表示を切り変える（PC専用）、ワープリングの色変えを行う。
-			if( (int)BattleFlowComponent.nActionStep == 0 )
+			if( BattleFlowComponent.nActionStep == ACTION_STEP.move )
 			{
 				isEnemyUnit = false; 
 				if( nFieldMoveStatus[nMapCursorZ][nMapCursorX] == FIELD_MOVE_STAT.unit_now )
@@ -1104,7 +1104,7 @@ public class BattleField : MonoBehaviour
 	}
 	public void EndDragFingerUnitCursor( )
 	{
-		bool IsVariable = false; 
+		bool isValidDrop = false; 
 		int nowOffs = BattleFlowComponent.nCurrentUnitOffs; 
 		
 		// 目標の状態が変化しない状態でフィンガドラッグを終了したか？
@@ -1116,37 +1116,37 @@ public class BattleField : MonoBehaviour
 			// returns to the current unit's tile.
 			if( nFieldMoveStatus[nMapCursorZ][nMapCursorX] == FIELD_MOVE_STAT.move )
 			{
-				IsVariable = true; 
+				isValidDrop = true; 
 			}
 			break; 
 		case ACTION_STEP.attack_sel: 
 			if( GetFieldAttackStatus( nMapCursorX, nMapCursorZ ) )
 			{
-				IsVariable = true; 
+				isValidDrop = true; 
 			}
 			break; 
 		case ACTION_STEP.change_sel: 
 			if( GetFieldChangeStatus( nMapCursorX, nMapCursorZ ) )
 			{
-				IsVariable = true; 
+				isValidDrop = true; 
 			}
 			break; 
 		case ACTION_STEP.ability_sel: 
 			if( GetFieldAbilityStatus( nMapCursorX, nMapCursorZ ) )
 			{
-				IsVariable = true; 
+				isValidDrop = true; 
 			}
 			break; 
 		case ACTION_STEP.teleport_sel: 
 			if( GetFieldTeleportStatus( nMapCursorX, nMapCursorZ ) )
 			{
-				IsVariable = true; 
+				isValidDrop = true; 
 			}
 			break; 
 		}
 		
 		// 変化するなら、そのまま。変化しなかったら、ユニットに合わせる
-		if( IsVariable )
+		if( isValidDrop )
 		{
 			// 対象選択または移動箇所選択リング（以下リング）の位置を移動し、表示の座標を変更する
 			ResetMapCursor(); 
@@ -1602,7 +1602,7 @@ public class BattleField : MonoBehaviour
 		
 		for( i=0; i<Defs.UNIT_DATA_MAX; i++ )
 		{
-			if( BattleFlowComponent.UnitDataArray[i].nType == 0 )
+			if( BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant )
 			{
 				continue; 
 			}
@@ -1634,7 +1634,7 @@ public class BattleField : MonoBehaviour
 		
 		for( i=0; i<Defs.UNIT_DATA_MAX; i++ )
 		{
-			if( BattleFlowComponent.UnitDataArray[i].nType == 0 )
+			if( BattleFlowComponent.UnitDataArray[i].nType == UNIT_TYPE.vacant )
 			{
 				continue; 
 			}
@@ -1709,13 +1709,12 @@ public class BattleField : MonoBehaviour
 		if( FieldAnimeMaterial != null )
 		{
 			fFieldAnimeCounter += Time.deltaTime; 
-			if( fFieldAnimeCounter > 0.5 )
+			if( fFieldAnimeCounter > 0.5f )
 			{
 				// The animation moves one 32-pixel frame every 0.5 s across a 512-wide texture,
 				// cycling through 4 frames (offsets 0, 1/16, 2/16 and 3/16).
 				nFieldAnimeStep = ( ++nFieldAnimeStep ) % 4; 
-				int nFieldAnimeVec = nFieldAnimeStep; 
-				FieldAnimeMaterial.mainTextureOffset = new Vector2( nFieldAnimeVec * 32.0f / 512.0f, FieldAnimeMaterial.mainTextureOffset.y ); 
+				FieldAnimeMaterial.mainTextureOffset = new Vector2( nFieldAnimeStep * 32.0f / 512.0f, FieldAnimeMaterial.mainTextureOffset.y ); 
 				fFieldAnimeCounter = 0.0f; 
 			}
 		}

@@ -500,7 +500,7 @@ public class BattleFlow : MonoBehaviour {
 
 	private void StartMouseCheck() {
 		// Only the first three battle modes accept input, and not while a unit is walking.
-		if ((int)nBattleMode > 2) {
+		if (nBattleMode > BATTLE_MODE.unit_algo) {
 			return;
 		}
 		if (m_bUnitMoving) {
@@ -510,15 +510,13 @@ public class BattleFlow : MonoBehaviour {
 		isFingerDragging = false;
 		if (nBattleMode == BATTLE_MODE.unit_manual && nActionStep != ACTION_STEP.command) {
 			Ray ray;
-			RaycastHit hit2;
-			Vector3 pos;
+			RaycastHit hit;
 			int nLayerMask = 1<<8;
-			pos = Input.mousePosition;
-			ray = Camera.main.ScreenPointToRay(pos);
-			if (Physics.Raycast(ray, out hit2, 200.0f, nLayerMask)) {
+			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			if (Physics.Raycast(ray, out hit, 200.0f, nLayerMask)) {
 				// Only colliders on layer 8 whose name begins with "Finger" start a cursor drag.
 				// Names shorter than 6 characters would throw.
-				string collidername = hit2.collider.gameObject.name.Substring(0, 6);
+				string collidername = hit.collider.gameObject.name.Substring(0, 6);
 				if (collidername == "Finger") {
 					isFingerDragging = true;
 					BattleFieldComponent.StartDragFingerUnitCursor();
@@ -544,7 +542,7 @@ public class BattleFlow : MonoBehaviour {
 	}
 
 	private void UpdateTouch() {
-		if ((int)nBattleMode > 2) {
+		if (nBattleMode > BATTLE_MODE.unit_algo) {
 			return;
 		}
 		if (m_bUnitMoving) {
@@ -1730,7 +1728,7 @@ public class BattleFlow : MonoBehaviour {
 						jumpRate = (m_fUnitOccupyProcessCounter - m_fOccupyJumpStartTime) / m_fOccupyJumpTime;
 					}
 					unitPos = Vector3.Lerp(m_posOccupyUnit_S, m_posOccupyUnit_T, jumpRate);
-					unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * 3.1415926535897931f);
+					unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * Mathf.PI);
 					if (UnitDataArray[m_nOccupiedUnitOffs].nType == UNIT_TYPE.knight) {
 						unitPos.y += m_fKnightOccupyHeightAmend;
 					}
@@ -1789,7 +1787,7 @@ public class BattleFlow : MonoBehaviour {
 					UnitDataArray[nCurrentUnitOffs].unitQuad.transform.SetLocalPositionZ(0.0f);
 				}
 				unitPos = Vector3.Lerp(m_posOccupyUnit_S, m_posOccupyUnit_T, jumpRate);
-				unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * 3.1415926535897931f);
+				unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * Mathf.PI);
 				// Skip the knight height offset on the frame that lands back on the ground;
 				// otherwise the slime would stay raised by m_fKnightOccupyHeightAmend.
 				if (UnitDataArray[m_nOccupiedUnitOffs].nType == UNIT_TYPE.knight && m_nUnitOccupyProcessStep != 50) {
@@ -1809,7 +1807,7 @@ public class BattleFlow : MonoBehaviour {
 					UnitDataArray[m_nExitSlimeOffs].SetQuadScale(1.0f, !m_bOccupiedUnitLookLeft);
 				}
 				unitPos = Vector3.Lerp(m_posOccupyUnit_S, m_posOccupyUnit_T, jumpRate);
-				unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * 3.1415926535897931f);
+				unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * Mathf.PI);
 				UnitDataArray[m_nExitSlimeOffs].SetPosWhileJumping(unitPos);
 				break;
 			case 50:
@@ -1976,7 +1974,7 @@ public class BattleFlow : MonoBehaviour {
 						jumpRate = (m_fUnitPossessionProcessCounter - m_fPossessionJumpStartTime) / m_fOccupyJumpTime;
 					}
 					unitPos = Vector3.Lerp(m_posOccupyUnit_S, m_posOccupyUnit_T, jumpRate);
-					unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * 3.1415926535897931f);
+					unitPos.y += m_fOccupyJumpHeight * Mathf.Sin(jumpRate * Mathf.PI);
 					if (UnitDataArray[m_nPossessionUnitOffs_T].nType == UNIT_TYPE.knight) {
 						unitPos.y += m_fKnightOccupyHeightAmend;
 					}
@@ -2500,9 +2498,9 @@ public class BattleFlow : MonoBehaviour {
 					OpenMesWin(Strs.GetMesStr(MESSTR_ID.out_of_range));
 					break;
 				}
-				int attackable_offs;
-				attackable_offs = UnitDataArray[nCurrentUnitOffs].GetAttackTargetNum(BattleFieldComponent.nMapCursorX, BattleFieldComponent.nMapCursorZ);
-				if (attackable_offs > 0) {
+				int attackTargetNum;
+				attackTargetNum = UnitDataArray[nCurrentUnitOffs].GetAttackTargetNum(BattleFieldComponent.nMapCursorX, BattleFieldComponent.nMapCursorZ);
+				if (attackTargetNum > 0) {
 					BattleFieldComponent.EraseUnitBlock();
 					StartUnitAttackProcess();
 				} else if (UnitDataArray[nCurrentUnitOffs].nAttackType == UNIT_ATTACK.heal) {
@@ -2549,9 +2547,9 @@ public class BattleFlow : MonoBehaviour {
 					OpenMesWin(Strs.GetMesStr(MESSTR_ID.out_of_range));
 					break;
 				}
-				int ability_offs;
-				ability_offs = UnitDataArray[nCurrentUnitOffs].GetAbilityTargetNum(BattleFieldComponent.nMapCursorX, BattleFieldComponent.nMapCursorZ);
-				if (ability_offs > 0) {
+				int abilityTargetNum;
+				abilityTargetNum = UnitDataArray[nCurrentUnitOffs].GetAbilityTargetNum(BattleFieldComponent.nMapCursorX, BattleFieldComponent.nMapCursorZ);
+				if (abilityTargetNum > 0) {
 					if (StartUseAbilityProcess()) {
 						ActionButtonComponent.InitButtons();
 						BattleFieldComponent.EraseUnitBlock();
