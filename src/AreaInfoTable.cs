@@ -180,9 +180,9 @@ public class AreaInfoData
 			if( offs > 0 )
 			{
 				// This holds the previous area's map count, so subtracting 1 gives its last map.
-				int		nPrevAreaMapID = AreaInfoTable.m_AreaInfo[ offs-1 ].m_nMapNum;
+				int		nPrevAreaMapNum = AreaInfoTable.m_AreaInfo[ offs-1 ].m_nMapNum;
 
-				if( AreaInfoTable.m_AreaInfo[ offs-1 ].m_MapInfo[ nPrevAreaMapID-1 ].m_nClearedLevel >= 0 )
+				if( AreaInfoTable.m_AreaInfo[ offs-1 ].m_MapInfo[ nPrevAreaMapNum-1 ].m_nClearedLevel >= 0 )
 				{
 					// 前のエリアの最後のマップをクリアしていたら、このエリアを開く
 					AreaInfoTable.SetAreaOpen( offs );

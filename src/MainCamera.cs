@@ -330,11 +330,11 @@ public class MainCamera : MonoBehaviour {
 		Vector3 vec;
 		Quaternion quat;
 		
-		float fTimeX = Time.deltaTime;
+		float fDeltaTime = Time.deltaTime;
 		
 		// The flick delta is scaled by frame time and the sense rate, then turned by the camera
 		// heading so swipes pan relative to the screen, not world axes.
-		vec = new Vector3(dx * fCameraManualMoveRate * fTimeX * flickSenseRate, 0, dy * fCameraManualMoveRate * fTimeX * flickSenseRate);
+		vec = new Vector3(dx * fCameraManualMoveRate * fDeltaTime * flickSenseRate, 0, dy * fCameraManualMoveRate * fDeltaTime * flickSenseRate);
 		
 		quat = Quaternion.AngleAxis(camera.transform.localEulerAngles.y, Vector3.up);
 		posCameraFocus += quat * vec;

@@ -705,14 +705,14 @@ public class MainFlow : MonoBehaviour {
 	// Worldの座標をScreenの座標に変換
 	public Vector3 TransWorld2Screen(Vector3 pos)
 	{
-    	Vector3 posInUIWorld1=Vector3.zero;
-        Vector3 screenPos2 = MainCameraObject.GetComponent<Camera>().WorldToScreenPoint(pos);
+    	Vector3 posInUIWorld=Vector3.zero;
+        Vector3 screenPos = MainCameraObject.GetComponent<Camera>().WorldToScreenPoint(pos);
 
         // z is set to 1 so the point lands at a fixed depth in front of the UI camera.
-        screenPos2.z = 1.0f;
-        posInUIWorld1 = NGUI2CameraObject.GetComponent<Camera>().ScreenToWorldPoint(screenPos2);
+        screenPos.z = 1.0f;
+        posInUIWorld = NGUI2CameraObject.GetComponent<Camera>().ScreenToWorldPoint(screenPos);
 
-        return posInUIWorld1;
+        return posInUIWorld;
 	}
 
 

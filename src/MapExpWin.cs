@@ -369,23 +369,23 @@ public class MapExpWin : MonoBehaviour
 		}
 
 		
-		int max = BattleInfoTable.DataArray[nBtlInfoID].nEnemyUnitNum[nPosOrder];
-		bool	bManyUnityDisp = false;
+		int nEnemyNum = BattleInfoTable.DataArray[nBtlInfoID].nEnemyUnitNum[nPosOrder];
+		bool	bManyUnitDisp = false;
 		int c = 0;
 		pos = new Vector3(100f, 0f, 0f);
 		// More than 8 enemies switches to half-size sprites in two rows. Even indices go on the
 		// upper row and odd on the lower, and x advances only after each odd unit, so each pair
 		// shares a column.
-		if (max > 8)
+		if (nEnemyNum > 8)
 		{
 			scale = new Vector3(0.5f, 0.5f, 1f);
-			bManyUnityDisp = true;
+			bManyUnitDisp = true;
 		}
 		else
 		{
 			scale = Vector3.one;
 		}
-		for(i=0; i < max; i++)
+		for(i=0; i < nEnemyNum; i++)
 		{
 			nLevelData = BattleInfoTable.DataArray[nBtlInfoID].EnemyInfoArray[i].etcFlag;
 			// The last digit of etcFlag marks the unit: 1 means it is never listed, and 2 means
@@ -410,7 +410,7 @@ public class MapExpWin : MonoBehaviour
 			bool bMetal = ((nLevelData % 10) == 2);
 			this.EnemyUnitObj[c].GetComponent<UISprite>().spriteName = Strs.GetUnitSpriteName(unitType, bMetal, UNIT_TYPE.max);
 
-			if (bManyUnityDisp)
+			if (bManyUnitDisp)
 			{
 				if ((c % 2) == 0)
 				{
@@ -430,7 +430,7 @@ public class MapExpWin : MonoBehaviour
 			this.EnemyUnitObj[c].transform.localScale = scale;
 			this.EnemyUnitObj[c].SetActive(true);
 			
-			if (bManyUnityDisp)
+			if (bManyUnitDisp)
 			{
 				if ((c % 2) == 1)
 				{
@@ -451,7 +451,7 @@ public class MapExpWin : MonoBehaviour
 		}
 
 		bool bCleared = AreaInfoTable.CheckMapLevelCleared(this.m_nAreaID, this.m_nMapID, nLevel);
-		int	c1stOffset, pcnt = 0;
+		int	c1stOffset;
 		bool bFirstPrizeExist;
 		bFirstPrizeExist = false;
 		nLevelData = BattleInfoTable.DataArray[nBtlInfoID].nFirstPrize;

@@ -429,21 +429,21 @@ public class MapSelectHandler : MonoBehaviour
 	{
 		LowBanner.SetActive(true);
 
-		// The pelrolia banner is always first, so num is at least 1 and the modulo never divides
-		// by zero.
-		int num = 0;
+		// The pelrolia banner is always first, so nBannerNum is at least 1 and the modulo never
+		// divides by zero.
+		int nBannerNum = 0;
 
-		m_nBannerType[num++] = BANNER_TYPE.pelrolia;
+		m_nBannerType[nBannerNum++] = BANNER_TYPE.pelrolia;
 		if(GameData.m_nBattleTurn >= 5){
-			m_nBannerType[num++] = BANNER_TYPE.sns;
+			m_nBannerType[nBannerNum++] = BANNER_TYPE.sns;
 		}
 		if(GameData.m_nBattleTurn >= 7){
-			m_nBannerType[num++] = BANNER_TYPE.review;
+			m_nBannerType[nBannerNum++] = BANNER_TYPE.review;
 		}
 
 		// The counter rotates through the banners that qualify; with 3 types, a counter of 7 picks
 		// index 1 (sns).
-		int bannerIdx = GameData.m_nBannerTypeCounter%num;
+		int bannerIdx = GameData.m_nBannerTypeCounter%nBannerNum;
 
 		LowBanner_pelrolia.SetActive(false);
 		LowBanner_recommend.SetActive(false);

@@ -120,7 +120,7 @@ public class MapSelectMarker2 : MonoBehaviour
 		// The collider centre is offset by half the width, as if the tag grows leftward from its
 		// pivot; its size matches the sheet.
 		infoTag.GetComponent<BoxCollider>().center = new Vector3((-sheetWidth/2), 8, 0);
-		infoTag.GetComponent<BoxCollider>().size = new Vector3((int)sheetWidth, 96, 1);
+		infoTag.GetComponent<BoxCollider>().size = new Vector3(sheetWidth, 96, 1);
 
 		fCounter = 0;
 	}

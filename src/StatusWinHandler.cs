@@ -156,13 +156,13 @@ public class StatusWinHandler : MonoBehaviour
 		m_nUnitOffs = unit.myOffs;
 
 		//ユニットの画像を設定
-		string nSpriteName = Strs.GetUnitSpriteName(nType, unit.m_bDarkSide, unit.nOriginalType );
+		string strSpriteName = Strs.GetUnitSpriteName(nType, unit.m_bDarkSide, unit.nOriginalType );
 		// Units that are slimed or have possession type 1 use the "oc_" variant of their sprite.
 		if (unit.nSlimedType > 0 || unit.m_nPossessionType == 1)
 		{
-			nSpriteName = "oc_" + nSpriteName;
+			strSpriteName = "oc_" + strSpriteName;
 		}
-		SW_CharaSprite.spriteName = nSpriteName;
+		SW_CharaSprite.spriteName = strSpriteName;
 		
 		//状態異常アイコン
 		switch (unit.m_nStatus)
@@ -289,14 +289,14 @@ public class StatusWinHandler : MonoBehaviour
 		//1桁目～の順番で割ったときの余りを入れる
 		int num = unit.nAttackPow;
 
-		int tmp1 = num / 100 % 10;
-		SW_ATNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+		int nDigit = num / 100 % 10;
+		SW_ATNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-		tmp1 = num / 10 % 10;
-		SW_ATNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+		nDigit = num / 10 % 10;
+		SW_ATNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-		tmp1 = num % 10;
-		SW_ATNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+		nDigit = num % 10;
+		SW_ATNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 		// The AT bonus is shown without leading zeros by hiding unused sprites. For example, 7
 		// uses one sprite and 120 uses three. A bonus of zero or less hides the whole bonus icon.
@@ -305,14 +305,14 @@ public class StatusWinHandler : MonoBehaviour
 			num = unit.nAttackPow_SA;
 			if (num >= 100)
 			{
-				tmp1 = num / 100 % 10;
-				SW_ATAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num / 100 % 10;
+				SW_ATAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = num / 10 % 10;
-				SW_ATAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num / 10 % 10;
+				SW_ATAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = num % 10;
-				SW_ATAMNum_2.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num % 10;
+				SW_ATAMNum_2.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 				SW_ATAMNum_0.gameObject.SetActive(true);
 				SW_ATAMNum_1.gameObject.SetActive(true);
@@ -320,11 +320,11 @@ public class StatusWinHandler : MonoBehaviour
 			}
 			else if (num >= 10)
 			{
-				tmp1 = num / 10 % 10;
-				SW_ATAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num / 10 % 10;
+				SW_ATAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = num % 10;
-				SW_ATAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num % 10;
+				SW_ATAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 				SW_ATAMNum_0.gameObject.SetActive(true);
 				SW_ATAMNum_1.gameObject.SetActive(true);
@@ -332,8 +332,8 @@ public class StatusWinHandler : MonoBehaviour
 			}
 			else
 			{
-				tmp1 = num % 10;
-				SW_ATAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num % 10;
+				SW_ATAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 				SW_ATAMNum_0.gameObject.SetActive(true);
 				SW_ATAMNum_1.gameObject.SetActive(false);
@@ -352,14 +352,14 @@ public class StatusWinHandler : MonoBehaviour
 		//1桁目～の順番で割ったときの余りを入れる
 		num = unit.nDefencePow;
 
-		tmp1 = num / 100 % 10;
-		SW_DFNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);	
+		nDigit = num / 100 % 10;
+		SW_DFNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);	
 
-		tmp1 = num / 10 % 10;
-		SW_DFNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);	
+		nDigit = num / 10 % 10;
+		SW_DFNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);	
 
-		tmp1 = num % 10;
-		SW_DFNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+		nDigit = num % 10;
+		SW_DFNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 		// The DF bonus follows the same digit-count rule as the AT bonus.
 		if (unit.nDefencePow_SA > 0)
@@ -367,14 +367,14 @@ public class StatusWinHandler : MonoBehaviour
 			num = unit.nDefencePow_SA;
 			if (num >= 100)
 			{
-				tmp1 = num / 100 % 10;
-				SW_DFAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num / 100 % 10;
+				SW_DFAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = num / 10 % 10;
-				SW_DFAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num / 10 % 10;
+				SW_DFAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = num % 10;
-				SW_DFAMNum_2.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num % 10;
+				SW_DFAMNum_2.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 				SW_DFAMNum_0.gameObject.SetActive(true);
 				SW_DFAMNum_1.gameObject.SetActive(true);
@@ -382,11 +382,11 @@ public class StatusWinHandler : MonoBehaviour
 			}
 			else if (num >= 10)
 			{
-				tmp1 = num / 10 % 10;
-				SW_DFAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num / 10 % 10;
+				SW_DFAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = num % 10;
-				SW_DFAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num % 10;
+				SW_DFAMNum_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 				SW_DFAMNum_0.gameObject.SetActive(true);
 				SW_DFAMNum_1.gameObject.SetActive(true);
@@ -394,8 +394,8 @@ public class StatusWinHandler : MonoBehaviour
 			}
 			else
 			{
-				tmp1 = num % 10;
-				SW_DFAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = num % 10;
+				SW_DFAMNum_0.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
 				SW_DFAMNum_0.gameObject.SetActive(true);
 				SW_DFAMNum_1.gameObject.SetActive(false);
@@ -458,14 +458,14 @@ public class StatusWinHandler : MonoBehaviour
 					SW_OccupyNumSprite_p.color = Color.white;
 				}
 
-				tmp1 = occupy / 100 % 10;
-				SW_OccupyNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = occupy / 100 % 10;
+				SW_OccupyNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = occupy / 10 % 10;
-				SW_OccupyNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = occupy / 10 % 10;
+				SW_OccupyNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 
-				tmp1 = occupy % 10;
-				SW_OccupyNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(tmp1, NUMBER_TYPE.mini_16);
+				nDigit = occupy % 10;
+				SW_OccupyNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nDigit, NUMBER_TYPE.mini_16);
 				SW_OccupyNGLabel.SetActive(false);
 				SW_OccupyParam.SetActive(true);
             }

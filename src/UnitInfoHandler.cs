@@ -121,21 +121,21 @@ public class UnitInfoHandler : MonoBehaviour {
 	}
 	public void SetUnitNum() {
 		int			val;
-		int			val_offs;
+		int			val_digit;
 
 		val      = m_nUnitNum;
 		// Only two digits are drawn, so counts of 100 or more show just their last two digits. For
 		// example 105 shows as "05".
-		val_offs = (val /10) %10;
-		CurrentUnitNum_0.spriteName = EtcFunc.GetNumberSpriteName(  val_offs, NUMBER_TYPE.menu_32 );
-		val_offs = val %10;
-		CurrentUnitNum_1.spriteName = EtcFunc.GetNumberSpriteName(  val_offs, NUMBER_TYPE.menu_32 );
+		val_digit = (val /10) %10;
+		CurrentUnitNum_0.spriteName = EtcFunc.GetNumberSpriteName(  val_digit, NUMBER_TYPE.menu_32 );
+		val_digit = val %10;
+		CurrentUnitNum_1.spriteName = EtcFunc.GetNumberSpriteName(  val_digit, NUMBER_TYPE.menu_32 );
 
 		val      = SlimeDataTable.m_nUserSlimeMax;
-		val_offs = (val /10) %10;
-		MaxUnitNum_0.spriteName     = EtcFunc.GetNumberSpriteName(  val_offs, NUMBER_TYPE.menu_32 );
-		val_offs = val %10;
-		MaxUnitNum_1.spriteName     = EtcFunc.GetNumberSpriteName(  val_offs, NUMBER_TYPE.menu_32 );
+		val_digit = (val /10) %10;
+		MaxUnitNum_0.spriteName     = EtcFunc.GetNumberSpriteName(  val_digit, NUMBER_TYPE.menu_32 );
+		val_digit = val %10;
+		MaxUnitNum_1.spriteName     = EtcFunc.GetNumberSpriteName(  val_digit, NUMBER_TYPE.menu_32 );
 	}
 	public void InitUnitBlock() {
 		int			counter;
@@ -320,12 +320,12 @@ public class UnitInfoHandler : MonoBehaviour {
 
 	public void OpenUnitWin( GameObject obj ) {
 		int			sel_offs;
-		string		temp;
+		string		str_offs;
 		int			offs;
 		// The block index comes from the object name set in Prepare. A parse failure leaves offs
 		// at 0.
-		temp = obj.name.Substring( 3, 2 );
-		int.TryParse( temp, out offs );
+		str_offs = obj.name.Substring( 3, 2 );
+		int.TryParse( str_offs, out offs );
 		m_nCurrentSelectUnitOffs = offs;
 		sel_offs = UnitBlock[offs].GetComponent<UnitBlockHandler>().m_nSlimeOffs;
 		if( m_bDropMode ) {
@@ -341,15 +341,15 @@ public class UnitInfoHandler : MonoBehaviour {
 		UnitBlock[m_nCurrentSelectUnitOffs].GetComponent<UnitBlockHandler>().SetDisp();
 	}
 	public void ChangeTopOffs( bool bUp ) {
-		int			temp;
-		temp = m_nUnitTopOffs;
+		int			prev_offs;
+		prev_offs = m_nUnitTopOffs;
 		if( bUp ) {
 			m_nUnitTopOffs -= UNIT_BLOCK_NUM_X;
 		} else {
 			m_nUnitTopOffs += UNIT_BLOCK_NUM_X;
 		}
 		CheckUnitTopOffs();
-		if( temp != m_nUnitTopOffs ) {
+		if( prev_offs != m_nUnitTopOffs ) {
 			SetUnitBlock();
 		}
 	}
@@ -435,17 +435,17 @@ public class UnitInfoHandler : MonoBehaviour {
 		ScrollBarObj.GetComponent<UISprite>().color = new Color(0, 0, 1, 0.75f+0.25f*Mathf.Sin(m_fCounter*3) );
 
 		if( m_bScrollDragging ) {
-			Vector3		curScreenPosTemp;
 			Vector3		curScreenPos;
+			Vector3		curWorldPos;
 
 			// Screen y grows upward, so a positive delta.y means the pointer moved down.
 			delta         = m_posMouseDown - Input.mousePosition;
 			delta.x       = 0;
 
-			curScreenPosTemp = new Vector3( Input.mousePosition.x, Input.mousePosition.y, m_screenPoint.z );
-			curScreenPos     = NGUI2CameraObject.camera.ScreenToWorldPoint(curScreenPosTemp) + m_mouseOffset;
-			curScreenPos.x   = ScrollBarObj.transform.position.x;
-			ScrollBarObj.transform.position = curScreenPos;
+			curScreenPos     = new Vector3( Input.mousePosition.x, Input.mousePosition.y, m_screenPoint.z );
+			curWorldPos      = NGUI2CameraObject.camera.ScreenToWorldPoint(curScreenPos) + m_mouseOffset;
+			curWorldPos.x    = ScrollBarObj.transform.position.x;
+			ScrollBarObj.transform.position = curWorldPos;
 
 			// Keeps the thumb inside the track. Its top stays at or below m_fScrollBarTop, and its
 			// bottom stays at or above the track's bottom.

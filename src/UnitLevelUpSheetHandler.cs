@@ -32,7 +32,7 @@ public class UnitLevelUpSheetHandler : MonoBehaviour {
 	float			m_fCountSpeed;
 	bool			m_bEffect;
 
-	int				MAX_JEM_SPRT = 4;
+	int				MAX_GEM_SPRT = 4;
 	GameObject[]	GemObj;
 	GameObject		GemObj_1;
 	GameObject		GemObj_2;
@@ -56,12 +56,12 @@ public class UnitLevelUpSheetHandler : MonoBehaviour {
 		LevelNext_Num1  = LevelNext.transform.Find("LevelNum1").gameObject;
 
 		// This first array is replaced below, so only the second one is used.
-		GemObj   = new GameObject[MAX_JEM_SPRT];
+		GemObj   = new GameObject[MAX_GEM_SPRT];
 		GemObj_1 = transform.Find("GemSprite1").gameObject;
 		GemObj_2 = transform.Find("GemSprite2").gameObject;
 		GemObj_3 = transform.Find("GemSprite3").gameObject;
 		GemObj_4 = transform.Find("GemSprite4").gameObject;
-		GemObj        = new GameObject[MAX_JEM_SPRT];
+		GemObj        = new GameObject[MAX_GEM_SPRT];
 		GemObj[0]     = GemObj_1;
 		GemObj[1]     = GemObj_2;
 		GemObj[2]     = GemObj_3;
@@ -168,7 +168,7 @@ public class UnitLevelUpSheetHandler : MonoBehaviour {
 			GemObj[i++].SetActive(true);
 		}
 		int	j;
-		for( j = i; j < MAX_JEM_SPRT; j++ ) {
+		for( j = i; j < MAX_GEM_SPRT; j++ ) {
 			GemObj[j].SetActive( false );
 		}
 

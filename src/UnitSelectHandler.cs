@@ -125,18 +125,18 @@ public class UnitSelectHandler : MonoBehaviour
 		}
 
 		m_nWaitUnitTable = new int[Defs.USER_SLIME_MAX];
-		// Indexed by UNIT_TYPE value, so every type used in a sortie slot must be below 80.
-		m_nSallyNum = new int[80];
+		// Indexed by UNIT_TYPE value.
+		m_nSallyNum = new int[(int)UNIT_TYPE.max];
 
 		PrepareEnemyInfoWin();
 		PrepareSallyWarningWin();
 
 		// ラベルスケール調整
 		float font_scale = EtcFunc.GeOptimizedFontScale(2.67f);
-		Vector3 scale_vec2 = new Vector3(font_scale,font_scale,1);
-		labelTitleLeft.gameObject.transform.localScale = scale_vec2;	// 出発させるユニット
-		labelTitleRight.gameObject.transform.localScale = scale_vec2;	// 待機ユニット
-		labelBtnItem.gameObject.transform.localScale = scale_vec2;	// 出発バースト　ボタン
+		Vector3 scale_vec = new Vector3(font_scale,font_scale,1);
+		labelTitleLeft.gameObject.transform.localScale = scale_vec;	// 出発させるユニット
+		labelTitleRight.gameObject.transform.localScale = scale_vec;	// 待機ユニット
+		labelBtnItem.gameObject.transform.localScale = scale_vec;	// 出発バースト　ボタン
 
 		// Stays hidden until Open is called.
 		this.gameObject.SetActive(false);
@@ -379,7 +379,7 @@ public class UnitSelectHandler : MonoBehaviour
 	public void SetSallyNumTable()
 	{
 		int j;
-		for ( j=0; j<80; j++ ) m_nSallyNum[j] = 0;
+		for ( j=0; j<(int)UNIT_TYPE.max; j++ ) m_nSallyNum[j] = 0;
 
 		for ( j=0; j<m_nSelectAbleUnitNum; j++ ) {
 			int tmp_nSlimeOffs = UnitBlock_L[j].GetComponent<UnitBlockHandler>().m_nSlimeOffs;
@@ -586,17 +586,17 @@ public class UnitSelectHandler : MonoBehaviour
 	// ジェムをタップした時
 	public void OpenGemExpWin( GEM_TYPE type )
 	{
-		int lang = 0;
-		if ( GameData.m_bEnglish ) lang = 1;
+		int nLargeType = 0;
+		if ( GameData.m_bEnglish ) nLargeType = 1;
 
 		if ( type == GEM_TYPE.Aquamarine ) {
-			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Aquamarine ),lang );
+			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Aquamarine ),nLargeType );
 		} else if ( type == GEM_TYPE.Peridot ) {
-			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Peridot ),lang );
+			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Peridot ),nLargeType );
 		} else if ( type == GEM_TYPE.Alexandrite ) {
-			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Alexandrite ),lang );
+			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Alexandrite ),nLargeType );
 		} else {
-			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Emerald ),lang );
+			MainFlowComponent.OpenMesWin( Strs.GetMesStr( MESSTR_ID.gemexp_Emerald ),nLargeType );
 		}
 	}
 
@@ -1005,10 +1005,10 @@ public class UnitSelectHandler : MonoBehaviour
 
 			// The ones digit of etcFlag marks the skill level. A digit of 1 is never shown, and a
 			// digit of 2 is drawn as undeveloped.
-			int rubyFlag = BattleInfoTable.DataArray[nBtID].EnemyInfoArray[i].etcFlag;
+			int nEtcFlag = BattleInfoTable.DataArray[nBtID].EnemyInfoArray[i].etcFlag;
 
 			// スキルLv1は作らない
-			if ( rubyFlag%10 == 1 ) continue;
+			if ( nEtcFlag%10 == 1 ) continue;
 
 			type = BattleInfoTable.DataArray[nBtID].EnemyInfoArray[i].type;
 
@@ -1016,15 +1016,15 @@ public class UnitSelectHandler : MonoBehaviour
 			if ( AreaInfoTable.m_bBeginnerMode ) {
 				// In beginner mode, a flag of 100 or more replaces the type with flag/100, so 512
 				// shows type 5 undeveloped. Flags from 10 to 99 are skipped.
-				if ( rubyFlag >= 100 ) {
-					type = (UNIT_TYPE)(rubyFlag/100);
-				} else if ( rubyFlag >= 10 ) {
+				if ( nEtcFlag >= 100 ) {
+					type = (UNIT_TYPE)(nEtcFlag/100);
+				} else if ( nEtcFlag >= 10 ) {
 					// 通常通りLv2を表示しない
 					continue;
 				}
 			}
 
-			undeveloped = ( rubyFlag%10 == 2 );	// 1の位が2なら未開発
+			undeveloped = ( nEtcFlag%10 == 2 );	// 1の位が2なら未開発
 			EnemyUnitObj[j].GetComponent<UISprite>().spriteName = Strs.GetUnitSpriteName( type, undeveloped, UNIT_TYPE.max );
 
 			if ( bTwo ) {
@@ -1109,7 +1109,7 @@ public class UnitSelectHandler : MonoBehaviour
 		LabelSallyWarning.gameObject.transform.localScale = scale_vec;
 		// Sets the label width so that after scaling it spans 426 units. A scale of 2 gives 213.
 		float w = 426/scale;
-		LabelSallyWarning.GetComponent<UIWidget>().width = (int)Mathf.CeilToInt(w);
+		LabelSallyWarning.GetComponent<UIWidget>().width = Mathf.CeilToInt(w);
 	}
 
 	// 協力中のユニットが存在する場合は出撃バースト機能が使えないことをお知らせ

@@ -337,7 +337,7 @@ public class UnitWinHandler : MonoBehaviour
 				nLevel = SlimeDataTable.DataArray[m_nSlimeOffs].nOccupyUnitLevel;
 				nAttr = SlimeDataTable.DataArray[m_nSlimeOffs].nOccupyUnitAttr;
 				
-				strTex = "oc_" + Strs.GetUnitSpriteName(unitType, false, (UNIT_TYPE)SlimeDataTable.DataArray[m_nSlimeOffs].nOccupyUnitOriginalType);
+				strTex = "oc_" + Strs.GetUnitSpriteName(unitType, false, SlimeDataTable.DataArray[m_nSlimeOffs].nOccupyUnitOriginalType);
 			    nExp = 0;
 			}
 			else
@@ -450,15 +450,15 @@ public class UnitWinHandler : MonoBehaviour
 		HPNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nHP / 10 % 10, NUMBER_TYPE.menu_24);
 		HPNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nHP / 100 % 10, NUMBER_TYPE.menu_24);
 
-		int nOA = UnitTypeTable.DataArray[(int)unitType].GetAttackPower(nLevel);
-		ATNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nOA % 10, NUMBER_TYPE.menu_24);
-		ATNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nOA / 10 % 10, NUMBER_TYPE.menu_24);
-		ATNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nOA / 100 % 10, NUMBER_TYPE.menu_24);
+		int nAT = UnitTypeTable.DataArray[(int)unitType].GetAttackPower(nLevel);
+		ATNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nAT % 10, NUMBER_TYPE.menu_24);
+		ATNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nAT / 10 % 10, NUMBER_TYPE.menu_24);
+		ATNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nAT / 100 % 10, NUMBER_TYPE.menu_24);
 
-		int nOD = UnitTypeTable.DataArray[(int)unitType].GetDefencePower(nLevel);
-		DFNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nOD % 10, NUMBER_TYPE.menu_24);
-		DFNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nOD / 10 % 10, NUMBER_TYPE.menu_24);
-		DFNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nOD / 100 % 10, NUMBER_TYPE.menu_24);
+		int nDF = UnitTypeTable.DataArray[(int)unitType].GetDefencePower(nLevel);
+		DFNumSprite_1.spriteName = EtcFunc.GetNumberSpriteName(nDF % 10, NUMBER_TYPE.menu_24);
+		DFNumSprite_2.spriteName = EtcFunc.GetNumberSpriteName(nDF / 10 % 10, NUMBER_TYPE.menu_24);
+		DFNumSprite_3.spriteName = EtcFunc.GetNumberSpriteName(nDF / 100 % 10, NUMBER_TYPE.menu_24);
 
 		if (UnitTypeTable.DataArray[(int)unitType].nAttackCountMax == 0)
 		{
