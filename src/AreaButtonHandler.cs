@@ -7,7 +7,7 @@ using UnityEngine;
 public class AreaButtonHandler : MonoBehaviour
 {
 	private AreaSelectHandler		AreaSelectComponent;
-	private UILabel		labelMapName;
+	private UILabel		labelAreaName;
 	private int			m_nAreaID;
 
 	public AreaButtonHandler()
@@ -24,7 +24,7 @@ public class AreaButtonHandler : MonoBehaviour
 
 		AreaSelectComponent = obj.GetComponent<AreaSelectHandler>();
 
-		labelMapName = transform.Find( "AreaName" ).gameObject.GetComponent<UILabel>();
+		labelAreaName = transform.Find( "AreaName" ).gameObject.GetComponent<UILabel>();
 
 		float	fScale;
 		// The English area names get a smaller scale factor than the other language.
@@ -36,9 +36,9 @@ public class AreaButtonHandler : MonoBehaviour
 		{
 			fScale = EtcFunc.GeOptimizedFontScale( 3.01f );
 		}
-		labelMapName.transform.localScale = new Vector3( fScale, fScale, 1.0f );
+		labelAreaName.transform.localScale = new Vector3( fScale, fScale, 1.0f );
 
-		labelMapName.text = Strs.GetAreaName( nID );
+		labelAreaName.text = Strs.GetAreaName( nID );
 
 		// マップ画像
 		var areaImage = transform.Find( "AreaImage" ).gameObject.GetComponent<UISprite>();
@@ -100,7 +100,7 @@ public class AreaButtonHandler : MonoBehaviour
 	{
 		if( IsButtonActive() == true )
 		{
-			labelMapName.color = Defs.ColorOrange;
+			labelAreaName.color = Defs.ColorOrange;
 		}
 	}
 
@@ -112,7 +112,7 @@ public class AreaButtonHandler : MonoBehaviour
 		if( IsButtonActive() == true )
 		{
 			AreaSelectComponent.OpenExpWin( m_nAreaID );
-			labelMapName.color = Color.white;
+			labelAreaName.color = Color.white;
 		}
 	}
 }

@@ -49,13 +49,13 @@ public class AreaSelectHandler : MonoBehaviour {
 			AreaButton[i].SetActive(false);
 		}
 
-		float scale = EtcFunc.GeOptimizedFontScale( 4.01f );
-		Vector3 scale3 = new Vector3( scale, scale, 1f );
-		ExpWinLabel_title.gameObject.transform.localScale = scale3;
+		float fFontScale = EtcFunc.GeOptimizedFontScale( 4.01f );
+		Vector3 vFontScale = new Vector3( fFontScale, fFontScale, 1f );
+		ExpWinLabel_title.gameObject.transform.localScale = vFontScale;
 
-		scale = EtcFunc.GeOptimizedFontScale( 2.01f );
-		scale3 = new Vector3( scale, scale, 1f );
-		ExpWinLabel_finalArea.gameObject.transform.localScale = scale3;
+		fFontScale = EtcFunc.GeOptimizedFontScale( 2.01f );
+		vFontScale = new Vector3( fFontScale, fFontScale, 1f );
+		ExpWinLabel_finalArea.gameObject.transform.localScale = vFontScale;
 
 		gameObject.SetActive( false );
 	}
@@ -67,20 +67,20 @@ public class AreaSelectHandler : MonoBehaviour {
 		LabelTitle.text		= Strs.GetMesStr(MESSTR_ID.title_areaselect);
 		LabelBtnBack.text	= Strs.GetWord(WORD_ID.word_back);
 
-		float scale;
+		float fFontScale;
 		if( GameData.m_bEnglish == true ){
-			scale = EtcFunc.GeOptimizedFontScale( 2.26f );
+			fFontScale = EtcFunc.GeOptimizedFontScale( 2.26f );
 		}else{
-			scale = EtcFunc.GeOptimizedFontScale( 2.67f );
+			fFontScale = EtcFunc.GeOptimizedFontScale( 2.67f );
 		}
-		Vector3 scale3 = new Vector3( scale, scale, 1f );
-		ExpWinLabel_exp.gameObject.transform.localScale = scale3;
+		Vector3 vFontScale = new Vector3( fFontScale, fFontScale, 1f );
+		ExpWinLabel_exp.gameObject.transform.localScale = vFontScale;
 
-		float basePixcel = 320f;
+		float basePixel = 320f;
 		// Dividing by the scale keeps the rendered width at 320 pixels, e.g. scale 2 gives a
 		// widget width of 160.
-		float width = basePixcel / scale;
-		ExpWinLabel_exp.gameObject.GetComponent<UIWidget>().width = (int)(Mathf.CeilToInt( width ));
+		float width = basePixel / fFontScale;
+		ExpWinLabel_exp.gameObject.GetComponent<UIWidget>().width = Mathf.CeilToInt( width );
 		for( int i=0; i<AreaInfoTable.m_nAreaNum; i++ ){
 			AreaButton[i].GetComponent<AreaButtonHandler>().SetData( gameObject, i );
 
@@ -151,8 +151,8 @@ public class AreaSelectHandler : MonoBehaviour {
 
 	private void SetPanelArrow()
 	{
-		ArrowLObj.SetActive( m_nPanelTopOffs == 0 ? false : true );
-		ArrowRObj.SetActive( m_nPanelTopOffs == 0 ? true : false );
+		ArrowLObj.SetActive( m_nPanelTopOffs != 0 );
+		ArrowRObj.SetActive( m_nPanelTopOffs == 0 );
 	}
 
 	public void PushArrowL()

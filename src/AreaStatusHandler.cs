@@ -53,18 +53,18 @@ public class AreaStatusHandler : MonoBehaviour
 		labelMapStatus[5] = labelMapStatus6;
 
 		int i;
-		float scale;
-		Vector3 vecScale;
+		float fFontScale;
+		Vector3 vFontScale;
 
-		scale = EtcFunc.GeOptimizedFontScale (2.01f);
-		vecScale = new Vector3 (scale, scale, 1);
-		labelAreaName.gameObject.transform.localScale = vecScale;
+		fFontScale = EtcFunc.GeOptimizedFontScale (2.01f);
+		vFontScale = new Vector3 (fFontScale, fFontScale, 1);
+		labelAreaName.gameObject.transform.localScale = vFontScale;
 
-		scale = EtcFunc.GeOptimizedFontScale (1.67f);
-		vecScale = new Vector3 (scale, scale, 1);
+		fFontScale = EtcFunc.GeOptimizedFontScale (1.67f);
+		vFontScale = new Vector3 (fFontScale, fFontScale, 1);
 		for (i = 0; i < MAX_MAPNUM; i++) {
-			labelMapName[i].gameObject.transform.localScale = vecScale;
-			labelMapStatus[i].gameObject.transform.localScale = vecScale;
+			labelMapName[i].gameObject.transform.localScale = vFontScale;
+			labelMapStatus[i].gameObject.transform.localScale = vFontScale;
 		}
 		
 
@@ -75,21 +75,21 @@ public class AreaStatusHandler : MonoBehaviour
 	{
 		m_nCurrentOffs = offs;
 
-		int i, num, level;
-		string s;
-		float scale;
-		Vector3 vecScale;
+		int i, nMapNum, level;
+		string strStatus;
+		float fFontScale;
+		Vector3 vFontScale;
 		
 		// The area name uses the smaller 1.67 scale for English and 2.01 otherwise, overriding the
 		// scale set in Prepare.
 		if (GameData.m_bEnglish) {
-			scale = EtcFunc.GeOptimizedFontScale (1.67f);
+			fFontScale = EtcFunc.GeOptimizedFontScale (1.67f);
 		} else {
-			scale = EtcFunc.GeOptimizedFontScale (2.01f);
+			fFontScale = EtcFunc.GeOptimizedFontScale (2.01f);
 		}
 		
-		vecScale = new Vector3 (scale, scale, 1);
-		labelAreaName.gameObject.transform.localScale = vecScale;
+		vFontScale = new Vector3 (fFontScale, fFontScale, 1);
+		labelAreaName.gameObject.transform.localScale = vFontScale;
 
 
 		// 地名
@@ -99,9 +99,9 @@ public class AreaStatusHandler : MonoBehaviour
 		spriteArea.spriteName = Strs.GetAreaImageSpriteName (areaID, AreaInfoTable.IsAreaOpen (areaID));
 
 		// マップ名
-		num = AreaInfoTable.GetMapNum (areaID);
+		nMapNum = AreaInfoTable.GetMapNum (areaID);
 		// Assumes GetMapNum returns at most MAX_MAPNUM; a larger count overruns the label arrays.
-		for (i = 0; i < num; i++) {
+		for (i = 0; i < nMapNum; i++) {
 			if (AreaInfoTable.IsMapOpen (areaID, i) == true) {
 				labelMapName[i].text = AreaInfoTable.GetMapName (areaID, i);
 			} else {
@@ -114,15 +114,15 @@ public class AreaStatusHandler : MonoBehaviour
 			// A negative level shows dashes, 0 and 100 map to word labels, and any other value
 			// shows as "Lv." plus the number.
 			if (level < 0) {
-				s = "----";
+				strStatus = "----";
 			} else if (level == 0) {
-				s = Strs.GetWord (WORD_ID.word_normal);
+				strStatus = Strs.GetWord (WORD_ID.word_normal);
 			} else if (level == 100) {
-				s = Strs.GetWord (WORD_ID.word_easy);
+				strStatus = Strs.GetWord (WORD_ID.word_easy);
 			} else {
-				s = "Lv." + level;
+				strStatus = "Lv." + level;
 			}
-			labelMapStatus[i].text = s;
+			labelMapStatus[i].text = strStatus;
 			labelMapStatus[i].gameObject.SetActive (true);
 		}
 

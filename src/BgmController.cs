@@ -112,12 +112,12 @@ public class BgmController : MonoBehaviour
 	/// <summary>
 	/// Ignored when nothing is playing, so a stopped or paused source never fades.
 	/// </summary>
-	public void FadeOutBgm( float _time ){
+	public void FadeOutBgm( float fTime ){
 		
 		if(this.audioSource.isPlaying == true ){	
 			this.bFadeOut = true;
 			this.fFadeOutCounter = 0;
-			this.fFadeOutTime = _time;
+			this.fFadeOutTime = fTime;
 		}
 	}
 	

@@ -155,17 +155,17 @@ public class CollectionHandler : MonoBehaviour {
         for ( int i=0; i<MAX_UNIT_BLOCK; i++ )
         {
             UnitBlock[i] = (GameObject)Instantiate(prefabUnitBlock);
-            string s;
+            string strName;
             // Names use two digits, UB_00 to UB_27, so they sort in slot order.
             if (i < 10)
             {
-                s = "UB_0" + i;
+                strName = "UB_0" + i;
             }
             else
             {
-                s = "UB_" + i;
+                strName = "UB_" + i;
             }
-            UnitBlock[i].name = s;
+            UnitBlock[i].name = strName;
             UnitBlock[i].transform.parent = UnitSheet.transform;
             // Assigning transform.parent keeps world scale, so local scale is reset after
             // reparenting.

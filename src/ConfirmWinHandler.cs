@@ -78,13 +78,13 @@ public class ConfirmWinHandler : MonoBehaviour {
 
 		// セリフ
 		
-		float scale		= EtcFunc.GeOptimizedFontScale(3.01f);
-		Vector3 vL		= new Vector3(scale,scale,1);
-		labelObject.gameObject.transform.localScale = vL;
+		float fFontScale		= EtcFunc.GeOptimizedFontScale(3.01f);
+		Vector3 vFontScale		= new Vector3(fFontScale,fFontScale,1);
+		labelObject.gameObject.transform.localScale = vFontScale;
 		
 		// The label is scaled, so its widget width is divided by the same scale to keep a 512-unit
 		// visible width. A scale of 2 gives a width of 256.
-		float labelWidth = 512.0f / scale;
+		float labelWidth = 512.0f / fFontScale;
 		labelObject.GetComponent<UIWidget>().width = Mathf.CeilToInt(labelWidth);
 		
 		labelObject.text = str;
@@ -92,9 +92,9 @@ public class ConfirmWinHandler : MonoBehaviour {
 		// The extra button's label and explanation text are prepared whenever it exists, even if
 		// it stays hidden.
 		if( ExtraButtonObj != null ){
-			scale		= EtcFunc.GeOptimizedFontScale(2.26f);
-			vL		= new Vector3(scale,scale,1);
-			labelExtraExp.gameObject.transform.localScale = vL;
+			fFontScale		= EtcFunc.GeOptimizedFontScale(2.26f);
+			vFontScale		= new Vector3(fFontScale,fFontScale,1);
+			labelExtraExp.gameObject.transform.localScale = vFontScale;
 			
 			labelExtraButton.text = Strs.GetWord( WORD_ID.word_menu_shop );
 

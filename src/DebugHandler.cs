@@ -220,79 +220,79 @@ public class DebugHandler : MonoBehaviour {
 	/// so fCameraLen moves by 0.4 per press. Nothing limits the values, so they can go negative.
 	/// </summary>
 	private void SetDebugParam(int nMode) {
-		string str1 = "";
-		string str2 = "";
+		string strName = "";
+		string strValue = "";
 		switch(nCurrentDebugParamID) {
 		case 0:
-			str1 = "fDebugParamChangeRate";
+			strName = "fDebugParamChangeRate";
 			if(nMode == 1) {
 				fDebugParamChangeRate *= 2;
 			} else if(nMode == 2) {
 				fDebugParamChangeRate *= 0.5f;
 			}
-			str2 = ""+fDebugParamChangeRate;
+			strValue = ""+fDebugParamChangeRate;
 			break;
 		case 1:
-			str1 = "fCameraLen";
+			strName = "fCameraLen";
 			if(nMode == 1) {
 				MainCameraComponent.fCameraLen += 0.1f*fDebugParamChangeRate;
 			} else if(nMode == 2) {
 				MainCameraComponent.fCameraLen -= 0.1f*fDebugParamChangeRate;
 			}
-			str2 = ""+MainCameraComponent.fCameraLen;
+			strValue = ""+MainCameraComponent.fCameraLen;
 			break;
 		case 2:
-			str1 = "fCameraMoveRate";
+			strName = "fCameraMoveRate";
 			if(nMode == 1) {
 				MainCameraComponent.fCameraMoveRate += 0.01f*fDebugParamChangeRate;
 			} else if(nMode == 2) {
 				MainCameraComponent.fCameraMoveRate -= 0.01f*fDebugParamChangeRate;
 			}
-			str2 = ""+MainCameraComponent.fCameraMoveRate;
+			strValue = ""+MainCameraComponent.fCameraMoveRate;
 			break;
 		case 3:
-			str1 = "fCameraFocusH";
+			strName = "fCameraFocusH";
 			if(nMode == 1) {
 				MainCameraComponent.fCameraFocusH += 0.01f*fDebugParamChangeRate;
 			} else if(nMode == 2) {
 				MainCameraComponent.fCameraFocusH -= 0.01f*fDebugParamChangeRate;
 			}
-			str2 = ""+MainCameraComponent.fCameraFocusH;
+			strValue = ""+MainCameraComponent.fCameraFocusH;
 			break;
 		case 4:
-			str1 = "fTouchZoomSense";
+			strName = "fTouchZoomSense";
 			if(nMode == 1) {
 				MainCameraComponent.fTouchZoomSense += 1.0f*fDebugParamChangeRate;
 			} else if(nMode == 2) {
 				MainCameraComponent.fTouchZoomSense -= 1.0f*fDebugParamChangeRate;
 			}
-			str2 = ""+MainCameraComponent.fTouchZoomSense;
+			strValue = ""+MainCameraComponent.fTouchZoomSense;
 			break;
 		case 5:
-			str1 = "fCameraZoomSpeed";
+			strName = "fCameraZoomSpeed";
 			if(nMode == 1) {
 				MainCameraComponent.fCameraZoomSpeed += 0.1f*fDebugParamChangeRate;
 			} else if(nMode == 2) {
 				MainCameraComponent.fCameraZoomSpeed -= 0.1f*fDebugParamChangeRate;
 			}
-			str2 = ""+MainCameraComponent.fCameraZoomSpeed;
+			strValue = ""+MainCameraComponent.fCameraZoomSpeed;
 			break;
 		case 6:
-			str1 = "fingerDragAmendY";
+			strName = "fingerDragAmendY";
 			if(nMode == 1) {
 				BattleFieldComponent.fingerDragAmendY += 0.01f*fDebugParamChangeRate;
 			} else if(nMode == 2) {
 				BattleFieldComponent.fingerDragAmendY -= 0.01f*fDebugParamChangeRate;
 			}
-			str2 = ""+BattleFieldComponent.fingerDragAmendY;
+			strValue = ""+BattleFieldComponent.fingerDragAmendY;
 			break;
 		default:
-			str1 = "err";
-			str2 = "err";
+			strName = "err";
+			strValue = "err";
 			break;
 		}
-		LabelDebugParamName.text = str1;
-		LabelDebugParamValue.text = str2;
+		LabelDebugParamName.text = strName;
+		LabelDebugParamValue.text = strValue;
 	}
 	// デバッグ用各種パラメータ変更メニュー デバッグパラメータを切り替える
 	private void ToggleDebugParam() {

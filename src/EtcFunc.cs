@@ -109,11 +109,11 @@ public static class EtcFunc {
 
 	// 再帰的にSetActiveを行う関数
 	// 深いオブジェクトまで適用する
-	public static void _SetActiveRecursively(GameObject g, bool a) {
+	public static void _SetActiveRecursively(GameObject obj, bool bActive) {
 		// The parent is switched before its children, depth-first through the whole hierarchy.
-		g.SetActive(a);
-		foreach(Transform child in g.transform) {
-			EtcFunc._SetActiveRecursively(child.gameObject, a);
+		obj.SetActive(bActive);
+		foreach(Transform child in obj.transform) {
+			EtcFunc._SetActiveRecursively(child.gameObject, bActive);
 		}
 	}
 
@@ -214,12 +214,12 @@ public static class EtcFunc {
 		// The scale snaps to a whole multiple of fLabelScaleBase, which must be set first. With
 		// base 1.775, maxScale 4.0 floors to 2 and gives 3.55. maxScale 1.0 floors to 0 and is
 		// raised to 1, giving 1.775, which is above the requested maximum.
-		int newScale = Mathf.FloorToInt(maxScale / fLabelScaleBase); 
+		int nMultiple = Mathf.FloorToInt(maxScale / fLabelScaleBase); 
 		// 最小で1倍はあったほうがいい
-		if(newScale <= 0) {
-			newScale = 1;
+		if(nMultiple <= 0) {
+			nMultiple = 1;
 		}
-		return newScale*fLabelScaleBase;
+		return nMultiple*fLabelScaleBase;
 	}
 
 	// 日本語と英語の使い分け
@@ -257,7 +257,7 @@ public static class EtcFunc {
 	}
 	public static bool LoadBool(string str,int nSlotNo) {
 		// Booleans are stored as 1 or 0, and any positive value reads as true.
-		return PlayerPrefs.GetInt(str)>0?true:false;
+		return PlayerPrefs.GetInt(str)>0;
 	}
 	public static float LoadFloat(string str,int nSlotNo) {
 		return PlayerPrefs.GetFloat(str);

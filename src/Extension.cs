@@ -23,8 +23,8 @@ public static class Extension {
     /// This one works on the world position, unlike the other helpers.
     /// </summary>
     public static void SetPositionY( this Transform transform, float y ) {
-        Vector3 localPos = new Vector3( transform.position.x, y, transform.position.z );
-        transform.position = localPos;
+        Vector3 pos = new Vector3( transform.position.x, y, transform.position.z );
+        transform.position = pos;
     }
 
     public static void SetLocalPositionY( this Transform transform, float y ) {
@@ -52,8 +52,8 @@ public static class Extension {
     /// come back as 350. The other two axes can also differ from what was set earlier.
     /// </summary>
     public static void SetLocalEulerAnglesX( this Transform transform, float x ) {
-        Vector3 localPos = new Vector3( x, transform.localEulerAngles.y, transform.localEulerAngles.z );
-        transform.localEulerAngles = localPos;
+        Vector3 localAngles = new Vector3( x, transform.localEulerAngles.y, transform.localEulerAngles.z );
+        transform.localEulerAngles = localAngles;
     }
 
     /// <summary>
@@ -61,51 +61,51 @@ public static class Extension {
     /// same rotation as 10.
     /// </summary>
     public static void SetLocalEulerAnglesX_R( this Transform transform, float x ) {
-        Vector3 localPos = new Vector3( transform.localEulerAngles.x + x, transform.localEulerAngles.y, transform.localEulerAngles.z );
-        transform.localEulerAngles = localPos;
+        Vector3 localAngles = new Vector3( transform.localEulerAngles.x + x, transform.localEulerAngles.y, transform.localEulerAngles.z );
+        transform.localEulerAngles = localAngles;
     }
 
     public static void SetLocalEulerAnglesY( this Transform transform, float y ) {
-        Vector3 localPos = new Vector3( transform.localEulerAngles.x, y, transform.localEulerAngles.z );
-        transform.localEulerAngles = localPos;
+        Vector3 localAngles = new Vector3( transform.localEulerAngles.x, y, transform.localEulerAngles.z );
+        transform.localEulerAngles = localAngles;
     }
 
     public static void SetLocalEulerAnglesY_R( this Transform transform, float y ) {
-        Vector3 localPos = new Vector3( transform.localEulerAngles.x, transform.localEulerAngles.y + y, transform.localEulerAngles.z );
-        transform.localEulerAngles = localPos;
+        Vector3 localAngles = new Vector3( transform.localEulerAngles.x, transform.localEulerAngles.y + y, transform.localEulerAngles.z );
+        transform.localEulerAngles = localAngles;
     }
 
     public static void SetLocalEulerAnglesZ( this Transform transform, float z ) {
-        Vector3 localPos = new Vector3( transform.localEulerAngles.x, transform.localEulerAngles.y, z );
-        transform.localEulerAngles = localPos;
+        Vector3 localAngles = new Vector3( transform.localEulerAngles.x, transform.localEulerAngles.y, z );
+        transform.localEulerAngles = localAngles;
     }
 
     public static void SetLocalEulerAnglesZ_R( this Transform transform, float z ) {
-        Vector3 localPos = new Vector3( transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z + z );
-        transform.localEulerAngles = localPos;
+        Vector3 localAngles = new Vector3( transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z + z );
+        transform.localEulerAngles = localAngles;
     }
 
     public static void SetLocalScaleX( this Transform transform, float x ) {
-        Vector3 localPos = new Vector3( x, transform.localScale.y, transform.localScale.z );
-        transform.localScale = localPos;
+        Vector3 localScale = new Vector3( x, transform.localScale.y, transform.localScale.z );
+        transform.localScale = localScale;
     }
 
     public static void SetLocalScaleY( this Transform transform, float y ) {
-        Vector3 localPos = new Vector3( transform.localScale.x, y, transform.localScale.z );
-        transform.localScale = localPos;
+        Vector3 localScale = new Vector3( transform.localScale.x, y, transform.localScale.z );
+        transform.localScale = localScale;
     }
 
     public static void SetLocalScaleZ( this Transform transform, float z ) {
-        Vector3 localPos = new Vector3( transform.localScale.x, transform.localScale.y, z );
-        transform.localScale = localPos;
+        Vector3 localScale = new Vector3( transform.localScale.x, transform.localScale.y, z );
+        transform.localScale = localScale;
     }
 
 	/// <summary>
 	/// Sets a uniform scale on all three axes.
 	/// </summary>
 	public static void SetLocalScale( this Transform transform, float s ) {
-		Vector3 localPos = new Vector3( s, s, s );
-		transform.localScale = localPos;
+		Vector3 localScale = new Vector3( s, s, s );
+		transform.localScale = localScale;
 	}
 
 }

@@ -42,7 +42,7 @@ public class FadeInOut : MonoBehaviour {
 	}
 
 	public static bool isFade(){
-		return !(fadeDir == 0);
+		return fadeDir != 0;
 	}
 
 	void OnGUI () {

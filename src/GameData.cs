@@ -41,14 +41,14 @@ public static class GameData
 	{
 		m_bDebugEnable = Defs.DEBUG_ENABLE;
 		
-		m_nItemNum			= new int[4];
-		m_nGemStatus		= new int[7];
-		m_nGemPartsNum		= new int[7];
-		for( int i=0; i<7; i++ ){
+		m_nItemNum			= new int[(int)ITEM_TYPE.max];
+		m_nGemStatus		= new int[(int)GEM_TYPE.max];
+		m_nGemPartsNum		= new int[(int)GEM_TYPE.max];
+		for( int i=0; i<(int)GEM_TYPE.max; i++ ){
 			m_nGemPartsNum[i] = AreaInfoTable.GetMapNum(i+1);	
 		}
-		m_bAchivementResult_local	= new bool[13];
-		m_bAchivementResult			= new bool[13];
+		m_bAchivementResult_local	= new bool[(int)ACHIEVEMENT_TYPE.max];
+		m_bAchivementResult			= new bool[(int)ACHIEVEMENT_TYPE.max];
 
 	}
 	
@@ -68,17 +68,17 @@ public static class GameData
 		m_bShareDone		= false;
 		m_nBannerTypeCounter= 0;
 		
-		for(int i=0; i<4; i++ )
+		for(int i=0; i<(int)ITEM_TYPE.max; i++ )
 		{
 			m_nItemNum[i]	= 0;
 		}
-		for(int i=0; i<7; i++ )
+		for(int i=0; i<(int)GEM_TYPE.max; i++ )
 		{
 			m_nGemStatus[i]	= 0;
 		}
 		
 		m_bAutoSignIn		= false;
-		for( int i=0; i<13; i++ ){
+		for( int i=0; i<(int)ACHIEVEMENT_TYPE.max; i++ ){
 			m_bAchivementResult_local[i]	= false;
 			m_bAchivementResult[i]			= false;
 		}
@@ -143,7 +143,7 @@ public static class GameData
 	{
 		// Index 3 is read directly; the count is not consumed here so use start and end can be
 		// replayed in the flow.
-		return m_nItemNum[3] > 0;
+		return m_nItemNum[(int)ITEM_TYPE.powerstone] > 0;
 	}
 
 	//グロバーの発掘状況（-1:完成）
@@ -171,7 +171,7 @@ public static class GameData
 	
 	public static void DebugSetGemAllActive()
 	{
-		for( int i=0; i<7; i++ ){
+		for( int i=0; i<(int)GEM_TYPE.max; i++ ){
 			m_nGemStatus[i] = -1;
 		}
 	}	
@@ -181,7 +181,7 @@ public static class GameData
 	public static void GemStatusConversion(int nSlotNo)
 	{
 		//0.97;最初からプレイしている人は0のままで正しいので
-		for( int i=0; i<7; i++ ){
+		for( int i=0; i<(int)GEM_TYPE.max; i++ ){
 			// Only slots with no saved key for this gem are recomputed, so a real saved 0 is kept.
 			if( m_nGemStatus[i] == 0 && EtcFunc.HasKey("m_nGemStatus"+i, nSlotNo) == false){
 				SetGemStatus((GEM_TYPE)i);
@@ -207,7 +207,7 @@ public static class GameData
 
 		//広告OFF
 		int i;
-		int loopmax = 4;
+		int loopmax = (int)ITEM_TYPE.max;
 		EtcFunc.SaveBool("m_bEnabelAdOff",nSlotNo, m_bEnabelAdOff);
 		EtcFunc.SaveBool("m_bAdOff",nSlotNo, m_bAdOff);
 
@@ -225,14 +225,14 @@ public static class GameData
 		
 		//自動サインイン
 		EtcFunc.SaveBool("m_bAutoSignIn",nSlotNo, m_bAutoSignIn);
-		loopmax = 13;
+		loopmax = (int)ACHIEVEMENT_TYPE.max;
 		for( i=0; i<loopmax; i++ ){
 			EtcFunc.SaveBool("m_bAchivementResult_local"+i, nSlotNo, m_bAchivementResult_local[i]);
 			EtcFunc.SaveBool("m_bAchivementResult"+i, nSlotNo, m_bAchivementResult[i]);
 		}
 		
 		//グロバー発掘状況
-		loopmax = 7;
+		loopmax = (int)GEM_TYPE.max;
 		// Saves -1 for completed gems, so Load and IsGemActive read the same marker back.
 		for( i=0; i<loopmax; i++ ){
 			EtcFunc.SaveInt("m_nGemStatus"+i, nSlotNo, m_nGemStatus[i]);
@@ -257,7 +257,7 @@ public static class GameData
 		
 		//広告OFF
 		int i;
-		int loopmax = 4;
+		int loopmax = (int)ITEM_TYPE.max;
 		m_bEnabelAdOff			= EtcFunc.LoadBool("m_bEnabelAdOff",nSlotNo);
 		m_bAdOff				= EtcFunc.LoadBool("m_bAdOff",nSlotNo);
 		m_nResultRandomSeed		= EtcFunc.LoadInt("m_nResultRandomSeed",nSlotNo);
@@ -274,14 +274,14 @@ public static class GameData
 		
 		//自動サインイン
 		m_bAutoSignIn	= EtcFunc.LoadBool("m_bAutoSignIn",nSlotNo);
-		loopmax = 13;
+		loopmax = (int)ACHIEVEMENT_TYPE.max;
 		for( i=0; i<loopmax; i++ ){
 			m_bAchivementResult_local[i]	= EtcFunc.LoadBool("m_bAchivementResult_local"+i, nSlotNo);
 			m_bAchivementResult[i]			= EtcFunc.LoadBool("m_bAchivementResult"+i, nSlotNo);
 		}
 		
 		//グロバー発掘状況
-		loopmax = 7;
+		loopmax = (int)GEM_TYPE.max;
 		for( i=0; i<loopmax; i++ ){
 			m_nGemStatus[i]	= EtcFunc.LoadInt("m_nGemStatus"+i, nSlotNo);
 		}	

@@ -31,8 +31,8 @@ public class GemWinHandler : MonoBehaviour
 
 		// Seven buttons, one per gem. Index 0 to 6 is later cast to GEM_TYPE and used to index
 		// m_nGemStatus, so the count must match both.
-		GemButton = new GameObject[7];
-		for(int cnt=0; cnt<7; cnt++) {
+		GemButton = new GameObject[(int)GEM_TYPE.max];
+		for(int cnt=0; cnt<(int)GEM_TYPE.max; cnt++) {
 			GemButton[cnt] = (GameObject)Instantiate(prefabGemButton);
 			GemButton[cnt].transform.parent = transform;
 			GemButton[cnt].transform.localScale = Vector3.one;
@@ -71,7 +71,7 @@ public class GemWinHandler : MonoBehaviour
 		float width = 338f / fFontScale;
 		ExpWinLabel_exp.GetComponent<UIWidget>().width = Mathf.CeilToInt(width);
 
-		for(int cnt=0; cnt<7; cnt++) {
+		for(int cnt=0; cnt<(int)GEM_TYPE.max; cnt++) {
 			GemButton[cnt].GetComponent<GemButtonHandler>().SetData(gameObject, cnt);
 			// Buttons 0 to 3 form the left column and 4 to 6 the right one. Rows are at y 86, 0,
 			// -86 and -172, so button 5 sits at (-155, 0).

@@ -28,14 +28,14 @@ public class ItemUseWinHandler : MonoBehaviour {
 		m_nItemType = type;
 		
 		//フォントの大きさは個数の影響を受けるので調整
-		float font_scale = EtcFunc.GeOptimizedFontScale(3.01f);	//初期サイズは048
-		Vector3 ofont_scale = new Vector3(font_scale, font_scale, 1.0f);
-		labelTitle.transform.localScale	= ofont_scale;
+		float fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);	//初期サイズは048
+		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1.0f);
+		labelTitle.transform.localScale	= vFontScale;
 		
-		font_scale = EtcFunc.GeOptimizedFontScale(2.26f);	//初期サイズは036
-		ofont_scale = new Vector3(font_scale, font_scale, 1.0f);
-		labelExp.transform.localScale	= ofont_scale;
-		labelNum.transform.localScale	= ofont_scale;
+		fFontScale = EtcFunc.GeOptimizedFontScale(2.26f);	//初期サイズは036
+		vFontScale = new Vector3(fFontScale, fFontScale, 1.0f);
+		labelExp.transform.localScale	= vFontScale;
+		labelNum.transform.localScale	= vFontScale;
 		
 		//「[ITEM_NAME]を使いますか？」
 		if( GameData.m_bEnglish ){

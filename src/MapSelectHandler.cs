@@ -55,10 +55,8 @@ public class MapSelectHandler : MonoBehaviour
 	public UILabel		LabelBanner_sns;
 	private int[]		m_nBannerType;
 
-#region FROM_EXE
 	public UILabel		LabelBtnBack;
 	public UISprite		BackButtonSprite;
-#endregion
 
 	public void Prepare(GameObject obj)
 	{
@@ -103,7 +101,6 @@ public class MapSelectHandler : MonoBehaviour
 
 		m_AreaMapObject = null;
 
-#region FROM_EXE
 		float fFontScale = EtcFunc.GeOptimizedFontScale(4.01f);
 		Vector3 scale = new Vector3(fFontScale, fFontScale, 1f);
 		LabelAreaName.gameObject.transform.localScale = scale;
@@ -113,7 +110,6 @@ public class MapSelectHandler : MonoBehaviour
 		LabelBanner_recommend.gameObject.transform.localScale = scale;
 		LabelBanner_review.gameObject.transform.localScale = scale;
 		LabelBanner_sns.gameObject.transform.localScale = scale;
-#endregion
 
 		// The handler starts hidden; Open is what shows it.
 		gameObject.SetActive(false);
@@ -127,9 +123,7 @@ public class MapSelectHandler : MonoBehaviour
 		// -1 means no marker is being pressed.
 		m_nPushMapID = -1;
 
-#region FROM_EXE
 		LabelBtnBack.text = Strs.GetWord(WORD_ID.word_back);
-#endregion
 		float fFontScale;
 		if(GameData.m_bEnglish){
 			fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);

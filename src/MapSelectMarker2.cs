@@ -28,7 +28,6 @@ public class MapSelectMarker2 : MonoBehaviour
 	public Vector3	m_pos;
 	private float	fCounter;
 
-#region FROM_EXE
 	/// <summary>
 	/// type 0 is white, 1 red, and anything else green.
 	/// </summary>
@@ -45,7 +44,6 @@ public class MapSelectMarker2 : MonoBehaviour
 			}
 		}
 	}
-#endregion
 
 	public void SetData(GameObject obj, GameObject mObj, int nAreaID, int nMapID)
 	{

@@ -21,10 +21,9 @@ public class MesWinHandler : MonoBehaviour
 	/// </summary>
 	public void Open(string str, bool bCenterText, int nLargeType = 0, bool bReserve = false)
 	{
-#region FROM_EXE
 		float fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
-		Vector3 scale = new Vector3(fFontScale, fFontScale, 1f);
-		labelObject.gameObject.transform.localScale = scale;
+		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1f);
+		labelObject.gameObject.transform.localScale = vFontScale;
 		// Dividing by the scale keeps the text at a fixed 400 units on screen however the font is
 		// scaled.
 		float fWidth = 400f/fFontScale;
@@ -41,7 +40,6 @@ public class MesWinHandler : MonoBehaviour
 		}else{
 			baseSheet.GetComponent<UIWidget>().height = 128;
 		}
-#endregion
 		labelObject.text = str;
 
 		if(bReserve == false){

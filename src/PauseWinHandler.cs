@@ -18,28 +18,23 @@ public class PauseWinHandler : MonoBehaviour
 	public void Prepare(GameObject parent)
 	{
 		parentObj = parent;
-#region FROM_EXE
 		float fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
-		Vector3 scale = new Vector3(fFontScale, fFontScale, 1f);
-		PauseItemLabel_1.transform.localScale = scale;
-		PauseItemLabel_2.transform.localScale = scale;
-		PauseItemLabel_3.transform.localScale = scale;
-		PauseItemLabel_4.transform.localScale = scale;
-#endregion
+		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1f);
+		PauseItemLabel_1.transform.localScale = vFontScale;
+		PauseItemLabel_2.transform.localScale = vFontScale;
+		PauseItemLabel_3.transform.localScale = vFontScale;
+		PauseItemLabel_4.transform.localScale = vFontScale;
 	}
 
 	public void Open()
 	{
-#region FROM_EXE
 		PauseItemLabel_1.text = Strs.GetWord(WORD_ID.word_menu_settings);
 		PauseItemLabel_2.text = Strs.GetWord(WORD_ID.word_restart_battle);
 		PauseItemLabel_3.text = Strs.GetWord(WORD_ID.word_return_title);
 		PauseItemLabel_4.text = Strs.GetWord(WORD_ID.word_close);
-#endregion
 		gameObject.SetActive(true);
 	}
 
-#region FROM_EXE
 	private void OpenSetting(){
 		gameObject.GetComponent<ButtonColor>().ResetButtonColor();
 		// The pause window is hidden before the settings or confirm window opens, so only one of
@@ -57,7 +52,6 @@ public class PauseWinHandler : MonoBehaviour
 		parentObj.GetComponent<BattleFlow>().PauseWin.SetActive(false);
 		parentObj.GetComponent<BattleFlow>().OpenConfirmWin(CONFIRM_TYPE.battle_return_title , Strs.GetMesStr(MESSTR_ID.confirm_back2title));
 	}
-#endregion
 	private void ClosePauseWin()
 	{
 		gameObject.GetComponent<ButtonColor>().ResetButtonColor();

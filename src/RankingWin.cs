@@ -33,9 +33,9 @@ public class RankingWin : MonoBehaviour
 		MainFlowComponent  = MainFlowObj.GetComponent<MainFlow>();
 
 		float fScale = EtcFunc.GeOptimizedFontScale( 4.01f );
-		Vector3 fScaleVec = new Vector3( fScale, fScale, 1 );
-		Label_point.transform.localScale = fScaleVec;
-		Label_pts.transform.localScale = fScaleVec;
+		Vector3 vScale = new Vector3( fScale, fScale, 1 );
+		Label_point.transform.localScale = vScale;
+		Label_pts.transform.localScale = vScale;
 		RankingNum_0.gameObject.transform.SetLocalPositionX( 100.0f * fScale );
 		RankingNum_1.gameObject.transform.SetLocalPositionX( 100.0f * fScale + 48.0f );
 		RankingNum_2.gameObject.transform.SetLocalPositionX( 100.0f * fScale + 96.0f );
@@ -45,8 +45,8 @@ public class RankingWin : MonoBehaviour
 		m_fPtsPosXBase = 100.0f * fScale + 48.0f + 12.0f;
 
 		fScale = EtcFunc.GeOptimizedFontScale( 2.01f );
-		fScaleVec = new Vector3( fScale, fScale, 1 );
-		Label_pointexp.transform.localScale = fScaleVec;
+		vScale = new Vector3( fScale, fScale, 1 );
+		Label_pointexp.transform.localScale = vScale;
 
 		// エリア情報生成
 		mAreaStatusObj = new GameObject[ Defs.MAX_AREA_NUM-1 ];

@@ -155,11 +155,11 @@ public class SlimeData {
 			return;
 		}
 		// Recovery is linear in elapsed seconds, with FireOpal scaling it by 1.7.
-		float d = Defs.RecoverValue * fSec;
+		float fRecover = Defs.RecoverValue * fSec;
 		if ( GameData.IsGemActive(GEM_TYPE.FireOpal) ){
-			d *= 1.7f;
+			fRecover *= 1.7f;
 		}
-		fTired -= d;
+		fTired -= fRecover;
 		// Fatigue may settle slightly below zero, at -0.1, but no lower.
 		if (fTired < -0.1f){
 			fTired = -0.1f;
@@ -205,19 +205,19 @@ public class SlimeData {
 
 	public void AddExp()
 	{
-		int m;
-		int e;
-		e = this.m_nGetExp;
+		int nNeedExp;
+		int nRestExp;
+		nRestExp = this.m_nGetExp;
 		
 		// Carries surplus experience across levels. With MAX_EXP 100, nExp 90 and 25 gained, the
 		// level rises by one and nExp becomes 15. This relies on MAX_EXP being positive.
-		while(e > 0){
-			m = Defs.MAX_EXP - nExp;
-			if(m > e){
-				nExp += e;
-				e = 0;
+		while(nRestExp > 0){
+			nNeedExp = Defs.MAX_EXP - nExp;
+			if(nNeedExp > nRestExp){
+				nExp += nRestExp;
+				nRestExp = 0;
 			} else {
-				e -= m;
+				nRestExp -= nNeedExp;
 				nExp = 0;
 				nLevel += 1;
 			}
@@ -231,11 +231,11 @@ public class SlimeData {
 			return;
 		}
 
-		int mLevel = BattleInfoTable.GetCurrentDataDifficulty();
+		int nBattleLevel = BattleInfoTable.GetCurrentDataDifficulty();
 
 		// Base gain is 64, shrinking when this unit outlevels the battle and growing when it is
 		// under. +3 levels gives 64/2 = 32; -3 levels gives 64*3 = 192.
-		int DiffLevel = nLevel - mLevel;
+		int DiffLevel = nLevel - nBattleLevel;
 		float getexp;
 		if(DiffLevel >= 0){
 			getexp = 64.0f / (((float)DiffLevel + 3.0f) / 3.0f);
@@ -300,8 +300,8 @@ public class SlimeData {
 		AddTiredAfterBattle();
 		CalcGetExp( true );
 
-		ABILITY_TYPE t = GetAbility();
-		if ( t == ABILITY_TYPE.ocuupy_keep || t == ABILITY_TYPE.ocuupy_keep_3 )
+		ABILITY_TYPE nAbility = GetAbility();
+		if ( nAbility == ABILITY_TYPE.ocuupy_keep || nAbility == ABILITY_TYPE.ocuupy_keep_3 )
 		{
 			// An ongoing possession only counts down; a new one starts only when the count is
 			// already 0.
@@ -310,7 +310,7 @@ public class SlimeData {
 			}
 			else {	// ★スライムの憑依による、ユニットの生成
 				int turn;
-				if ( t == ABILITY_TYPE.ocuupy_keep ){
+				if ( nAbility == ABILITY_TYPE.ocuupy_keep ){
 					turn = 1;
 				} else {
 					turn = 3;

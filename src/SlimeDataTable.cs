@@ -184,20 +184,20 @@ public static class SlimeDataTable {
 
 	public static void DebugSetSlime( int nID )
 	{
-		int loop = 0;
+		int nSetNum = 0;
 
 		switch ( nID ) {
 		default:
 			break;
 		case 1:
-			loop = 4;
+			nSetNum = 4;
 			DataArray[0].SetData( UNIT_TYPE.s_zako, 1, 0 );
 			DataArray[1].SetData( UNIT_TYPE.s_zako, 1, 0 );
 			DataArray[2].SetData( UNIT_TYPE.s_occupy, 1, 0 ); 
 			DataArray[3].SetData( UNIT_TYPE.s_speed, 1, 0 );
 			break;
 		case 2:
-			loop = 19;
+			nSetNum = 19;
 			DataArray[0].SetData( UNIT_TYPE.s_teleport, 18, 0 );
 			DataArray[1].SetData( UNIT_TYPE.s_melt, 17, 0 );
 			DataArray[2].SetData( UNIT_TYPE.s_revive, 17, 0 );
@@ -219,7 +219,7 @@ public static class SlimeDataTable {
 			DataArray[18].SetData( UNIT_TYPE.s_betobeton, 16, 0 );
 			break;
 		case 3:
-			loop = 34;
+			nSetNum = 34;
 
 			DataArray[0].SetData( UNIT_TYPE.s_teleport_3, 37, 0 );
 			DataArray[1].SetData( UNIT_TYPE.s_betobeton, 37, 0 );
@@ -261,7 +261,7 @@ public static class SlimeDataTable {
 		}
 
 		// 残りの状態を整理する
-		for ( int i = loop; i < Defs.SLIME_DATA_MAX; ++i ) {
+		for ( int i = nSetNum; i < Defs.SLIME_DATA_MAX; ++i ) {
 			DataArray[i].DelData();
 		}
 	}

@@ -88,52 +88,51 @@ public class TitleTopHandler : MonoBehaviour
 	{
 		MainFlowObj = obj;
 		MainFlowComponent = MainFlowObj.GetComponent<MainFlow>();
-		float num = EtcFunc.GeOptimizedFontScale(3.34f);
-		Vector3 localScale = new Vector3(num, num, 1f);
-		Label_mt.transform.localScale = localScale;
-		Label_m1.transform.localScale = localScale;
-		Label_m2.transform.localScale = localScale;
-		Label_m3.transform.localScale = localScale;
-		Label_m4.transform.localScale = localScale;
-		Label_m5.transform.localScale = localScale;
-		Label_m6.transform.localScale = localScale;
-		Label_st.transform.localScale = localScale;
-		Label_s1.transform.localScale = localScale;
-		Label_s2.transform.localScale = localScale;
-		Label_s3.transform.localScale = localScale;
-		Label_s4.transform.localScale = localScale;
-		Label_s5.transform.localScale = localScale;
-		num = EtcFunc.GeOptimizedFontScale(2.5f);
-		localScale = new Vector3(num, num, 1f);
-		LabelVersion.transform.localScale = localScale;
-		num = EtcFunc.GeOptimizedFontScale(3.01f);
-		localScale = new Vector3(num, num, 1f);
-		UpdateWinLabel.transform.localScale = localScale;
+		float fFontScale = EtcFunc.GeOptimizedFontScale(3.34f);
+		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1f);
+		Label_mt.transform.localScale = vFontScale;
+		Label_m1.transform.localScale = vFontScale;
+		Label_m2.transform.localScale = vFontScale;
+		Label_m3.transform.localScale = vFontScale;
+		Label_m4.transform.localScale = vFontScale;
+		Label_m5.transform.localScale = vFontScale;
+		Label_m6.transform.localScale = vFontScale;
+		Label_st.transform.localScale = vFontScale;
+		Label_s1.transform.localScale = vFontScale;
+		Label_s2.transform.localScale = vFontScale;
+		Label_s3.transform.localScale = vFontScale;
+		Label_s4.transform.localScale = vFontScale;
+		Label_s5.transform.localScale = vFontScale;
+		fFontScale = EtcFunc.GeOptimizedFontScale(2.5f);
+		vFontScale = new Vector3(fFontScale, fFontScale, 1f);
+		LabelVersion.transform.localScale = vFontScale;
+		fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
+		vFontScale = new Vector3(fFontScale, fFontScale, 1f);
+		UpdateWinLabel.transform.localScale = vFontScale;
 		// The widget width is divided by the label scale so the scaled label still spans 530 units
 		// on screen; at a scale of 2 the width would be 265.
-		float num2 = 530f / num;
-		UpdateWinLabel.GetComponent<UIWidget>().width = Mathf.CeilToInt(num2);
-		string text;
+		UpdateWinLabel.GetComponent<UIWidget>().width = Mathf.CeilToInt(530f / fFontScale);
+		string strVersion;
 		if (Defs.DEBUG_ENABLE)
 		{
-			text = "Debug Ver." + Defs.DISP_VERSION / 100 + ".";
+			strVersion = "Debug Ver." + Defs.DISP_VERSION / 100 + ".";
 		}
 		else
 		{
-			text = "Ver." + Defs.DISP_VERSION / 100 + ".";
+			strVersion = "Ver." + Defs.DISP_VERSION / 100 + ".";
 		}
 		// Two-digit minor part with zero padding: a DISP_VERSION of 105 shows "Ver.1.05" and 112
 		// shows "Ver.1.12".
 		int minorVersion = Defs.DISP_VERSION % 100;
 		if (minorVersion < 10)
 		{
-			text = text + "0" + minorVersion;
+			strVersion = strVersion + "0" + minorVersion;
 		}
 		else
 		{
-			text += minorVersion;
+			strVersion += minorVersion;
 		}
-		LabelVersion.GetComponent<UILabel>().text = text;
+		LabelVersion.GetComponent<UILabel>().text = strVersion;
 		m_TitleModelObject = null;
 		nFieldAnimeStep = 0;
 		fFieldAnimeCounter = 0f;
@@ -145,10 +144,10 @@ public class TitleTopHandler : MonoBehaviour
 	{
 		// Guards against a second instance when the title page is reopened before the model is
 		// unloaded.
-		if (!(m_TitleModelObject != null))
+		if (m_TitleModelObject == null)
 		{
-			GameObject gameObject = (GameObject)Resources.Load("Prefabs/areamap/titlemap01");
-			m_TitleModelObject = (GameObject)UnityEngine.Object.Instantiate(gameObject);
+			GameObject prefabObj = (GameObject)Resources.Load("Prefabs/areamap/titlemap01");
+			m_TitleModelObject = (GameObject)UnityEngine.Object.Instantiate(prefabObj);
 			m_TitleModelObject.transform.parent = ModelRoot.transform;
 			m_TitleModelObject.transform.localEulerAngles = new Vector3(0f, 111f, 0f);
 			m_TitleModelObject.transform.localScale = Vector3.one;
@@ -167,20 +166,19 @@ public class TitleTopHandler : MonoBehaviour
 
 	public void UpdateTitleModel()
 	{
-		if (!(m_TitleModelObject == null))
+		if (m_TitleModelObject != null)
 		{
 			m_TitleModelObject.transform.SetLocalEulerAnglesY_R(Time.deltaTime * m_fTitleModelTurnSpeed);
 			if (FieldAnimeMaterial != null)
 			{
 				fFieldAnimeCounter += Time.deltaTime;
-				if ((double)fFieldAnimeCounter > 0.5)
+				if (fFieldAnimeCounter > 0.5f)
 				{
 					// Every 0.5 s the texture offset steps through four 32-pixel columns of a
 					// 512-wide sheet: 0, 0.0625, 0.125, 0.1875, then back to 0. Time past 0.5 s is
 					// dropped when the counter resets.
 					nFieldAnimeStep = (nFieldAnimeStep + 1) % 4;
-					float num = nFieldAnimeStep;
-					FieldAnimeMaterial.mainTextureOffset = new Vector2(num * 32f / 512f, FieldAnimeMaterial.mainTextureOffset.y);
+					FieldAnimeMaterial.mainTextureOffset = new Vector2(nFieldAnimeStep * 32f / 512f, FieldAnimeMaterial.mainTextureOffset.y);
 					fFieldAnimeCounter = 0f;
 				}
 			}
@@ -243,7 +241,7 @@ public class TitleTopHandler : MonoBehaviour
 		UpdateTitleModel();
 		// The prompt blinks once per second: visible while fCounter is in (0, 0.5], hidden in
 		// (0.5, 1], and hidden at exactly 0.
-		LabelStart.SetActive((Mathf.CeilToInt(fCounter * 2f) % 2 == 1) ? true : false);
+		LabelStart.SetActive(Mathf.CeilToInt(fCounter * 2f) % 2 == 1);
 		// Only Prepare clears m_bCaptured, so the screenshot is taken once per Prepare, not each
 		// time the title page opens.
 		if (!m_bCaptured)

@@ -28,12 +28,12 @@ public static class TutorialMsgHandler
             int nPageNum = 0;
 
             while ( true ) {
-                string tmp_str = Strs.GetTutorialMsgStr( nOffs );
+                string strEntry = Strs.GetTutorialMsgStr( nOffs );
 
                 nOffs++;
                 nPageNum++;
 
-                if ( tmp_str == "E" ) {
+                if ( strEntry == "E" ) {
                     // The "E" entry is not counted as a page.
                     nTutorialMsgPageNum[nMsgNo] = nPageNum - 1;
                     nMsgNo++;
@@ -41,10 +41,10 @@ public static class TutorialMsgHandler
                 }
             }
 
-            string str_dummy = Strs.GetTutorialMsgStr( nOffs );
+            string strNext = Strs.GetTutorialMsgStr( nOffs );
 
             // 最終行ならループを抜ける
-            if ( str_dummy == "F" ) {
+            if ( strNext == "F" ) {
                 break;
             }
 

@@ -70,31 +70,31 @@ public class TutorialWinHandler : MonoBehaviour {
         m_nPageNo = 0;
 
         // Both fonts are scaled, and the sheet is sized from the message scale.
-        float mesScaleY = EtcFunc.GeOptimizedFontScale( 3.34f );
-        LabelTitle.gameObject.transform.localScale = new Vector3( mesScaleY, mesScaleY, 1.0f );
+        float fTitleScale = EtcFunc.GeOptimizedFontScale( 3.34f );
+        LabelTitle.gameObject.transform.localScale = new Vector3( fTitleScale, fTitleScale, 1.0f );
 
-        float tipsScaleY = EtcFunc.GeOptimizedFontScale( 2.51f );
-        LabelMes.gameObject.transform.localScale = new Vector3( tipsScaleY, tipsScaleY, 1.0f );
+        float fMesScale = EtcFunc.GeOptimizedFontScale( 2.51f );
+        LabelMes.gameObject.transform.localScale = new Vector3( fMesScale, fMesScale, 1.0f );
 
-        // With tipsScaleY = 1 the width is 210 + 60 = 270.
-        float sprite_width = 21.0f * 10.0f * tipsScaleY + 60.0f;
+        // With fMesScale = 1 the width is 210 + 60 = 270.
+        float sprite_width = 21.0f * 10.0f * fMesScale + 60.0f;
         SpriteSheet.GetComponent<UIWidget>().width = Mathf.CeilToInt( sprite_width );
 
         // With both scales 1 the height is 99 + 10 + 70 = 179.
-        float sprite_height = 9.9f * 10.0f * tipsScaleY + mesScaleY * 10.0f + 70.0f;
+        float sprite_height = 9.9f * 10.0f * fMesScale + fTitleScale * 10.0f + 70.0f;
         SpriteSheet.GetComponent<UIWidget>().height = Mathf.CeilToInt( sprite_height );
 
         // The title sits near the top edge, half the height minus half the title line and a 23
         // margin.
-        sprite_height = sprite_height * 0.5f - mesScaleY * 5.0f - 23.0f;
+        sprite_height = sprite_height * 0.5f - fTitleScale * 5.0f - 23.0f;
         LabelTitle.gameObject.transform.SetLocalPositionY( sprite_height );
 
         // The message starts one half title line plus 8 below the title.
-        sprite_height = sprite_height - mesScaleY * 5.0f - 8.0f;
+        sprite_height = sprite_height - fTitleScale * 5.0f - 8.0f;
         LabelMes.gameObject.transform.SetLocalPositionY( sprite_height );
 
-        sprite_width = 21.0f * 10.0f * tipsScaleY * 0.5f;
-        // Left-aligns the message with half its line width, -105 * tipsScaleY.
+        sprite_width = 21.0f * 10.0f * fMesScale * 0.5f;
+        // Left-aligns the message with half its line width, -105 * fMesScale.
         LabelMes.gameObject.transform.SetLocalPositionX( -sprite_width );
 
         // This depends on enum order: IDs from FIRST_LOST up are losses, and IDs from NORMAL_WIN

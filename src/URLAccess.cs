@@ -40,10 +40,10 @@ public class URLAccess : MonoBehaviour {
 		str += Strs.GetMesStr( MESSTR_ID.sns_mes_clear );
 
 		// Shares the image at this path, so the file has to exist when Share runs.
-		string imageData = Application.persistentDataPath + "/capture.png";
+		string imagePath = Application.persistentDataPath + "/capture.png";
 
 		// No URL is passed, only text and image.
-		SocialConnector.Share( str, null, imageData );
+		SocialConnector.Share( str, null, imagePath );
 	}
 
 	/// <summary>
@@ -52,9 +52,9 @@ public class URLAccess : MonoBehaviour {
 	public void SendSNS_GameData() {
 		string str = Strs.GetMesStr( MESSTR_ID.sns_mes_recommend );
 
-		string imageData = Application.persistentDataPath + "/title.png";
+		string imagePath = Application.persistentDataPath + "/title.png";
 
-		SocialConnector.Share( str, null, imageData );
+		SocialConnector.Share( str, null, imagePath );
 	}
 
 	public void OpenPelroliaHP()
