@@ -30,11 +30,11 @@ public class AreaButtonHandler : MonoBehaviour
 		// The English area names get a smaller scale factor than the other language.
 		if( GameData.m_bEnglish == true )
 		{
-			fScale = EtcFunc.GeOptimizedFontScale( 2.51f );
+			fScale = EtcFunc.GetOptimizedFontScale( 2.51f );
 		}
 		else
 		{
-			fScale = EtcFunc.GeOptimizedFontScale( 3.01f );
+			fScale = EtcFunc.GetOptimizedFontScale( 3.01f );
 		}
 		labelAreaName.transform.localScale = new Vector3( fScale, fScale, 1.0f );
 

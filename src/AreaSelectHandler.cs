@@ -49,11 +49,11 @@ public class AreaSelectHandler : MonoBehaviour {
 			AreaButton[i].SetActive(false);
 		}
 
-		float fFontScale = EtcFunc.GeOptimizedFontScale( 4.01f );
+		float fFontScale = EtcFunc.GetOptimizedFontScale( 4.01f );
 		Vector3 vFontScale = new Vector3( fFontScale, fFontScale, 1f );
 		ExpWinLabel_title.gameObject.transform.localScale = vFontScale;
 
-		fFontScale = EtcFunc.GeOptimizedFontScale( 2.01f );
+		fFontScale = EtcFunc.GetOptimizedFontScale( 2.01f );
 		vFontScale = new Vector3( fFontScale, fFontScale, 1f );
 		ExpWinLabel_finalArea.gameObject.transform.localScale = vFontScale;
 
@@ -69,9 +69,9 @@ public class AreaSelectHandler : MonoBehaviour {
 
 		float fFontScale;
 		if( GameData.m_bEnglish == true ){
-			fFontScale = EtcFunc.GeOptimizedFontScale( 2.26f );
+			fFontScale = EtcFunc.GetOptimizedFontScale( 2.26f );
 		}else{
-			fFontScale = EtcFunc.GeOptimizedFontScale( 2.67f );
+			fFontScale = EtcFunc.GetOptimizedFontScale( 2.67f );
 		}
 		Vector3 vFontScale = new Vector3( fFontScale, fFontScale, 1f );
 		ExpWinLabel_exp.gameObject.transform.localScale = vFontScale;

@@ -56,11 +56,11 @@ public class AreaStatusHandler : MonoBehaviour
 		float fFontScale;
 		Vector3 vFontScale;
 
-		fFontScale = EtcFunc.GeOptimizedFontScale (2.01f);
+		fFontScale = EtcFunc.GetOptimizedFontScale (2.01f);
 		vFontScale = new Vector3 (fFontScale, fFontScale, 1);
 		labelAreaName.gameObject.transform.localScale = vFontScale;
 
-		fFontScale = EtcFunc.GeOptimizedFontScale (1.67f);
+		fFontScale = EtcFunc.GetOptimizedFontScale (1.67f);
 		vFontScale = new Vector3 (fFontScale, fFontScale, 1);
 		for (i = 0; i < MAX_MAPNUM; i++) {
 			labelMapName[i].gameObject.transform.localScale = vFontScale;
@@ -83,9 +83,9 @@ public class AreaStatusHandler : MonoBehaviour
 		// The area name uses the smaller 1.67 scale for English and 2.01 otherwise, overriding the
 		// scale set in Prepare.
 		if (GameData.m_bEnglish) {
-			fFontScale = EtcFunc.GeOptimizedFontScale (1.67f);
+			fFontScale = EtcFunc.GetOptimizedFontScale (1.67f);
 		} else {
-			fFontScale = EtcFunc.GeOptimizedFontScale (2.01f);
+			fFontScale = EtcFunc.GetOptimizedFontScale (2.01f);
 		}
 		
 		vFontScale = new Vector3 (fFontScale, fFontScale, 1);

@@ -83,7 +83,7 @@ public class BattleDamageController : MonoBehaviour
 		gameObject.SetActive(true);
 	}
 
-	private void SetNumbeEffectrPos(GameObject _obj, float fCounter)
+	private void SetNumberEffectPos(GameObject _obj, float fCounter)
 	{
 		float y;
 		// Outside the bounce window the digit rests at y 0, so digits wait before starting and
@@ -119,16 +119,16 @@ public class BattleDamageController : MonoBehaviour
 		
 		// Each digit starts m_fEffectInterval after the one before it, from the sign through to
 		// the units digit, so the bounce travels from left to right.
-		SetNumbeEffectrPos (NumSprite_sign.gameObject, m_fCounter - m_fEffectStartTime);
+		SetNumberEffectPos (NumSprite_sign.gameObject, m_fCounter - m_fEffectStartTime);
 		if (m_nValue >= 100) {
-			SetNumbeEffectrPos (NumSprite_3.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval);
-			SetNumbeEffectrPos (NumSprite_2.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval * 2);
-			SetNumbeEffectrPos (NumSprite_1.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval * 3);
+			SetNumberEffectPos (NumSprite_3.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval);
+			SetNumberEffectPos (NumSprite_2.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval * 2);
+			SetNumberEffectPos (NumSprite_1.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval * 3);
 		} else if (m_nValue >= 10) {
-			SetNumbeEffectrPos (NumSprite_2.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval);
-			SetNumbeEffectrPos (NumSprite_1.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval * 2);
+			SetNumberEffectPos (NumSprite_2.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval);
+			SetNumberEffectPos (NumSprite_1.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval * 2);
 		} else {
-			SetNumbeEffectrPos (NumSprite_1.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval);
+			SetNumberEffectPos (NumSprite_1.gameObject, m_fCounter - m_fEffectStartTime - m_fEffectInterval);
 		}
 	}
 }

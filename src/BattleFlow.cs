@@ -2652,7 +2652,7 @@ public class BattleFlow : MonoBehaviour {
 		BattleFieldComponent.EraseUnitBlock();
 		BattleFieldComponent.EraseUnitCursor();
 		if (bSlimeTurn == false) {
-			MainCameraComponent.RestCameraAngX();
+			MainCameraComponent.ResetCameraAngX();
 		}
 		SetUnitMoving(false);
 		if (bExecSave) {

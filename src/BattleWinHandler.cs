@@ -253,7 +253,7 @@ public class BattleWinHandler : MonoBehaviour {
 		LabelAdvHeight.GetComponent<UISprite>().spriteName = "07_b2" + EtcFunc.GetLangExt();
 		
 		// Values under 1.99 are raised to 2. Example: 1.8 becomes 2, while 1.995 is kept.
-		float sc = EtcFunc.GeOptimizedFontScale(2.26f);
+		float sc = EtcFunc.GetOptimizedFontScale(2.26f);
 		if(sc < 1.99f) {
 			sc = 2f;
 		}

@@ -78,7 +78,7 @@ public class ConfirmWinHandler : MonoBehaviour {
 
 		// セリフ
 		
-		float fFontScale		= EtcFunc.GeOptimizedFontScale(3.01f);
+		float fFontScale		= EtcFunc.GetOptimizedFontScale(3.01f);
 		Vector3 vFontScale		= new Vector3(fFontScale,fFontScale,1);
 		labelObject.gameObject.transform.localScale = vFontScale;
 		
@@ -92,7 +92,7 @@ public class ConfirmWinHandler : MonoBehaviour {
 		// The extra button's label and explanation text are prepared whenever it exists, even if
 		// it stays hidden.
 		if( ExtraButtonObj != null ){
-			fFontScale		= EtcFunc.GeOptimizedFontScale(2.26f);
+			fFontScale		= EtcFunc.GetOptimizedFontScale(2.26f);
 			vFontScale		= new Vector3(fFontScale,fFontScale,1);
 			labelExtraExp.gameObject.transform.localScale = vFontScale;
 			

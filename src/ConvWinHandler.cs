@@ -123,7 +123,7 @@ public class ConvWinHandler : MonoBehaviour {
 	}
 
 	public void Prepare(){
-		m_fLabelScale = EtcFunc.GeOptimizedFontScale(3.01f);
+		m_fLabelScale = EtcFunc.GetOptimizedFontScale(3.01f);
 		ConvWin_Label.gameObject.transform.localScale = new Vector3(m_fLabelScale, m_fLabelScale, 1f);
 	}
 
@@ -150,7 +150,7 @@ public class ConvWinHandler : MonoBehaviour {
 		// もし既に会話中なら、予約しておく
 		if(IsWhileConv() == true)
 		{
-			ReserveConSet(setID, afterConvType, unitOffs);
+			ReserveConvSet(setID, afterConvType, unitOffs);
 			return;
 		}
 
@@ -183,7 +183,7 @@ public class ConvWinHandler : MonoBehaviour {
 	}
 	
 	// 会話イベント予約
-	public void ReserveConSet(int setID, int afterConvType, int unitOffs)
+	public void ReserveConvSet(int setID, int afterConvType, int unitOffs)
 	{
 		// Takes the first free slot, so queued sets do not necessarily run in request order once
 		// slots have been freed and refilled. With all 4 slots full the request is dropped and

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debug panel handlers. MainFlowComponent is assigned only in IntiTitleDebug and InitGameDebug, so
+/// Debug panel handlers. MainFlowComponent is assigned only in InitTitleDebug and InitGameDebug, so
 /// one of these must run before PushDebugButton or SetDebugData's callers use it.
 /// </summary>
 public class DebugHandler : MonoBehaviour {
@@ -29,7 +29,7 @@ public class DebugHandler : MonoBehaviour {
 	public GameObject FpsCounterObject;
 
 	// タイトル画面用の初期化
-	public void IntiTitleDebug() {
+	public void InitTitleDebug() {
 		DebugButtons.SetActive(false);
 		MainFlowComponent = gameObject.GetComponent<MainFlow>();
 	}

@@ -14,13 +14,13 @@ public static class Defs {
 	public static int UPDATEINFO_PAGENUM = 1;
 
 	// ユーザーごとのスライム記憶可能数
-	public static int DEFALT_USER_SLIME_MAX = 25;
+	public static int DEFAULT_USER_SLIME_MAX = 25;
 	public static int UNIT_DATA_MAX = 32;
 	public static int ENEMYUNIT_MAX = 20;
 	// ユーザーごとのスライムを記憶可能とするための領域の展開場所です
 	// チュートリアル用スライムが直後に配置されています
 	// USER_SLIME_MAX が伸びたらその後ろに配置してください
-	public static int USER_SLIME_MAX = DEFALT_USER_SLIME_MAX + 20; // 将来の拡張用
+	public static int USER_SLIME_MAX = DEFAULT_USER_SLIME_MAX + 20; // 将来の拡張用
 	/// <summary>
 	/// Tutorial slimes sit right after the user area: 25 + 20 = 45. Any growth of USER_SLIME_MAX
 	/// shifts them along.

@@ -210,7 +210,7 @@ public static class EtcFunc {
 		fLabelScaleBase = fScreenRate;
 	}
 	// この関数を経由して 端数を丸めてフォント倍率を計算する
-	public static float GeOptimizedFontScale (float maxScale) {
+	public static float GetOptimizedFontScale (float maxScale) {
 		// The scale snaps to a whole multiple of fLabelScaleBase, which must be set first. With
 		// base 1.775, maxScale 4.0 floors to 2 and gives 3.55. maxScale 1.0 floors to 0 and is
 		// raised to 1, giving 1.775, which is above the requested maximum.

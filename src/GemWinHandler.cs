@@ -41,7 +41,7 @@ public class GemWinHandler : MonoBehaviour
 
 		float fFontScale;
 		Vector3 vFontScale;
-		fFontScale = EtcFunc.GeOptimizedFontScale(3.53f);
+		fFontScale = EtcFunc.GetOptimizedFontScale(3.53f);
 		vFontScale = new Vector3(fFontScale, fFontScale, 1.0f);
 		ExpWinLabel_title.gameObject.transform.localScale = vFontScale;
 
@@ -60,9 +60,9 @@ public class GemWinHandler : MonoBehaviour
 
 		float fOffsX, fOffsY, fFontScale;
 		if(GameData.m_bEnglish) {
-			fFontScale = EtcFunc.GeOptimizedFontScale(2.26f);
+			fFontScale = EtcFunc.GetOptimizedFontScale(2.26f);
 		} else {
-			fFontScale = EtcFunc.GeOptimizedFontScale(2.67f);
+			fFontScale = EtcFunc.GetOptimizedFontScale(2.67f);
 		}
 		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1.0f);
 		ExpWinLabel_exp.gameObject.transform.localScale = vFontScale;

@@ -33,7 +33,7 @@ public class InfoWinHandler : MonoBehaviour
 		URLAccessComponent = MainFlowObj.GetComponent<URLAccess>();
 		
 		// All six labels share one scale, computed once here.
-		float fFontScale = EtcFunc.GeOptimizedFontScale(2.26f);
+		float fFontScale = EtcFunc.GetOptimizedFontScale(2.26f);
 		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1.0f);
 		Label_blog.transform.localScale = vFontScale;
 		Label_fb.transform.localScale = vFontScale;

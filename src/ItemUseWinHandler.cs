@@ -28,11 +28,11 @@ public class ItemUseWinHandler : MonoBehaviour {
 		m_nItemType = type;
 		
 		//フォントの大きさは個数の影響を受けるので調整
-		float fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);	//初期サイズは048
+		float fFontScale = EtcFunc.GetOptimizedFontScale(3.01f);	//初期サイズは048
 		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1.0f);
 		labelTitle.transform.localScale	= vFontScale;
 		
-		fFontScale = EtcFunc.GeOptimizedFontScale(2.26f);	//初期サイズは036
+		fFontScale = EtcFunc.GetOptimizedFontScale(2.26f);	//初期サイズは036
 		vFontScale = new Vector3(fFontScale, fFontScale, 1.0f);
 		labelExp.transform.localScale	= vFontScale;
 		labelNum.transform.localScale	= vFontScale;

@@ -345,7 +345,7 @@ public class MainCamera : MonoBehaviour {
 
 	//---------------------------------- 
 	// 現在カメラの角度を変更しているか返す
-	public bool IsTurnningY() { return bCameraTurning_Y; }
+	public bool IsTurningY() { return bCameraTurning_Y; }
 
 	//---------------------------------- 左にカメラを回転開始
 	public void StartTurnCameraLeft() {
@@ -373,7 +373,7 @@ public class MainCamera : MonoBehaviour {
 	/// <summary>
 	/// Returns to the normal tilt only when raised; calling it while already normal does nothing.
 	/// </summary>
-	public void RestCameraAngX() {
+	public void ResetCameraAngX() {
 		if (m_bCameraAngX_upMode) {
 			StartTurnCameraAngX();
 		}

@@ -485,7 +485,7 @@ public class MainFlow : MonoBehaviour {
 
 		InitGenWin();
 
-		DebugHandlerComponent.IntiTitleDebug();
+		DebugHandlerComponent.InitTitleDebug();
 
 		MainCameraObject.SetActive(false);
 	}

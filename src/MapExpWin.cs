@@ -120,10 +120,10 @@ public class MapExpWin : MonoBehaviour
         float labelMapExpSz;
         float labelBeginnerWinSz;
         if (GameData.m_bEnglish) {
-            labelMapExpSz = EtcFunc.GeOptimizedFontScale(2.26f);
+            labelMapExpSz = EtcFunc.GetOptimizedFontScale(2.26f);
         }
         else {
-            labelMapExpSz = EtcFunc.GeOptimizedFontScale(2.67f);
+            labelMapExpSz = EtcFunc.GetOptimizedFontScale(2.67f);
         }
         Vector3 labelMapExpScale = new Vector3(labelMapExpSz, labelMapExpSz, 1f);
         this.LabelMapExp.gameObject.transform.localScale = labelMapExpScale;
@@ -132,13 +132,13 @@ public class MapExpWin : MonoBehaviour
         float maxLabelMapExpW = 680 / labelMapExpSz;
         this.LabelMapExp.GetComponent<UIWidget>().width = Mathf.CeilToInt(maxLabelMapExpW);
 
-        float labelButtonSz = EtcFunc.GeOptimizedFontScale(2.67f);
+        float labelButtonSz = EtcFunc.GetOptimizedFontScale(2.67f);
         Vector3 labelButtonScale = new Vector3(labelButtonSz, labelButtonSz, 1f);
 
-        labelBeginnerWinSz = EtcFunc.GeOptimizedFontScale(3.01f);
+        labelBeginnerWinSz = EtcFunc.GetOptimizedFontScale(3.01f);
         Vector3 labelBeginnerScale = new Vector3(labelBeginnerWinSz, labelBeginnerWinSz, 1f);
  
-        float labelMapNameSz = EtcFunc.GeOptimizedFontScale(3.53f);
+        float labelMapNameSz = EtcFunc.GetOptimizedFontScale(3.53f);
         Vector3 labelMapNameScale = new Vector3(labelMapNameSz, labelMapNameSz, 1f);
 		this.LabelMapName.gameObject.transform.localScale = labelMapNameScale;
 

@@ -101,10 +101,10 @@ public class MapSelectHandler : MonoBehaviour
 
 		m_AreaMapObject = null;
 
-		float fFontScale = EtcFunc.GeOptimizedFontScale(4.01f);
+		float fFontScale = EtcFunc.GetOptimizedFontScale(4.01f);
 		Vector3 scale = new Vector3(fFontScale, fFontScale, 1f);
 		LabelAreaName.gameObject.transform.localScale = scale;
-		fFontScale = EtcFunc.GeOptimizedFontScale(2.26f);
+		fFontScale = EtcFunc.GetOptimizedFontScale(2.26f);
 		scale = new Vector3(fFontScale, fFontScale, 1f);
 		LabelBanner_pelrolia.gameObject.transform.localScale = scale;
 		LabelBanner_recommend.gameObject.transform.localScale = scale;
@@ -126,9 +126,9 @@ public class MapSelectHandler : MonoBehaviour
 		LabelBtnBack.text = Strs.GetWord(WORD_ID.word_back);
 		float fFontScale;
 		if(GameData.m_bEnglish){
-			fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
+			fFontScale = EtcFunc.GetOptimizedFontScale(3.01f);
 		}else{
-			fFontScale = EtcFunc.GeOptimizedFontScale(4.01f);
+			fFontScale = EtcFunc.GetOptimizedFontScale(4.01f);
 		}
 		Vector3 scale = new Vector3(fFontScale, fFontScale, 1f);
 		LabelAreaName.transform.localScale = scale;

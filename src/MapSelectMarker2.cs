@@ -54,7 +54,7 @@ public class MapSelectMarker2 : MonoBehaviour
 		m_bActive = AreaInfoTable.IsMapOpen(nAreaID, nMapID);
 		m_nCurrentLevel = AreaInfoTable.GetMapClearedLevel(nAreaID, nMapID);
 
-		float fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
+		float fFontScale = EtcFunc.GetOptimizedFontScale(3.01f);
 		Vector3 scale = new Vector3(fFontScale, fFontScale, 1f);
 		LabelMapName.gameObject.transform.localScale = scale;
 

@@ -21,7 +21,7 @@ public class MesWinHandler : MonoBehaviour
 	/// </summary>
 	public void Open(string str, bool bCenterText, int nLargeType = 0, bool bReserve = false)
 	{
-		float fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
+		float fFontScale = EtcFunc.GetOptimizedFontScale(3.01f);
 		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1f);
 		labelObject.gameObject.transform.localScale = vFontScale;
 		// Dividing by the scale keeps the text at a fixed 400 units on screen however the font is

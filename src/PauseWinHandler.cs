@@ -18,7 +18,7 @@ public class PauseWinHandler : MonoBehaviour
 	public void Prepare(GameObject parent)
 	{
 		parentObj = parent;
-		float fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
+		float fFontScale = EtcFunc.GetOptimizedFontScale(3.01f);
 		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1f);
 		PauseItemLabel_1.transform.localScale = vFontScale;
 		PauseItemLabel_2.transform.localScale = vFontScale;

@@ -32,7 +32,7 @@ public class RankingWin : MonoBehaviour
 		MainFlowObj        = obj;
 		MainFlowComponent  = MainFlowObj.GetComponent<MainFlow>();
 
-		float fScale = EtcFunc.GeOptimizedFontScale( 4.01f );
+		float fScale = EtcFunc.GetOptimizedFontScale( 4.01f );
 		Vector3 vScale = new Vector3( fScale, fScale, 1 );
 		Label_point.transform.localScale = vScale;
 		Label_pts.transform.localScale = vScale;
@@ -44,7 +44,7 @@ public class RankingWin : MonoBehaviour
 		// the label at 256.
 		m_fPtsPosXBase = 100.0f * fScale + 48.0f + 12.0f;
 
-		fScale = EtcFunc.GeOptimizedFontScale( 2.01f );
+		fScale = EtcFunc.GetOptimizedFontScale( 2.01f );
 		vScale = new Vector3( fScale, fScale, 1 );
 		Label_pointexp.transform.localScale = vScale;
 

@@ -157,11 +157,11 @@ public class ResultHandler : MonoBehaviour {
 		Vector3		sclV;
 		
 		// SNSタイトル用のサイズ修正
-		sclX = EtcFunc.GeOptimizedFontScale(2.67f);
+		sclX = EtcFunc.GetOptimizedFontScale(2.67f);
 		sclV = new Vector3( sclX, sclX, 1.0f );
 		LabelSNSTitle.gameObject.transform.localScale = sclV;
 
-		sclX = EtcFunc.GeOptimizedFontScale(3.01f);
+		sclX = EtcFunc.GetOptimizedFontScale(3.01f);
 		sclV = new Vector3( sclX, sclX, 1.0f );
 		LabelOpenMessage.gameObject.transform.localScale = sclV;
 		LabelMessage.gameObject.transform.localScale = sclV;
@@ -946,7 +946,7 @@ public class ResultHandler : MonoBehaviour {
 
 			float	sclX;
 			Vector3	sclV;
-			sclX = EtcFunc.GeOptimizedFontScale(3.01f);
+			sclX = EtcFunc.GetOptimizedFontScale(3.01f);
 			sclV = new Vector3( sclX, sclX, 1.0f );
 			LabelEndingMes.gameObject.transform.localScale = sclV;
 		}
@@ -955,7 +955,7 @@ public class ResultHandler : MonoBehaviour {
 			
 			float	sclX;
 			Vector3	sclV;
-			sclX = EtcFunc.GeOptimizedFontScale(3.01f);
+			sclX = EtcFunc.GetOptimizedFontScale(3.01f);
 			sclV = new Vector3( sclX, sclX, 1.0f );
 			LabelEndingMes.gameObject.transform.localScale = sclV;
 		}
@@ -1456,9 +1456,9 @@ public class ResultHandler : MonoBehaviour {
 	public void OpenGemMessage2( GEM_TYPE type ){
 		float	sclX;
 		if( GameData.m_bEnglish ){
-			sclX = EtcFunc.GeOptimizedFontScale(2.51f);
+			sclX = EtcFunc.GetOptimizedFontScale(2.51f);
 		}else{
-			sclX = EtcFunc.GeOptimizedFontScale(3.01f);
+			sclX = EtcFunc.GetOptimizedFontScale(3.01f);
 		}
 		Vector3	sclV;
 		sclV= new Vector3( sclX, sclX, 1.0f );

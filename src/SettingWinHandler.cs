@@ -37,7 +37,7 @@ public class SettingWinHandler : MonoBehaviour
 		MainFlowComponent	= MainFlowObj.GetComponent<MainFlow>();
 
 		// 自動ﾌｫﾝﾄ設定関数
-		float fScale	= EtcFunc.GeOptimizedFontScale(3.53f);
+		float fScale	= EtcFunc.GetOptimizedFontScale(3.53f);
 		// Z stays at 1 so only the on-screen size of the labels changes.
 		Vector3	vScale	= new Vector3(fScale, fScale, 1.0f);
 
@@ -57,7 +57,7 @@ public class SettingWinHandler : MonoBehaviour
 
 		// The explanation labels get their own, smaller factor, 2.51 against 3.53 for titles and
 		// values.
-		fScale	= EtcFunc.GeOptimizedFontScale(2.51f);
+		fScale	= EtcFunc.GetOptimizedFontScale(2.51f);
 		vScale	= new Vector3(fScale, fScale, 1.0f);
 		labelAdExp.transform.localScale	= vScale;
 		labelHighSpeedExp.transform.localScale	= vScale;

@@ -77,7 +77,7 @@ public class ShopHandler : MonoBehaviour
 		AndroidBillingComponent = prime31Object.GetComponent<AndroidBilling>();
 
 		// 自動ﾌｫﾝﾄ設定関数
-		float fScale	= EtcFunc.GeOptimizedFontScale(2.26f);
+		float fScale	= EtcFunc.GetOptimizedFontScale(2.26f);
 		Vector3 vScale	= new Vector3(fScale, fScale, 1.0f);
 		ItemNumTitle_p.transform.localScale	= vScale;
 		ItemExp_p.transform.localScale		= vScale;

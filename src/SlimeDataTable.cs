@@ -33,7 +33,7 @@ public static class SlimeDataTable {
 	public static void InitSaveData()
 	{
 		m_latestUpdateTime = System.DateTime.Now;
-		m_nUserSlimeMax = Defs.DEFALT_USER_SLIME_MAX;
+		m_nUserSlimeMax = Defs.DEFAULT_USER_SLIME_MAX;
 		// ★展開されるスロット数もnUserSlimeMaxに連動させる。
 		for ( int i = 0; i < m_nUserSlimeMax; ++i ) {
 			DataArray[ i ].Init();	// Init()もココで呼ぶ。
@@ -86,7 +86,7 @@ public static class SlimeDataTable {
 	{
 		int oldUserSlimeMax = m_nUserSlimeMax;
 		// Capacity is the default plus 10 per slimebox owned.
-		m_nUserSlimeMax = Defs.DEFALT_USER_SLIME_MAX + GameData.GetItemNum( ITEM_TYPE.slimebox ) * 10;
+		m_nUserSlimeMax = Defs.DEFAULT_USER_SLIME_MAX + GameData.GetItemNum( ITEM_TYPE.slimebox ) * 10;
 		// When bInit is set, only the newly opened slots are cleared; existing units are kept.
 		if ( bInit ) {	// ゲーム持続中には入手個数を減らす事が無いので、初期化が必要なのはInitSaveData()のみ。
 			for ( int i = oldUserSlimeMax; i < m_nUserSlimeMax; ++i ) {

@@ -108,7 +108,7 @@ public class StatusWinHandler : MonoBehaviour
 	/// </summary>
 	public void Prepare()
 	{
-		float scale = EtcFunc.GeOptimizedFontScale(1.67f);
+		float scale = EtcFunc.GetOptimizedFontScale(1.67f);
 		Vector3 scalevec = new Vector3(scale, scale, 1.0f);
 
 		SpritePageSheet.gameObject.transform.localScale = scalevec;
@@ -120,7 +120,7 @@ public class StatusWinHandler : MonoBehaviour
 
 		//---
 
-		scale = EtcFunc.GeOptimizedFontScale(2.26f);
+		scale = EtcFunc.GetOptimizedFontScale(2.26f);
 		scalevec = new Vector3(scale, scale, 1.0f);
 
 		SW_LabelName.gameObject.transform.localScale = scalevec;

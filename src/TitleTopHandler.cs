@@ -88,7 +88,7 @@ public class TitleTopHandler : MonoBehaviour
 	{
 		MainFlowObj = obj;
 		MainFlowComponent = MainFlowObj.GetComponent<MainFlow>();
-		float fFontScale = EtcFunc.GeOptimizedFontScale(3.34f);
+		float fFontScale = EtcFunc.GetOptimizedFontScale(3.34f);
 		Vector3 vFontScale = new Vector3(fFontScale, fFontScale, 1f);
 		Label_mt.transform.localScale = vFontScale;
 		Label_m1.transform.localScale = vFontScale;
@@ -103,10 +103,10 @@ public class TitleTopHandler : MonoBehaviour
 		Label_s3.transform.localScale = vFontScale;
 		Label_s4.transform.localScale = vFontScale;
 		Label_s5.transform.localScale = vFontScale;
-		fFontScale = EtcFunc.GeOptimizedFontScale(2.5f);
+		fFontScale = EtcFunc.GetOptimizedFontScale(2.5f);
 		vFontScale = new Vector3(fFontScale, fFontScale, 1f);
 		LabelVersion.transform.localScale = vFontScale;
-		fFontScale = EtcFunc.GeOptimizedFontScale(3.01f);
+		fFontScale = EtcFunc.GetOptimizedFontScale(3.01f);
 		vFontScale = new Vector3(fFontScale, fFontScale, 1f);
 		UpdateWinLabel.transform.localScale = vFontScale;
 		// The widget width is divided by the label scale so the scaled label still spans 530 units

@@ -70,10 +70,10 @@ public class TutorialWinHandler : MonoBehaviour {
         m_nPageNo = 0;
 
         // Both fonts are scaled, and the sheet is sized from the message scale.
-        float fTitleScale = EtcFunc.GeOptimizedFontScale( 3.34f );
+        float fTitleScale = EtcFunc.GetOptimizedFontScale( 3.34f );
         LabelTitle.gameObject.transform.localScale = new Vector3( fTitleScale, fTitleScale, 1.0f );
 
-        float fMesScale = EtcFunc.GeOptimizedFontScale( 2.51f );
+        float fMesScale = EtcFunc.GetOptimizedFontScale( 2.51f );
         LabelMes.gameObject.transform.localScale = new Vector3( fMesScale, fMesScale, 1.0f );
 
         // With fMesScale = 1 the width is 210 + 60 = 270.

@@ -2034,7 +2034,7 @@ public class UnitData
 	//──────────────────────────────
 	
 	//攻撃対象決め
-	public int SetAttackTargtet()
+	public int SetAttackTarget()
 	{
 		int	ii;
 		int mx = nPosX;
@@ -2088,7 +2088,7 @@ public class UnitData
 	}
 	
 	//回復対象決め
-	public int SetHealTargtet()
+	public int SetHealTarget()
 	{
 		int	ii;
 		int mx = nPosX;
@@ -2142,7 +2142,7 @@ public class UnitData
 	}
 
 	//憑依対象決め
-	public int SetPossessionTargtet()
+	public int SetPossessionTarget()
 	{
 		int ii, mx, mz;
 		int tOffset = -1;
@@ -2401,9 +2401,9 @@ public class UnitData
 			} else if (algoType == ALGO_TYPE.active || algoType == ALGO_TYPE.area || algoType == ALGO_TYPE.possession) {
 				//目標とする相手を決める
 				if (m_bPossessionMode == true) {
-					targetOffs = SetPossessionTargtet();
+					targetOffs = SetPossessionTarget();
 				} else {
-					targetOffs = SetAttackTargtet();
+					targetOffs = SetAttackTarget();
 				}
 				if (targetOffs >= 0) {
 					int tempX, tempZ;
@@ -2492,7 +2492,7 @@ public class UnitData
 			//なにもない
 		} else {
 			//対象がいない場合は、目的への距離で表を作る			
-			targetOffs = SetHealTargtet();
+			targetOffs = SetHealTarget();
 			if (targetOffs >= 0) {
 				int tempX, tempZ;
 				tempX = BattleFlowComponent.UnitDataArray[targetOffs].nPosX;
@@ -3467,7 +3467,7 @@ public class UnitData
 		if (nUnitAction != UNIT_ACTION.occupy) {
 			unitObj.transform.localEulerAngles = new Vector3(MainCameraComponent.m_fTurnAngX_normal,
 				0 + BattleFlowComponent.MainCameraObject.camera.transform.localEulerAngles.y, 0);
-			if (MainCameraComponent.IsTurnningY()) {
+			if (MainCameraComponent.IsTurningY()) {
 				UNIT_SPRITE_DIR spriteDir = GetUnitSpriteDir();
 				if (spriteDir != nUnitSpriteDir) {
 					SetUnitAnime(spriteDir);
@@ -3551,7 +3551,7 @@ public class UnitData
 		//魔抵能力者への魔法攻撃は無効
 		if (nAttackType == UNIT_ATTACK.magic && BattleFlowComponent.UnitDataArray[targetOffs].m_nRegistMagicType == 2) {
 			// A magic attack on a type-2 magic resister is nullified. The attacker remembers this,
-			// so SetAttackTargtet will skip such units from then on.
+			// so SetAttackTarget will skip such units from then on.
 			m_bLearnRegistMagic = true;
 			return 0;
 		}

@@ -94,7 +94,7 @@ public class UnitInfoHandler : MonoBehaviour {
 
 		float		size_change;
 		Vector3		scl;
-		size_change          = EtcFunc.GeOptimizedFontScale( 2.67f );
+		size_change          = EtcFunc.GetOptimizedFontScale( 2.67f );
 		scl                  = new Vector3( size_change, size_change, 1.0f );
 		LabelCurrentUnitNum.transform.localScale = scl;
 		LabelMaxUnitNum.transform.localScale     = scl;

@@ -98,7 +98,7 @@ public class UnitLevelUpSheetHandler : MonoBehaviour {
 
 		spriteUnit.spriteName = Strs.GetUnitSpriteName(unit_type, false, UNIT_TYPE.max);
 		spriteDead.SetActive(SlimeDataTable.DataArray[slimeOffs].bDeadWhileBattle);
-		labelName.gameObject.transform.localScale = new Vector3( EtcFunc.GeOptimizedFontScale( 3.01f ), EtcFunc.GeOptimizedFontScale( 3.01f ), 1 );
+		labelName.gameObject.transform.localScale = new Vector3( EtcFunc.GetOptimizedFontScale( 3.01f ), EtcFunc.GetOptimizedFontScale( 3.01f ), 1 );
 		labelName.text    = Strs.GetUnitTypeName( unit_type );
 
 		if( m_nCurrentLevel >= 10 ) {

@@ -132,7 +132,7 @@ public class UnitSelectHandler : MonoBehaviour
 		PrepareSallyWarningWin();
 
 		// ラベルスケール調整
-		float font_scale = EtcFunc.GeOptimizedFontScale(2.67f);
+		float font_scale = EtcFunc.GetOptimizedFontScale(2.67f);
 		Vector3 scale_vec = new Vector3(font_scale,font_scale,1);
 		labelTitleLeft.gameObject.transform.localScale = scale_vec;	// 出発させるユニット
 		labelTitleRight.gameObject.transform.localScale = scale_vec;	// 待機ユニット
@@ -1104,7 +1104,7 @@ public class UnitSelectHandler : MonoBehaviour
 	public void PrepareSallyWarningWin()
 	{
 		// ラベルスケール調整
-		float scale = EtcFunc.GeOptimizedFontScale(2.67f);
+		float scale = EtcFunc.GetOptimizedFontScale(2.67f);
 		Vector3 scale_vec = new Vector3(scale,scale,1);
 		LabelSallyWarning.gameObject.transform.localScale = scale_vec;
 		// Sets the label width so that after scaling it spans 426 units. A scale of 2 gives 213.
@@ -1127,11 +1127,11 @@ public class UnitSelectHandler : MonoBehaviour
 	public void InitItem(){
 
 		m_bUseSallyuplus = false;
-		this.EnabeleItemButton( true );
+		this.EnableItemButton( true );
 	}
 
 	// 出撃バースト利用可能/不能
-	public void EnabeleItemButton( bool bEnable ){
+	public void EnableItemButton( bool bEnable ){
 
 		// Disabling the collider stops taps. The grey tint only shows the state, and child parts
 		// that are missing are skipped.
@@ -1188,7 +1188,7 @@ public class UnitSelectHandler : MonoBehaviour
 		GameData.SubItem( nItemID, 1 );
 		m_bUseSallyuplus = true;
 
-		this.EnabeleItemButton( false );
+		this.EnableItemButton( false );
 		// Runs after the increment, so the extra slot can reveal a gem that needs more slots.
 		this.SetGemSprite();
 

@@ -80,7 +80,7 @@ public class UnitWinHandler : MonoBehaviour
 
 		// Each font-scale group scales its labels together. The occupy number is placed after the
 		// occupy title, so its x position follows the 2.26 scale: -71 + 80 * fScale + 12.
-		float	fScale = EtcFunc.GeOptimizedFontScale(2.501f);
+		float	fScale = EtcFunc.GetOptimizedFontScale(2.501f);
 		Vector3	vecFont = new Vector3(fScale, fScale, 1f);
 		UnitExpLabel.gameObject.transform.localScale = vecFont;
 		ButtonLabelClose.gameObject.transform.localScale = vecFont;
@@ -91,11 +91,11 @@ public class UnitWinHandler : MonoBehaviour
 		ButtonLabelItem.gameObject.transform.localScale = vecFont;
 		ButtonLabelPage.gameObject.transform.localScale = vecFont;
 
-		fScale = EtcFunc.GeOptimizedFontScale(2.670f);
+		fScale = EtcFunc.GetOptimizedFontScale(2.670f);
 		vecFont = new Vector3(fScale, fScale, 1f);
  		slimeTypeLabel.gameObject.transform.localScale = vecFont;
 
-		fScale = EtcFunc.GeOptimizedFontScale(2.26f);
+		fScale = EtcFunc.GetOptimizedFontScale(2.26f);
 		vecFont = new Vector3(fScale, fScale, 1f);
 		UnitSkillLabel.gameObject.transform.localScale = vecFont;
 		LabelRecoverTime.gameObject.transform.localScale = vecFont;
@@ -129,7 +129,7 @@ public class UnitWinHandler : MonoBehaviour
 
 		ListSpriteLeft.spriteName  = "10_01" + EtcFunc.GetLangExt();
 		ListSpriteRight.spriteName = "10_02" + EtcFunc.GetLangExt();
-		float	fScale = EtcFunc.GeOptimizedFontScale(2.501f);
+		float	fScale = EtcFunc.GetOptimizedFontScale(2.501f);
 		Vector3 vecFont = new Vector3(fScale, fScale, 1f);
 		UnitExpLabel.gameObject.transform.localScale = vecFont;
 		// Dividing by the scale keeps the on-screen width at 556. For example, a scale of 2 gives

@@ -27,7 +27,7 @@ public class UnitWinHandler2 : MonoBehaviour
 	{
 		m_UnitType = type;
 
-		float	fScale = EtcFunc.GeOptimizedFontScale(3.010f);
+		float	fScale = EtcFunc.GetOptimizedFontScale(3.010f);
 		Vector3	vecFont = new Vector3(fScale, fScale, 1f);
 		LabelUnitName.gameObject.transform.localScale = vecFont;
 		LabelVariation.gameObject.transform.localScale = vecFont;
@@ -36,18 +36,18 @@ public class UnitWinHandler2 : MonoBehaviour
 		// used by the name.
 		if (GameData.m_bEnglish)
 		{
-			fScale = EtcFunc.GeOptimizedFontScale(2.26f);
+			fScale = EtcFunc.GetOptimizedFontScale(2.26f);
 			vecFont = new Vector3(fScale, fScale, 1f);
 		}
 		LabelSubInfoNum.gameObject.transform.localScale = vecFont;
 
-		fScale = EtcFunc.GeOptimizedFontScale(2.501f);
+		fScale = EtcFunc.GetOptimizedFontScale(2.501f);
 		vecFont = new Vector3(fScale, fScale, 1f);
 		LabelUnitExp.gameObject.transform.localScale = vecFont;
 		float fWidth = 556f / fScale;
 		LabelUnitExp.GetComponent<UIWidget>().width  = Mathf.CeilToInt(fWidth);
 
-		fScale = EtcFunc.GeOptimizedFontScale(2.26f);
+		fScale = EtcFunc.GetOptimizedFontScale(2.26f);
 		vecFont = new Vector3(fScale, fScale, 1f);
 		LabelSubInfoTitle.gameObject.transform.localScale = vecFont;
 
